@@ -1,0 +1,27 @@
+// changeCharMaxHp char:tag, hp:int
+internal class BattleCmdChangeCharMaxHp : BattleCmd
+{
+    // parse
+    public BattleCmdChar _char = BattleCmdChar.nullValue;
+    public int hp;
+
+    public override bool Parse(string[] paramList)
+    {
+        // Needs exactly two entries: a tag, then an integer.
+        if (paramList.Length != 2)
+            return false;
+
+        // The integer is parsed before the tag is stored, so a failure changes neither field.
+        if (!int.TryParse(paramList[1], out var hp))
+            return false;
+
+        this._char.tag = paramList[0];
+        this.hp = hp;
+        return true;
+    }
+
+    public override string ToString()
+    {
+        return GetType().Name + "  " + this._char + "," + this.hp;
+    }
+}

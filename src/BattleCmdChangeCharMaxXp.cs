@@ -1,0 +1,27 @@
+// changeCharMaxXp char:tag, xp:int
+internal class BattleCmdChangeCharMaxXp : BattleCmd
+{
+    // parse
+    public BattleCmdChar _char = BattleCmdChar.nullValue;
+    public int xp;
+
+    public override bool Parse(string[] paramList)
+    {
+        // Needs exactly two entries: a tag, then an integer.
+        if (paramList.Length != 2)
+            return false;
+
+        // The integer is parsed before the tag is stored, so a failure changes neither field.
+        if (!int.TryParse(paramList[1], out var xp))
+            return false;
+
+        this._char.tag = paramList[0];
+        this.xp = xp;
+        return true;
+    }
+
+    public override string ToString()
+    {
+        return GetType().Name + "  " + this._char + "," + this.xp;
+    }
+}

@@ -1,0 +1,27 @@
+// changeCharXp char:tag, xp:int
+internal class BattleCmdChangeCharXp : BattleCmd
+{
+    // parse
+    public BattleCmdChar _char = BattleCmdChar.nullValue;
+    public int xp;
+
+    public override bool Parse(string[] paramList)
+    {
+        // Needs exactly two entries: a tag, then an integer.
+        if (paramList.Length != 2)
+            return false;
+
+        // The integer is parsed first, so a bad value leaves the tag unset.
+        if (!int.TryParse(paramList[1], out var xp))
+            return false;
+
+        this._char.tag = paramList[0];
+        this.xp = xp;
+        return true;
+    }
+
+    public override string ToString()
+    {
+        return GetType().Name + "  " + this._char + "," + this.xp;
+    }
+}

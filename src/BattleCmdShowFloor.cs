@@ -1,0 +1,25 @@
+// showFloor char:tag, mode:string
+internal class BattleCmdShowFloor : BattleCmd
+{
+    // parse
+    public BattleCmdChar _char = BattleCmdChar.nullValue;
+    public string mode = "show";
+
+    /// <summary>
+    /// Needs exactly two entries: the character tag, then the mode.
+    /// </summary>
+    public override bool Parse(string[] paramList)
+    {
+        if (paramList.Length != 2)
+            return false;
+
+        this._char.tag = paramList[0];
+        this.mode = paramList[1];
+        return true;
+    }
+
+    public override string ToString()
+    {
+        return GetType().Name + "  " + this._char.tag + "," + this.mode;
+    }
+}
