@@ -195,7 +195,7 @@ internal class BattleBeginState : GameState
                 }
             }
 
-            Game.GetInstance().ChangeState(GameStateEnum.WAR);
+            Game.GetInstance().ChangeState((int)GameStateEnum.EMBATTLE);
         }
     }
 }

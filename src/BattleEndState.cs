@@ -189,7 +189,7 @@ internal class BattleEndState : GameState
 
                 Game.GetInstance().battle.musicPlayer.Stop();
 
-                Game.GetInstance().ChangeState(GameStateEnum.BATTLE_BEGIN);
+                Game.GetInstance().ChangeState((int)GameStateEnum.BATTLE_BEGIN);
 
             }
             else

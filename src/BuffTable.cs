@@ -13,6 +13,8 @@ public class BuffTable : DataTable
         public string applyTriggeredEffect;
         public int buffType;
         public string buffDes;
+        // values of the 状态类型 column
+        public static class BuffType { public const int None = 0, Buff = 1, DeBuff = 2, Ctrl = 3; }
     }
 
     private Dictionary<int, Template> idDict;

@@ -454,7 +454,7 @@ public abstract class DataTable
     /// With mustExist false, a missing column, an empty cell and the literal "null" all give
     /// defaultValue. With mustExist true, each of them throws ColumnNotFoundException.
     /// </summary>
-    protected string GetString(string name, string defaultValue, bool mustExist)
+    protected string GetString(string name, string defaultValue = "", bool mustExist = false)
     {
         string val = GetValueByName(name);
         if (val == null)
@@ -468,7 +468,7 @@ public abstract class DataTable
         return val;
     }
 
-	protected int GetInt(string name, int defaultVal, bool mustExist)
+	protected int GetInt(string name, int defaultVal = 0, bool mustExist = false)
 	{
 		string str= GetValueByName(name);
 		if(str == null)
@@ -582,7 +582,7 @@ public abstract class DataTable
         return p;
     }
 
-    protected DataSet GetDataSet(string name, bool mustExist)
+    protected DataSet GetDataSet(string name, bool mustExist = false)
     {
         // A missing required column throws inside GetString, so passing null as the default is
         // never reached with mustExist true.

@@ -7,6 +7,27 @@ using UnityEngine;
 /// </summary>
 public class DropsObjectTable : DataTable
 {
+    // Kinds named by the shop and tooltip windows, with the values of LogicDef.DROPS_OBJ_*. The 类型
+    // column has no kind of its own for skill books, one-off equipment, buff items, energy, honour,
+    // vitality, currency, buildings, prefabs or splendour: those names take the item-backed kinds
+    // (gem, coins, yuanbao, dragon soul, sky stone, recharge yuanbao), so such goods show their item.
+    public static class eObjectType
+    {
+        public const int ITEM = LogicDef.DROPS_OBJ_ITEM, EQUIP = LogicDef.DROPS_OBJ_EQUIP, HEROSOUL = LogicDef.DROPS_OBJ_HERO_SOUL,
+            HERO = LogicDef.DROPS_OBJ_HERO, GIRL = LogicDef.DROPS_OBJ_GIRL, SKILLBOOK = LogicDef.DROPS_OBJ_GEM,
+            ONCEEQUIP = LogicDef.DROPS_OBJ_MONEY, BUFFITEM = LogicDef.DROPS_OBJ_GOLD, ENERGY = LogicDef.DROPS_OBJ_DRAGON_SOUL,
+            HONOR = LogicDef.DROPS_OBJ_SKY_STONE, VITALITY = LogicDef.DROPS_OBJ_RMB_GOLD;
+    }
+    public enum OBJ_TYPE
+    {
+        OBJ_TYPE_ITEM = LogicDef.DROPS_OBJ_ITEM, OBJ_TYPE_EQUIP = LogicDef.DROPS_OBJ_EQUIP, OBJ_TYPE_HERO_SOUL = LogicDef.DROPS_OBJ_HERO_SOUL,
+        OBJ_HERO_SOUL = LogicDef.DROPS_OBJ_HERO_SOUL, OBJ_TYPE_PIECE = LogicDef.DROPS_OBJ_PIECE, OBJ_TYPE_HERO = LogicDef.DROPS_OBJ_HERO,
+        OBJ_TYPE_GIRL = LogicDef.DROPS_OBJ_GIRL, OBJ_TYPE_CURRENCY = LogicDef.DROPS_OBJ_MONEY, OBJ_TYPE_BUILD = LogicDef.DROPS_OBJ_GEM,
+        OBJ_TYPE_ROLE_PREFAB = LogicDef.DROPS_OBJ_GOLD, OBJ_TYPE_EFFECT_PREFAB = LogicDef.DROPS_OBJ_DRAGON_SOUL, OBJ_TYPE_SPLENDOUR = LogicDef.DROPS_OBJ_SKY_STONE
+    }
+    // A gift pack whose contents can be listed holds a fixed (normal) drop list.
+    public static class DROP_TYPE { public const DropsTable.DROPS_TYPE REWARD = DropsTable.DROPS_TYPE.DROPS_TYPE_NORMAL; }
+
     public class Template
     {
         public int prototypeID = -1;

@@ -12,6 +12,7 @@ public class DropsTable
         DROPS_TYPE_RANDOM= 1,
         DROPS_TYPE_PRESETTING = 2,
     }
+    public static class eDropType { public const DROPS_TYPE NORMAL = DROPS_TYPE.DROPS_TYPE_NORMAL; }
 
     public class Template
     {

@@ -108,13 +108,13 @@ class HomeState : GameState
 
 		// Replay run modes start their replay every frame and skip camera input and UI restore
 		// entirely.
-		if (Game.GetInstance().IsInRunMode(RunMode.PREVIEW_REPLAY))
+		if (Game.GetInstance().IsInRunMode(Game.RUN_MODE_ANIM_EDIT))
 		{
 			LocalTest.GetInstance().ClearReplay();
 			LocalTest.GetInstance().AddReplay(RunParam.GetInstance().rep, false);
             UILogic.GetInstance().StartAnimPreviewReplay();
 		}
-		else if (Game.GetInstance().IsInRunMode(RunMode.DREAM_REPLAY))
+		else if (Game.GetInstance().IsInRunMode(Game.RUN_MODE_LOCAL_REP_0))
 		{
 			LocalTest.GetInstance().ClearReplay();
 			LocalTest.GetInstance().AddReplay("kai_chang_dong_hua_0", true);

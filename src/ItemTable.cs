@@ -4,6 +4,9 @@ using System.Collections.Generic;
 //!道具数据表
 public class ItemTable : DataTable
 {
+    // values of the 使用效果 column: a gift pack that opens into other items
+    public static class eEffectType { public const int ITEM_CONTAINER = LogicDef.ITEM_USE_TYPE_OPEN; }
+
     //!配置
     public class Template
     {

@@ -690,7 +690,7 @@ class NetMsg
             {
                 if( loginReply.newUser )
                 {
-                    Game.GetInstance().ChangeState(GameStateID.CreateNewRole);
+                    Game.GetInstance().ChangeState((int)GameStateEnum.CHAR_CREATE);
                 }
             }
             else
@@ -770,7 +770,7 @@ class NetMsg
 
     private void ProcSyncServerTime(NetClient.NetEvent netEvent)
     {
-        ServerTime serverTime = Deserialize<ServerTime>(netEvent, MsgType.SERVER_TIME);
+        Elvaro.Proto.ServerTime serverTime = Deserialize<Elvaro.Proto.ServerTime>(netEvent, MsgType.SERVER_TIME);
 
         Game.GetInstance().serverTime.InitServerTime(serverTime.serverTicks, serverTime.zone);
     }
@@ -1110,10 +1110,10 @@ class NetMsg
         mchar.OnMissionOver(missionOver.missionID);
         bool showMissionOverUI =
             Game.GetInstance().home.logicMainChar.needShowMissionOverUI;
-        // The battle-end UI is shown only for an OK result, and only if OnMissionOver asked for
+        // The battle-end UI is shown only for a COMPLETE result, and only if OnMissionOver asked for
         // it.
         if (showMissionOverUI 
-            &&(missionOver.result == MissionOver.ResultType.OK)) { 
+            &&(missionOver.result == MissionOver.ResultType.COMPLETE)) { 
 
         Game.GetInstance().uiBattle.AtBattleEnd(true);
         }

@@ -125,7 +125,7 @@ public class PlatformMngr
 		// In LOGIN or UPDATE the result is always stored, even for the same uid; only LOGIN
 		// notifies the UI.
 		if (Game.GetInstance ().curStateType == GameStateEnum.LOGIN
-			|| Game.GetInstance ().curStateType == GameStateEnum.UPDATE) {
+			|| Game.GetInstance ().curStateType == GameStateEnum.VERSION_UPDATE) {
 			this.mUserID = uid;
 			this.mSessionID = sessionid;
 			this.mUserName = username;

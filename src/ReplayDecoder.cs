@@ -674,13 +674,13 @@ class ReplayDecoder
                             {
                                 if (false == string.IsNullOrEmpty(charEffect.attachTriggeredEffect))
                                 {
-                                    BattleCmdPlayEffect cmdPlayEffect = BattleCmd.Create<BattleCmdPlayEffect>();
+                                    cmdPlayEffect = BattleCmd.Create<BattleCmdPlayEffect>();
                                     cmdPlayEffect._char.instId = charState.instId;
                                     cmdPlayEffect.effect = charEffect.attachTriggeredEffect;
                                     cmdPlayEffect.mode = "stop";
                                     replay.cmdList.Add(cmdPlayEffect);
 
-                                    BattleCmdDetachEffect cmdDetachEffect = BattleCmd.Create<BattleCmdDetachEffect>();
+                                    cmdDetachEffect = BattleCmd.Create<BattleCmdDetachEffect>();
                                     cmdDetachEffect._char.instId = charState.instId;
                                     cmdDetachEffect.effect = charEffect.attachTriggeredEffect;
                                     replay.cmdList.Add(cmdDetachEffect);
@@ -688,13 +688,13 @@ class ReplayDecoder
 
                                 if (false == string.IsNullOrEmpty(charEffect.applyTriggeredEffect))
                                 {
-                                    BattleCmdPlayEffect cmdPlayEffect = BattleCmd.Create<BattleCmdPlayEffect>();
+                                    cmdPlayEffect = BattleCmd.Create<BattleCmdPlayEffect>();
                                     cmdPlayEffect._char.instId = charState.instId;
                                     cmdPlayEffect.effect = charEffect.applyTriggeredEffect;
                                     cmdPlayEffect.mode = "stop";
                                     replay.cmdList.Add(cmdPlayEffect);
 
-                                    BattleCmdDetachEffect cmdDetachEffect = BattleCmd.Create<BattleCmdDetachEffect>();
+                                    cmdDetachEffect = BattleCmd.Create<BattleCmdDetachEffect>();
                                     cmdDetachEffect._char.instId = charState.instId;
                                     cmdDetachEffect.effect = charEffect.applyTriggeredEffect;
                                     replay.cmdList.Add(cmdDetachEffect);
@@ -777,7 +777,7 @@ class ReplayDecoder
                                 ownSquadState.hp = ownSquadState.maxHp;
                             }
 
-                            BattleCmdChangeSquadHp cmdChangeSquadHp = BattleCmd.Create<BattleCmdChangeSquadHp>();
+                            cmdChangeSquadHp = BattleCmd.Create<BattleCmdChangeSquadHp>();
                             cmdChangeSquadHp.idx = 0;
                             cmdChangeSquadHp.hp = ownSquadState.hp;
                             replay.cmdList.Add(cmdChangeSquadHp);
@@ -801,7 +801,7 @@ class ReplayDecoder
                                 enemySquadState.hp = enemySquadState.maxHp;
                             }
 
-                            BattleCmdChangeSquadHp cmdChangeSquadHp = BattleCmd.Create<BattleCmdChangeSquadHp>();
+                            cmdChangeSquadHp = BattleCmd.Create<BattleCmdChangeSquadHp>();
                             cmdChangeSquadHp.idx = 1;
                             cmdChangeSquadHp.hp = enemySquadState.hp;
                             replay.cmdList.Add(cmdChangeSquadHp);

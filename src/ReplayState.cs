@@ -77,7 +77,7 @@ class ReplayState : GameState
 	{
 		if( Game.GetInstance().battle.replay.IsFinished() )
 		{
-			Game.GetInstance().ChangeState(GameState.StateName.BattleResult);
+			Game.GetInstance().ChangeState((int)GameStateEnum.BATTLE_END);
 		}
 
 		Ray r = Camera.main.ScreenPointToRay( Input.mousePosition );

@@ -6,7 +6,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Elvaro.Guan.Net;
 
 class SUIBabelFight : BabelContent
 {

@@ -5,7 +5,6 @@
 
 using UnityEngine;
 using System.Collections.Generic;
-using Elvaro.Guan.Net;
 using Elvaro.Proto;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Games.Item;
 
 /// <summary>
 /// Panel for one hero's stats, master skills, leader skill, normal and XP skills, bond effects and

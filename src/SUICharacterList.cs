@@ -2,7 +2,6 @@ using UnityEngine;
 
 
 using Elvaro.Proto;
-using Elvaro.Guide;
 
 class SUICharacterList : SUIWinHalf
 {

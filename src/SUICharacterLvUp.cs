@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using Games.Item;
 
 /// <summary>
 /// Panel for a hero's level and experience, with three experience-item slots used one at a time or

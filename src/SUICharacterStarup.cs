@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Elvaro.Proto;
-using Elvaro.Protocol;
 using UnityEngine;
-using Elvaro.Guide;
 
 /// <summary>
 /// 角色 升星 界面

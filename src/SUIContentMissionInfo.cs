@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DataTable;
 
 class SUIContentMissionInfo
 {
@@ -102,7 +101,7 @@ class SUIContentMissionInfo
         // 不能通关
         if (_currentMission.type == MissionItemType.MISSION_STATE_LOCK
             || _currentMission.type == MissionItemType.MISSION_STATE_ITEM
-            || _currentMission.type == MissionItemType.MISSION_STATE_NONE) 
+            || _currentMission.type == MissionItemType.NONE) 
         {
             btnFight.gameObject.SetActive(false);
             btnAddStamina.gameObject.SetActive(false);

@@ -1,4 +1,3 @@
-using com.game.module.core;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -34,7 +33,7 @@ public class SUIDetailTipsContentBuff : SUIDetailTipsContentBase
 		this.mContentObj = _contentObj;
 		this.mDetailTipsType = _type;
 		this.widgetBg = this.mContentObj.transform.FindChild("sp_buff_bg").GetComponent<UISprite>();
-		this.widgetBg.alpha = this.bgAlphaValue;
+		this.widgetBg.alpha = bgAlphaValue;
 		this.labelName = this.mContentObj.transform.FindChild("label_char_name").GetComponent<UILabel>();
 		this.layerBuff = this.mContentObj.transform.FindChild("layer_buff").gameObject;
 		this.layerDebuff = this.mContentObj.transform.FindChild("layer_debuff").gameObject;
@@ -69,7 +68,7 @@ public class SUIDetailTipsContentBuff : SUIDetailTipsContentBase
 		// dynamicHeight must still hold the total of the sections above, so it is read before the
 		// caller adds this section's height.
 		_layerObj.transform.localPosition = new Vector3(10f, this.dynamicHeight * -1f, 0f);
-		return 40f + (float)component.height * this.bgAlphaValue;
+		return 40f + (float)component.height * bgAlphaValue;
 	}
 
 	/// <summary>

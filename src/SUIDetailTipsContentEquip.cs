@@ -35,7 +35,7 @@ public class SUIDetailTipsContentEquip : SUIDetailTipsContentBase
 		this.mContentObj = _contentObj;
 		this.mDetailTipsType = _type;
 		this.widgetBg = this.mContentObj.transform.FindChild("sp_equip_bg").GetComponent<UISprite>();
-		this.widgetBg.alpha = this.bgAlphaValue;
+		this.widgetBg.alpha = bgAlphaValue;
 		this.equipTitle = this.mContentObj.transform.FindChild("label_equip_title").GetComponent<UILabel>();
 		this.equipIcon = this.mContentObj.transform.FindChild("sp_equip_icon").GetComponent<UISprite>();
 		this.equipFrame = this.mContentObj.transform.FindChild("sp_equip_frame").GetComponent<UISprite>();

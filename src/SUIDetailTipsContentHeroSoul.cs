@@ -1,4 +1,3 @@
-using com.game.module.core;
 using System;
 using UnityEngine;
 
@@ -27,7 +26,7 @@ public class SUIDetailTipsContentHeroSoul : SUIDetailTipsContentBase
 		this.mContentObj = _contentObj;
 		this.mDetailTipsType = _type;
 		this.widgetBg = this.mContentObj.transform.FindChild("sp_item_bg").GetComponent<UISprite>();
-		this.widgetBg.alpha = this.bgAlphaValue;
+		this.widgetBg.alpha = bgAlphaValue;
 		this.itemTitle = this.mContentObj.transform.FindChild("label_item_title").GetComponent<UILabel>();
 		this.itemDesc = this.mContentObj.transform.FindChild("label_item_desc").GetComponent<UILabel>();
 		this.itemOwnNum = this.mContentObj.transform.FindChild("label_ownnum").GetComponent<UILabel>();

@@ -25,7 +25,7 @@ public class SUIDetailTipsContentItem : SUIDetailTipsContentBase
 		this.mContentObj = _contentObj;
 		this.mDetailTipsType = _type;
 		this.widgetBg = this.mContentObj.transform.FindChild("sp_item_bg").GetComponent<UISprite>();
-		this.widgetBg.alpha = this.bgAlphaValue;
+		this.widgetBg.alpha = bgAlphaValue;
 		this.itemTitle = this.mContentObj.transform.FindChild("label_item_title").GetComponent<UILabel>();
 		this.itemDesc = this.mContentObj.transform.FindChild("label_item_desc").GetComponent<UILabel>();
 		this.itemPrice = this.mContentObj.transform.FindChild("label_price_value").GetComponent<UILabel>();

@@ -26,7 +26,7 @@ public class SUIDetailTipsContentMaster : SUIDetailTipsContentBase
 		this.mContentObj = _contentObj;
 		this.mDetailTipsType = _type;
 		this.widgetBg = this.mContentObj.transform.FindChild("sp_master_bg").GetComponent<UISprite>();
-		this.widgetBg.alpha = this.bgAlphaValue;
+		this.widgetBg.alpha = bgAlphaValue;
 		this.masterTitle = this.mContentObj.transform.FindChild("label_master_title").GetComponent<UILabel>();
 		this.masterDesc = this.mContentObj.transform.FindChild("label_master_desc").GetComponent<UILabel>();
 		this.masterStar = this.mContentObj.transform.FindChild("label_master_star").GetComponent<UILabel>();

@@ -18,7 +18,7 @@ public class SUIDetailTipsContentMsg : SUIDetailTipsContentBase
 		this.mContentObj = _contentObj;
 		this.mDetailTipsType = _type;
 		this.widgetBg = this.mContentObj.transform.FindChild("sp_skill_bg").GetComponent<UISprite>();
-		this.widgetBg.alpha = this.bgAlphaValue;
+		this.widgetBg.alpha = bgAlphaValue;
 		this.skillDesc = this.mContentObj.transform.FindChild("label_skill_desc").GetComponent<UILabel>();
 	}
 

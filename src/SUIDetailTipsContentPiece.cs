@@ -21,7 +21,7 @@ public class SUIDetailTipsContentPiece : SUIDetailTipsContentBase
 		this.mContentObj = _contentObj;
 		this.mDetailTipsType = _type;
 		this.widgetBg = this.mContentObj.transform.FindChild("sp_item_bg").GetComponent<UISprite>();
-		this.widgetBg.alpha = this.bgAlphaValue;
+		this.widgetBg.alpha = bgAlphaValue;
 		this.itemTitle = this.mContentObj.transform.FindChild("label_item_title").GetComponent<UILabel>();
 		this.itemDesc = this.mContentObj.transform.FindChild("label_item_desc").GetComponent<UILabel>();
 		this.itemIcon = this.mContentObj.transform.FindChild("sp_item_icon").GetComponent<UISprite>();

@@ -22,7 +22,7 @@ public class SUIDetailTipsContentSkill : SUIDetailTipsContentBase
 		this.mContentObj = _contentObj;
 		this.mDetailTipsType = _type;
 		this.widgetBg = this.mContentObj.transform.FindChild("sp_skill_bg").GetComponent<UISprite>();
-		this.widgetBg.alpha = this.bgAlphaValue;
+		this.widgetBg.alpha = bgAlphaValue;
 		this.talentTitle = this.mContentObj.transform.FindChild("label_skill_title").GetComponent<UILabel>();
 		this.skillDesc = this.mContentObj.transform.FindChild("label_skill_desc").GetComponent<UILabel>();
 	}

@@ -23,7 +23,7 @@ public class SUIDetailTipsContentTalent : SUIDetailTipsContentBase
 		this.mContentObj = _contentObj;
 		this.mDetailTipsType = _type;
 		this.widgetBg = this.mContentObj.transform.FindChild("sp_talent_bg").GetComponent<UISprite>();
-		this.widgetBg.alpha = this.bgAlphaValue;
+		this.widgetBg.alpha = bgAlphaValue;
 		this.talentTitle = this.mContentObj.transform.FindChild("label_talent_title").GetComponent<UILabel>();
 		this.talentDesc = this.mContentObj.transform.FindChild("label_talent_desc").GetComponent<UILabel>();
 	}

@@ -43,7 +43,7 @@ abstract class SUIDialog : SUIWidget
         UnityEngine.Object.DontDestroyOnLoad(wgInstance);
 
         // Localisation is skipped during the UPDATE state.
-        if (Game.GetInstance().curStateType != GameStateEnum.UPDATE)
+        if (Game.GetInstance().curStateType != GameStateEnum.VERSION_UPDATE)
         {
             SUITools.SetLabelLocalization(wgInstance.transform);
         }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Elvaro.Resource;
-using Elvaro.Guide;
 
 /// <summary>
 /// Honor shop window. It requests its stock on open, keeps a countdown to the next scheduled

@@ -746,7 +746,7 @@ class SUILogin : SUIWidget
 
     private void OnDataLoadOver(object eventParam, Subject subject)
     {
-        Game.GetInstance().ChangeState(Game.STATE.UPDATE);
+        Game.GetInstance().ChangeState((int)GameStateEnum.HOME);
     }
 
     #endregion

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DataTable;
-using GNET;
 
 //----------------------------------------------------------
 class SUIMap : SUIWinFull

@@ -19,7 +19,7 @@ internal class SUIMissionSweepDialog : SUIDialog
         public GameObject itemObject;
         public GameObject itemScroll;
 
-        private MissionReward itemData;
+        private Elvaro.Proto.MissionReward itemData;
 
         private UILabel labelCount;
         private UILabel labelExp;
@@ -83,7 +83,7 @@ internal class SUIMissionSweepDialog : SUIDialog
             labelRewardNone.gameObject.SetActive(false);
         }
 
-        public void FillBaseAwardData(MissionReward _itemData)
+        public void FillBaseAwardData(Elvaro.Proto.MissionReward _itemData)
         {
 
             itemData = _itemData;
@@ -92,7 +92,7 @@ internal class SUIMissionSweepDialog : SUIDialog
             labelCoin.text = itemData.money.ToString();
         }
 
-        public void FillItemData(MissionReward _itemData)
+        public void FillItemData(Elvaro.Proto.MissionReward _itemData)
         {
             currentFrameIndex = 0;
             itemData = _itemData;
@@ -290,7 +290,7 @@ internal class SUIMissionSweepDialog : SUIDialog
     {
         return targetSoul;
     }
-    public MissionReward GetItemData(int index)
+    public Elvaro.Proto.MissionReward GetItemData(int index)
     {
         if (sweepReply.rewards.Count - 1 < index || index < 0)
         {

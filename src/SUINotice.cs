@@ -34,14 +34,14 @@ internal class SUINotice : SUIWinFull
     Vector3 mPosStart = Vector3.zero;
 
     // 面板資料
-    List<Elvaro.Proto.LoginNoticeInfo> mNoticeInfoList;
+    List<LoginNoticeInfo> mNoticeInfoList;
 
     /*============================================================================================*/
     // 以下為介面生命週期
 
     public SUINotice()
     {
-        mNoticeInfoList = new List<Elvaro.Proto.LoginNoticeInfo>();
+        mNoticeInfoList = new List<LoginNoticeInfo>();
     }
 
     protected override bool OnWinInit(GameObject parent)
@@ -166,7 +166,7 @@ internal class SUINotice : SUIWinFull
         // 先將右側面板的顯示位置還原成初始位置
         SpringPanel.Begin(rightScrollView.gameObject, mPosStart, 200.0f);
 
-        List<Elvaro.Proto.LoginNoticeInfo> loginNoticeList = Game.GetInstance().home.logicMainChar.myNotice.loginNotice;
+        List<LoginNoticeInfo> loginNoticeList = Game.GetInstance().home.logicMainChar.myNotice.loginNotice;
 
         // When the index is out of range the title and text stay as they were, and the clamping
         // and list highlight below are skipped.
@@ -176,7 +176,7 @@ internal class SUINotice : SUIWinFull
         }
 
         // 由 index 索引到選中的信息
-        Elvaro.Proto.LoginNoticeInfo noticeInfo = loginNoticeList[index];
+        LoginNoticeInfo noticeInfo = loginNoticeList[index];
 
         // 根據信息更新右側面板的內容顯示,
         labelRightTitle.text = noticeInfo.title;
@@ -219,7 +219,7 @@ internal class SUINotice : SUIWinFull
     /*============================================================================================*/
 
     // 返回指定 index 的资料, 如果索引错误返回 null
-    public Elvaro.Proto.LoginNoticeInfo GetNoticeData(int index)
+    public LoginNoticeInfo GetNoticeData(int index)
     {
         if (mNoticeInfoList.Count - 1 < index || index < 0)
         {
@@ -246,7 +246,7 @@ internal class SUINotice : SUIWinFull
         UILabel labelName;
         SUIImageButton btnSelected;
 
-        Elvaro.Proto.LoginNoticeInfo noticeData;
+        LoginNoticeInfo noticeData;
 
         public MyScrollItem(SUINotice pThis_, GameObject parent, int index)
         {
@@ -271,7 +271,7 @@ internal class SUINotice : SUIWinFull
         // 從外部獲取資料, 並格式化數據
         public override void UpdateItemData()
         {
-            Elvaro.Proto.LoginNoticeInfo tmpData = pUIThis.GetNoticeData(currIndex);
+            LoginNoticeInfo tmpData = pUIThis.GetNoticeData(currIndex);
             if (tmpData == null)
             {
                 // A row past the end of the notices clears its data and is hidden.

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using com.proto;
 using Elvaro.Proto;
-using Google.ProtocolBuffers;
-using Google.ProtocolBuffers.Collections;
 
 class SUIPackage : SUIWinHalf
 {

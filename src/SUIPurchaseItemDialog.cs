@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logic;
 
 /// <summary>
 /// Purchase dialog opened from a store frame. It is a lazily created singleton that is cleared when

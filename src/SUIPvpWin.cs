@@ -111,12 +111,12 @@ class SUIPvpWin : SUIWinFull
 
     /// <summary>
     /// Sets the current tab. Exactly one content gets OnShow and its button drawn active, and every
-    /// other tab is hidden. ContentNone is stored but changes nothing and returns false.
+    /// other tab is hidden. None is stored but changes nothing and returns false.
     /// </summary>
     public bool SetContentType(PvpContentType _type)
     {
         this.currContentType = _type;
-        if (currContentType == PvpContentType.ContentNone)
+        if (currContentType == PvpContentType.None)
         {
             return false;
         }

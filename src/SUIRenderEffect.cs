@@ -8,6 +8,11 @@ class SUIRenderEffect : SUIRenderTextureUnit
     /// Callback type fired by a trigger when its point on the effect's timeline is reached.
     /// </summary>
     public delegate void OnTrigger();
+    // Names some callers give trigger index 1, which others pass as a literal for the same effects.
+    public static class Action { public const int END = 1; }
+    public static class CallBackTime { public const int RenderLevel1End = 1; }
+    public static class TRIGGER_ID { public const int T0_END = 1; }
+    public static class eType { public const int PlayFinish = 1; }
 
     public GameObject effect { get; private set; }
     private int texWidth = 0;

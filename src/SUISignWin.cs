@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Elvaro.Resource;
-using Elvaro.Util;
-using Elvaro.Guide;
 
 /// <summary>
 /// Monthly check-in window: a scrolling grid where each row shows itemCount days, earlier days are

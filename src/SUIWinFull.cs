@@ -109,7 +109,7 @@ internal abstract class SUIWinFull : SUIWindow
     {
         // 缩放～
         this.contentBaseObj.transform.localScale = this.BaseShowFrom;
-        TweenScale mTweenScale = TweenScale.Begin(this.contentBaseObj, this.mBaseShowTime, this.BaseShowTo);
+        TweenScale mTweenScale = TweenScale.Begin(this.contentBaseObj, mBaseShowTime, this.BaseShowTo);
         mTweenScale.animationCurve = SUITools.GetSUICurve(SUI_CURVE_TYPE.SUI_CURVE_BOUNCE_LITE_IN);
         mTweenScale.style = UITweener.Style.Once;
         // Clearing first keeps a reused tween component from firing an earlier show's callback.
@@ -120,9 +120,9 @@ internal abstract class SUIWinFull : SUIWindow
         if (isContentAlphaShow)
         {
             UIPanel mContentPanel = this.contentBaseObj.GetComponent<UIPanel>();
-            mContentPanel.alpha = this.mBgFrom;
-            TweenAlpha mTweenScaleAlpha = TweenAlpha.Begin(this.contentBaseObj, this.mBaseShowTime, 1.0f);
-            mTweenScaleAlpha.from = this.mBgFrom;
+            mContentPanel.alpha = mBgFrom;
+            TweenAlpha mTweenScaleAlpha = TweenAlpha.Begin(this.contentBaseObj, mBaseShowTime, 1.0f);
+            mTweenScaleAlpha.from = mBgFrom;
             mTweenScaleAlpha.animationCurve = SUITools.GetSUICurve(SUI_CURVE_TYPE.SUI_CURVE_BOUNCE_LITE_IN);
         }
     }

@@ -410,7 +410,7 @@ internal abstract class SUIWinHalf : SUIWindow
         {
             this.contentBaseLeft.transform.localPosition = this.leftBaseShowFrom;
 
-            mTweener = TweenPosition.Begin(this.contentBaseLeft, this.mBaseShowTime, this.leftBaseShowTo);
+            mTweener = TweenPosition.Begin(this.contentBaseLeft, mBaseShowTime, this.leftBaseShowTo);
             mTweener.method = UITweener.Method.Linear;
             mTweener.style = UITweener.Style.Once;
 
@@ -419,9 +419,9 @@ internal abstract class SUIWinHalf : SUIWindow
                 UIWidget currWidget = null;
                 currWidget = this.contentBaseLeft.GetComponent<UIWidget>();
 
-                currWidget.alpha = this.mBgFrom;
+                currWidget.alpha = mBgFrom;
 
-                mTweener = TweenAlpha.Begin(this.contentBaseLeft, this.mBaseShowTime, 1);
+                mTweener = TweenAlpha.Begin(this.contentBaseLeft, mBaseShowTime, 1);
                 mTweener.animationCurve = SUITools.GetSUICurve(SUI_CURVE_TYPE.SUI_CURVE_BOUNCE_IN);
             }
         }
@@ -429,7 +429,7 @@ internal abstract class SUIWinHalf : SUIWindow
         // 右块
         this.contentBaseRight.transform.localPosition = this.rightBaseShowFrom;
 
-        mTweener = TweenPosition.Begin(this.contentBaseRight, this.mBaseShowTime, this.rightBaseShowTo);
+        mTweener = TweenPosition.Begin(this.contentBaseRight, mBaseShowTime, this.rightBaseShowTo);
         mTweener.method = UITweener.Method.Linear;
         mTweener.style = UITweener.Style.Once;
         mTweener.onFinished.Clear();
@@ -442,9 +442,9 @@ internal abstract class SUIWinHalf : SUIWindow
             UIWidget currWidget = null;
             currWidget = this.contentBaseRight.GetComponent<UIWidget>();
 
-            currWidget.alpha = this.mBgFrom;
+            currWidget.alpha = mBgFrom;
 
-            mTweener = TweenAlpha.Begin(this.contentBaseRight, this.mBaseShowTime, 1);
+            mTweener = TweenAlpha.Begin(this.contentBaseRight, mBaseShowTime, 1);
             mTweener.animationCurve = SUITools.GetSUICurve(SUI_CURVE_TYPE.SUI_CURVE_BOUNCE_IN);
         }
     }

@@ -11,5 +11,6 @@ internal enum SUI_LABEL_TYPE
 								NAME_AND_TITLE,
 								GOLD,
 								GREEN,
-								DISABLE
+								DISABLE,
+								NAME
 };

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LitJson;
-using Protocol;
 
 // == 神符位置开启表
 public class SoulGuardRequireTable : DataTable

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LitJson;
-using Protocol;
 
 // == 神符配置表
 public class SoulGuardTable : DataTable

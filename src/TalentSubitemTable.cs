@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LitJson;
-using Protocol;
 
 // == 天赋小项表
 public class TalentSubitemTable : DataTable

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LitJson;
-using Protocol;
 
 public class TalentTable : DataTable
 {

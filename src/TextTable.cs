@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LitJson;
-using Protocol;
 
 // == 文本表
 public class TextTable : DataTable

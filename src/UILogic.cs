@@ -148,11 +148,11 @@ class UILogic : Subject {
             port = port_temp;
         }
 
-        if (Game.GetInstance().IsInRunMode((int)Game.RUN_MODE.SERVER)) {
+        if (Game.GetInstance().IsInRunMode(Game.RUN_MODE_NORMAL)) {
             NetMsg.GetInstance().Conn(ip_, port, userName_, sessionID_, platform_);
         } else {
             LocalTest.GetInstance().LogicSync();
-            Game.GetInstance().ChangeState(Game.STATE.HOME);
+            Game.GetInstance().ChangeState((int)GameStateEnum.HOME);
         }
     }
 
@@ -192,7 +192,7 @@ class UILogic : Subject {
     }
 
     public void EnterLevel () {
-        Game.GetInstance().ChangeState(Game.STATE.BATTLE);
+        Game.GetInstance().ChangeState((int)GameStateEnum.LEVEL_LOAD);
     }
 
     public void StartArenaReplay(BattleReplay replay, bool showResult) {
@@ -228,7 +228,7 @@ class UILogic : Subject {
         // set before the state change, so the battle scene reads the final value.
         Game.GetInstance().battle.replay.showResult = showResult;
 
-        Game.GetInstance().ChangeState(Game.STATE.BATTLE);
+        Game.GetInstance().ChangeState((int)GameStateEnum.LEVEL_LOAD);
     }
 
     /// <summary>
@@ -265,7 +265,7 @@ class UILogic : Subject {
         ReplayDecoder.GetInstance().Decode(replay, Game.GetInstance().battle.replay);
         Game.GetInstance().battle.replay.showResult = showResult;
 
-        Game.GetInstance().ChangeState(Game.STATE.BATTLE);
+        Game.GetInstance().ChangeState((int)GameStateEnum.LEVEL_LOAD);
     }
     public void StartGirlReplay(BattleReplay replay, bool showResult) {
         Game.GetInstance().battle.type = BattleTypeEnum.GIRL;
@@ -289,7 +289,7 @@ class UILogic : Subject {
         ReplayDecoder.GetInstance().Decode(replay, Game.GetInstance().battle.replay);
         Game.GetInstance().battle.replay.showResult = showResult;
 
-        Game.GetInstance().ChangeState(Game.STATE.BATTLE);
+        Game.GetInstance().ChangeState((int)GameStateEnum.LEVEL_LOAD);
     }
 
     public void StartBabelReplay(BattleReplay replay, bool showResult) {
@@ -314,7 +314,7 @@ class UILogic : Subject {
         ReplayDecoder.GetInstance().Decode(replay, Game.GetInstance().battle.replay);
         Game.GetInstance().battle.replay.showResult = showResult;
 
-        Game.GetInstance().ChangeState(Game.STATE.BATTLE);
+        Game.GetInstance().ChangeState((int)GameStateEnum.LEVEL_LOAD);
 
     }
 
@@ -333,7 +333,7 @@ class UILogic : Subject {
 
         Game.GetInstance().battle.replay.showResult = false;
 
-        Game.GetInstance().ChangeState(Game.STATE.BATTLE);
+        Game.GetInstance().ChangeState((int)GameStateEnum.LEVEL_LOAD);
     }
 
     public void StartDreamReplay() {
@@ -347,7 +347,7 @@ class UILogic : Subject {
 
         Game.GetInstance().battle.replay.showResult = false;
 
-        Game.GetInstance().ChangeState(Game.STATE.BATTLE);
+        Game.GetInstance().ChangeState((int)GameStateEnum.LEVEL_LOAD);
     }
 
     public void UseFormation (int formationID) {
@@ -403,16 +403,16 @@ class UILogic : Subject {
     /// </summary>
     public void ToHomeScene() {
         Game.GetInstance().home.logicMainChar.missionOver = null;
-        Game.GetInstance().ChangeState(Game.STATE.HOME);
+        Game.GetInstance().ChangeState((int)GameStateEnum.HOME);
         Game.GetInstance().battle.Unload();
     }
 
     /// <summary>
-    /// The network is shut down first, then the game returns to PRESTART and unloads its data.
+    /// The network is shut down first, then the game returns to VERSION_CHECK and unloads its data.
     /// </summary>
     public void ToVersionCheckState() {
         NetMsg.GetInstance().Fini();
-        Game.GetInstance().ChangeState(Game.STATE.PRESTART);
+        Game.GetInstance().ChangeState((int)GameStateEnum.VERSION_CHECK);
         Game.GetInstance().Unload();
     }
 
@@ -706,7 +706,7 @@ class UILogic : Subject {
     public void BuyItemFromShop(int protoid, int amount) {
         var errorCode = Game.GetInstance().home.logicMainChar.myShop.BuyItem(protoid, amount);
 
-        if (errorCode == ErrorCode.SUCCESS) {
+        if (errorCode == ErrorCode.OK) {
             SUIWaiting.GetInstance().ShowSelf();
         } else {
             int errorid = (int)errorCode;

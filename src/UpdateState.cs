@@ -522,7 +522,7 @@ class UpdateState : GameState
 		Game.GetInstance().Load();
 		PlatformMngr.GetInstance ().TmpStat_LoadEnd ();
 
-		Game.GetInstance().ChangeState( GameState.StateName.Login );
+		Game.GetInstance().ChangeState( (int)GameStateEnum.LOGIN );
     }
 
 	private void DownloaderHandle( string url, Handler _handle )

@@ -123,7 +123,7 @@ class VersionCheckState : GameState
         Debug.Log("Version check state End.");
 		
 		Game.GetInstance().versionCheckPassed = true;
-		Game.GetInstance().ChangeState(GameState.StateName.Update);
+		Game.GetInstance().ChangeState((int)GameStateEnum.VERSION_UPDATE);
 		UpdateOp = null;
 	}
 

@@ -472,6 +472,8 @@ namespace Elvaro.Proto
             [global::ProtoBuf.ProtoEnum(Name = "PST_SYNC", Value = 1)]
             PST_SYNC = 1,
         }
+        // The name NetMsg.cs tests msg.type against: a full load, which replaces every piece.
+        public static class SYNCTYPE { public const SyncType PIECE_SYNCTYPE_REQUEST_CONTROL = SyncType.PST_LOAD; }
 
         private ProtoBuf.IExtension extensionObject;
         ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
@@ -900,6 +902,8 @@ namespace Elvaro.Proto
             [global::ProtoBuf.ProtoEnum(Name = "SUG_UPDATE", Value = 1)]
             SUG_UPDATE = 1,
         }
+        // The name NetMsg.cs tests msg.type against: a full load, which clears the guide progress first.
+        public static class SYNCTYPE { public const SyncType GUIDE_SYNCTYPE_FLUSH = SyncType.SUG_LOAD; }
 
         private ProtoBuf.IExtension extensionObject;
         ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

@@ -1,0 +1,21 @@
+// Stand-in for NGUI's TweenScale, written for this project (not NGUI's source): tweens transform.localScale.
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+	public Vector3 from = Vector3.one;
+	public Vector3 to = Vector3.one;
+
+	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+	{
+		TweenScale comp = Begin<TweenScale>(go, duration);
+		comp.from = go.transform.localScale;
+		comp.to = scale;
+		return comp;
+	}
+
+	protected override void OnUpdate(float factor)
+	{
+		transform.localScale = from + (to - from) * factor;
+	}
+}
