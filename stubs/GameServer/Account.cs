@@ -1,0 +1,46 @@
+// Stand-in for the game server: a player's account as the server keeps it in memory, made at
+// character creation from the data file's account start, with the chosen name and sex.
+using System.Collections.Generic;
+using Elvaro.Proto;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public string uid;
+        public string name;
+        public int sex;
+        public AccountData data;                      // resources, formations and guides as they stand now
+        public List<CharDetailInfo> characters = new List<CharDetailInfo>();   // the main character first
+        public List<FormationSyncChars.CharInfo> formationChars = new List<FormationSyncChars.CharInfo>();
+        long nextInstanceID = 1;
+
+        public CharDetailInfo MainChar
+        {
+            get { return characters[0]; }
+        }
+
+        public static Account Create(AccountData data, string uid, string name, int sex)
+        {
+            Account acc = new Account { uid = uid, name = name, sex = sex, data = data };
+            acc.Add(data.mainChar[sex]);
+            foreach (CharDetailInfo hero in data.heroes)
+            {
+                acc.Add(hero);
+            }
+            foreach (CellData cell in data.formation)
+            {
+                CharDetailInfo c = cell.main ? acc.MainChar : acc.characters.Find(x => x != acc.MainChar && x.prototype == cell.hero);
+                acc.formationChars.Add(new FormationSyncChars.CharInfo { charInstanceID = c.instanceID, cellIndex = cell.cell, isLeader = cell.leader });
+            }
+            return acc;
+        }
+
+        public CharDetailInfo Add(CharDetailInfo c)
+        {
+            c.instanceID = nextInstanceID++;
+            characters.Add(c);
+            return c;
+        }
+    }
+}

@@ -1,0 +1,89 @@
+// Stand-in for the game server: the data file beside it (account.json). It holds the start of the
+// player's account (resources, main-character stats by sex, heroes, formation, tutorial progress),
+// the game parameters the server sends, and the other players (names, characters, formations).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using Elvaro.Proto;
+
+namespace GameServer
+{
+    public class ServerData
+    {
+        public string clientVersion;
+        public AccountData account;
+        public List<PlayerData> players = new List<PlayerData>();
+        public ParamsData @params;
+
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            ReadCommentHandling = JsonCommentHandling.Skip,
+            AllowTrailingCommas = true,
+        };
+
+        string accountJson;   // the account part as read, so each new account starts from a fresh copy
+
+        public static string DefaultPath
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "account.json"); }
+        }
+
+        public static ServerData Load(string path)
+        {
+            string text = File.ReadAllText(path);
+            ServerData data = JsonSerializer.Deserialize<ServerData>(text, options);
+            using (JsonDocument doc = JsonDocument.Parse(text, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+            {
+                data.accountJson = doc.RootElement.GetProperty("account").GetRawText();
+            }
+            return data;
+        }
+
+        public AccountData NewAccountData()
+        {
+            return JsonSerializer.Deserialize<AccountData>(accountJson, options);
+        }
+    }
+
+    /// <summary>A new account as it starts; mainChar is indexed by sex (0 male, 1 female).</summary>
+    public class AccountData
+    {
+        public int money, gold, stamina, maxStamina, sprite, maxSprite, dragonSoul, skyStone, vipLev, vipExp, maxFightChar;
+        public List<CharDetailInfo> mainChar = new List<CharDetailInfo>();
+        public List<CharDetailInfo> heroes = new List<CharDetailInfo>();
+        public List<FormationSync.FMInfo> formations = new List<FormationSync.FMInfo>();
+        public int currentFormation;
+        public List<CellData> formation = new List<CellData>();
+        public List<GuideInfo> guides = new List<GuideInfo>();
+    }
+
+    /// <summary>Another player: characters[0] is the main character; formation cells name heroes by prototype.</summary>
+    public class PlayerData
+    {
+        public string name;
+        public int sex;
+        public List<CharDetailInfo> characters = new List<CharDetailInfo>();
+        public List<CellData> formation = new List<CellData>();
+    }
+
+    /// <summary>A formation cell: the main character, or the hero of that prototype.</summary>
+    public class CellData
+    {
+        public bool main;
+        public int hero;
+        public int cell;
+        public bool leader;
+    }
+
+    public class ParamsData
+    {
+        public int arenaOpenLev, missionResetGold, speedX2Lev, speedX4VipLev, formationResetGold;
+        public string soulGuardRefreshItem;
+        public List<ParamsSync.TalentSubitem> talentSubitems = new List<ParamsSync.TalentSubitem>();
+        public int talentPointBasePrice, talentPointPriceIncrement, sweepVipLev, babelInitLevel, arenaRanklistCapacity;
+        public List<int> shapeEnableLev = new List<int>();
+        public List<int> resetBabelGold = new List<int>();
+    }
+}
