@@ -742,6 +742,7 @@ class DataMngr
             }
         }
 
+        Debug.Log("DataMngr: " + tableList.Count + " tables loaded and built");
         return true;
     }
 }

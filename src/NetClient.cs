@@ -229,8 +229,14 @@ public class NetClient {
   }
 
   private void PushEvent( NetEvent ev ) {
-    lock (eventQueue) {
-      eventQueue.Enqueue(ev);
+    // Finish() drops the queue while a socket callback may still report the disconnect; that
+    // late event has no one to go to.
+    Queue queue = eventQueue;
+    if (queue == null) {
+      return;
+    }
+    lock (queue) {
+      queue.Enqueue(ev);
     }
   }
   

@@ -5,9 +5,10 @@ using UnityEngine;
 
 /// <summary>
 /// Launch settings and player options. The settings come from the text asset "run_param" (the JSON
-/// file Resources/run_param.txt: one key per member below, serverList as in server_list.txt); a
-/// key that the file leaves out keeps the default written here. The music and sound mute switches
-/// are kept in PlayerPrefs; Update writes a changed switch back.
+/// file Resources/run_param.txt: one key per member below, serverList as in server_list.txt), or
+/// the one the command line names with --settings NAME; a key that the file leaves out keeps the
+/// default written here. The music and sound mute switches are kept in PlayerPrefs; Update writes a
+/// changed switch back.
 /// </summary>
 class RunParam
 {
@@ -97,10 +98,13 @@ class RunParam
         musicMute = PlayerPrefs.GetInt(PREFS_MUSIC_MUTE, 0) != 0;
         soundMute = PlayerPrefs.GetInt(PREFS_SOUND_MUTE, 0) != 0;
 
-        TextAsset asset = Resources.Load(SETTINGS_ASSET) as TextAsset;
+        List<string> args = new List<string>(Environment.GetCommandLineArgs());
+        int option = args.IndexOf("--settings");
+        string settingsAsset = option >= 0 && option + 1 < args.Count ? args[option + 1] : SETTINGS_ASSET;
+        TextAsset asset = Resources.Load(settingsAsset) as TextAsset;
         if (asset == null)
         {
-            Debug.LogError("settings file not found: " + SETTINGS_ASSET);
+            Debug.LogError("settings file not found: " + settingsAsset);
             return;
         }
         Hashtable table = (Hashtable)MiniJSON.jsonDecode(asset.text);

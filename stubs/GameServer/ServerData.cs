@@ -21,6 +21,8 @@ namespace GameServer
             IncludeFields = true,
             ReadCommentHandling = JsonCommentHandling.Skip,
             AllowTrailingCommas = true,
+            // the message classes' lists have getters only, so they are filled in place
+            PreferredObjectCreationHandling = System.Text.Json.Serialization.JsonObjectCreationHandling.Populate,
         };
 
         string accountJson;   // the account part as read, so each new account starts from a fresh copy

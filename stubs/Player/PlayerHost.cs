@@ -49,17 +49,25 @@ public static class PlayerHost
 		return found.gameObject;
 	}
 
-	// "path = text" for each active object holding a label.
-	public static List<string> Show()
+	// Each active object holding a label: (path, text).
+	public static List<KeyValuePair<string, string>> Labels()
 	{
-		List<string> lines = new List<string>();
+		List<KeyValuePair<string, string>> labels = new List<KeyValuePair<string, string>>();
 		foreach (GameObject root in EngineLoop.RootObjects)
 		{
 			foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
 			{
-				lines.Add(PathOf(label.transform) + " = " + (label.text ?? "").Replace("\n", "\\n"));
+				labels.Add(new KeyValuePair<string, string>(PathOf(label.transform), label.text ?? ""));
 			}
 		}
+		return labels;
+	}
+
+	// The lines of the player's show: "path = text".
+	public static List<string> Show()
+	{
+		List<string> lines = new List<string>();
+		foreach (KeyValuePair<string, string> l in Labels()) lines.Add(l.Key + " = " + l.Value.Replace("\n", "\\n"));
 		return lines;
 	}
 

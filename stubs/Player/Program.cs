@@ -1,15 +1,19 @@
 // The host's part (stand-in for the engine's player): loads the first scene, runs frames and takes
 // typed commands from standard input, one a line:
-//   wait SECONDS   run frames for that long (30 a second)
-//   click PATH     NGUI click on the object at PATH, e.g. ui_root/ui_camera/ui_anchor/ui_main_panel/ui_login(Clone)/btn_login
+//   wait SECONDS   run frames for that long (30 a second, paced in real time)
+//   click PATH     NGUI click on the object at PATH, e.g. ui_root/ui_camera/ui_anchor/ui_main_panel/ui_login(Clone)/layerLogin/btn_login
 //   type PATH TEXT type TEXT into the UIInput at PATH (value + onChange)
 //   key NAME       release a key (e.g. Escape) for one frame
 //   show           print each active object that holds a label: path = text
 //   quit           end
 // The game advances only by commands. At the end of input (or with none) it runs frames in real
 // time until the game quits; the program also ends as soon as the game quits.
-// Argument (optional): the content folder; default Resources/ beside Game.sln.
+// Arguments (optional): --settings NAME, the settings file the game reads instead of run_param (read
+// by the game's RunParam), e.g. run_param_download; the content folder, default Resources/ beside
+// Game.sln. PlayerPrefs and the downloaded bundles stay in game-player/ in the system temp folder.
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using UnityEngine;
 
@@ -17,7 +21,11 @@ static class Program
 {
 	static int Main(string[] args)
 	{
-		PlayerHost.Start(args.Length > 0 ? args[0] : PlayerHost.FindContentFolder(AppContext.BaseDirectory));
+		List<string> folder = new List<string>(args);
+		int settings = folder.IndexOf("--settings");
+		if (settings >= 0) folder.RemoveRange(settings, Math.Min(2, folder.Count - settings));
+		EngineLoop.StorageFolder = Path.Combine(Path.GetTempPath(), "game-player");
+		PlayerHost.Start(folder.Count > 0 ? folder[0] : PlayerHost.FindContentFolder(AppContext.BaseDirectory));
 		string line;
 		while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -27,7 +35,12 @@ static class Program
 			switch (words[0])
 			{
 			case "wait":
-				EngineLoop.RunSeconds(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+				int frames = (int)(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) * 30);
+				for (int i = 0; i < frames && !EngineLoop.QuitRequested; i++)
+				{
+					EngineLoop.Frame();
+					Thread.Sleep(33); // in step with the clock, so the server's answers arrive meanwhile
+				}
 				break;
 			case "click":
 				GameObject go = Found(rest);

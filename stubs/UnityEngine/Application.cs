@@ -1,11 +1,13 @@
 // Stand-in for the Unity engine's Application, Debug, Time, Screen, SystemInfo, Input and PlayerPrefs,
 // written for this project (not Unity's source). The device is an Android phone on this machine;
-// time follows the engine loop's fixed frames; PlayerPrefs live in memory.
+// time follows the engine loop's fixed frames; PlayerPrefs live in memory, and are kept in the
+// storage folder (EngineLoop.StorageFolder) when the host gives one.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -277,11 +279,45 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> values = new Dictionary<string, object>();
+		static Dictionary<string, object> mValues = new Dictionary<string, object>();
+		static string loadedFrom;
+
+		// The values, read again from the storage folder's PlayerPrefs.json when that folder changed.
+		static Dictionary<string, object> values
+		{
+			get
+			{
+				if (loadedFrom == EngineLoop.StorageFolder) return mValues;
+				loadedFrom = EngineLoop.StorageFolder;
+				mValues = new Dictionary<string, object>();
+				if (File.Exists(StorageFile))
+				{
+					foreach (KeyValuePair<string, JsonElement> p in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(StorageFile)))
+					{
+						mValues[p.Key] = p.Value.ValueKind == JsonValueKind.Number ? (object)p.Value.GetInt32() : p.Value.GetString();
+					}
+				}
+				return mValues;
+			}
+		}
+
+		static string StorageFile
+		{
+			get { return loadedFrom == null ? null : Path.Combine(loadedFrom, "PlayerPrefs.json"); }
+		}
+
+		static void Set(string key, object value)
+		{
+			values[key] = value;
+			if (StorageFile == null) return;
+			Directory.CreateDirectory(loadedFrom);
+			File.WriteAllText(StorageFile, JsonSerializer.Serialize(mValues));
+		}
 
 		internal static void Reset()
 		{
-			values.Clear();
+			mValues.Clear();
+			loadedFrom = null;
 		}
 
 		public static bool HasKey(string key)
@@ -297,7 +333,7 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value)
 		{
-			values[key] = value;
+			Set(key, value);
 		}
 
 		public static string GetString(string key, string defaultValue)
@@ -313,7 +349,7 @@ namespace UnityEngine
 
 		public static void SetString(string key, string value)
 		{
-			values[key] = value;
+			Set(key, value);
 		}
 	}
 }

@@ -12,6 +12,10 @@ namespace UnityEngine
 		// The folder holding the text assets (Resources.Load reads path.<any extension> there).
 		public static string ContentFolder { get; set; }
 
+		// The device's storage, where PlayerPrefs and the bundles that Caching keeps stay from one
+		// start to the next; null (the default): they live in memory only.
+		public static string StorageFolder { get; set; }
+
 		// Set by Application.Quit().
 		public static bool QuitRequested { get; internal set; }
 
@@ -27,7 +31,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Forgets every object, PlayerPrefs, the clock, input, the quit flag and the cached bundles.
+		// Forgets every object, PlayerPrefs, the clock, input, the quit flag and the cached bundles
+		// (what the storage folder holds is read again).
 		public static void Reset()
 		{
 			Scene.Reset();

@@ -17,8 +17,14 @@ namespace UnityEngine
 		static Dictionary<Type, Dictionary<string, MethodInfo[]>> methodCache = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
 		internal static string pendingLevel;
 
+		// The forgotten objects count as destroyed (null in Unity's comparison) for whoever still holds them.
 		internal static void Reset()
 		{
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects = new List<GameObject>();
 			behaviours = new List<MonoBehaviour>();
 			agents = new List<NavMeshAgent>();

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's WWW and Caching, written for this project (not Unity's source).
 // The request completes in the constructor: file:// URLs are read from disk (a folder is an asset
-// bundle), http(s) goes only to this machine (127.0.0.1 / localhost); the device has no other network
-// here, so any other host answers with an error.
+// bundle; a relative path, e.g. file://../stubs/ResourceServer/, is taken from the content folder),
+// http(s) goes only to this machine (127.0.0.1 / localhost); the device has no other network here,
+// so any other host answers with an error.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,17 +22,16 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			Uri uri;
-			if (!Uri.TryCreate(url, UriKind.Absolute, out uri))
+			string path = FilePath(url);
+			if (path != null)
 			{
-				mError = "Malformed URL: " + url;
-				return;
-			}
-			if (uri.IsFile)
-			{
-				string path = uri.LocalPath;
 				if (Directory.Exists(path)) mBundle = new AssetBundle(path);
 				else if (File.Exists(path)) mBytes = File.ReadAllBytes(path);
 				else mError = "Couldn't open file " + path;
+			}
+			else if (!Uri.TryCreate(url, UriKind.Absolute, out uri))
+			{
+				mError = "Malformed URL: " + url;
 			}
 			else if (uri.Scheme != "http" && uri.Scheme != "https")
 			{
@@ -61,6 +61,15 @@ namespace UnityEngine
 		WWW(AssetBundle cached)
 		{
 			mBundle = cached;
+		}
+
+		// The local path of a file:// URL (a relative path is taken from the content folder), or null.
+		static string FilePath(string url)
+		{
+			const string scheme = "file://";
+			if (!url.StartsWith(scheme, StringComparison.OrdinalIgnoreCase)) return null;
+			string path = Uri.UnescapeDataString(url.Substring(scheme.Length));
+			return Path.GetFullPath(Path.Combine(EngineLoop.ContentFolder ?? "", path));
 		}
 
 		public bool isDone
@@ -101,52 +110,85 @@ namespace UnityEngine
 			AssetBundle cached = Caching.Get(url, version);
 			if (cached != null) return new WWW(cached);
 			WWW w = new WWW(url);
-			if (w.mError == null && w.mBundle != null) Caching.Put(url, version, w.mBundle, new Uri(url).LocalPath);
+			if (w.mError == null && w.mBundle != null) w.mBundle = Caching.Put(url, version, w.mBundle, FilePath(url));
 			return w;
 		}
 	}
 
-	// The bundles kept by (url, version), in memory.
+	// The bundles kept by name (the URL's last part; the game asks IsVersionCached with the bundle's
+	// name) and version. With a storage folder (EngineLoop.StorageFolder) a kept bundle is a copy in
+	// its Caching folder, <name>/<version>/, so it stays for the next start; without one, the bundles
+	// are kept in memory.
 	public static class Caching
 	{
 		const long Capacity = 4L << 30;
 		static Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
 		static Dictionary<string, long> sizes = new Dictionary<string, long>();
 
-		static string Key(string url, int version)
+		static string Folder
 		{
-			return version + " " + url;
+			get { return EngineLoop.StorageFolder == null ? null : Path.Combine(EngineLoop.StorageFolder, "Caching"); }
 		}
 
+		static string Key(string url, int version)
+		{
+			return Path.Combine(Path.GetFileName(url.TrimEnd('/', '\\')), version.ToString());
+		}
+
+		// Forgets the bundles kept in memory; a storage folder keeps its own.
 		internal static void Reset()
 		{
-			CleanCache();
+			bundles.Clear();
+			sizes.Clear();
 		}
 
 		internal static AssetBundle Get(string url, int version)
 		{
 			AssetBundle b;
-			return bundles.TryGetValue(Key(url, version), out b) ? b : null;
+			if (Folder == null) return bundles.TryGetValue(Key(url, version), out b) ? b : null;
+			string dir = Path.Combine(Folder, Key(url, version));
+			return Directory.Exists(dir) ? new AssetBundle(dir) : null;
 		}
 
-		internal static void Put(string url, int version, AssetBundle bundle, string folder)
+		// Keeps the bundle read from folder; gives the bundle to use (the kept copy).
+		internal static AssetBundle Put(string url, int version, AssetBundle bundle, string folder)
+		{
+			if (Folder == null)
+			{
+				bundles[Key(url, version)] = bundle;
+				sizes[Key(url, version)] = SizeOf(folder);
+				return bundle;
+			}
+			string dir = Path.Combine(Folder, Key(url, version));
+			foreach (string f in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+			{
+				string to = Path.Combine(dir, Path.GetRelativePath(folder, f));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.Copy(f, to, true);
+			}
+			Directory.CreateDirectory(dir);
+			return new AssetBundle(dir);
+		}
+
+		static long SizeOf(string folder)
 		{
 			long size = 0;
 			foreach (string f in Directory.GetFiles(folder, "*", SearchOption.AllDirectories)) size += new FileInfo(f).Length;
-			bundles[Key(url, version)] = bundle;
-			sizes[Key(url, version)] = size;
+			return size;
 		}
 
 		public static bool CleanCache()
 		{
 			bundles.Clear();
 			sizes.Clear();
+			if (Folder != null && Directory.Exists(Folder)) Directory.Delete(Folder, true);
 			return true;
 		}
 
 		public static bool IsVersionCached(string url, int version)
 		{
-			return bundles.ContainsKey(Key(url, version));
+			if (Folder == null) return bundles.ContainsKey(Key(url, version));
+			return Directory.Exists(Path.Combine(Folder, Key(url, version)));
 		}
 
 		public static bool MarkAsUsed(string url, int version)
@@ -160,7 +202,8 @@ namespace UnityEngine
 			get
 			{
 				long used = 0;
-				foreach (long s in sizes.Values) used += s;
+				if (Folder == null) foreach (long s in sizes.Values) used += s;
+				else if (Directory.Exists(Folder)) used = SizeOf(Folder);
 				return Capacity - used;
 			}
 		}

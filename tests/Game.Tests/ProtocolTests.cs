@@ -8,6 +8,7 @@ using ProtoBuf;
 using UnityEngine;
 using Xunit;
 
+[Collection("Engine")]
 public class ProtocolTests
 {
     // A request goes out through NetClient's framing, the server side answers with the reply class,

@@ -1,0 +1,164 @@
+extern alias server;
+using System;
+using System.Linq;
+using System.Threading;
+using Elvaro.Proto;
+using UnityEngine;
+using Xunit;
+using Stub = server::GameServer;
+
+// Jobs 5, 7, 8, 47 and 48 of the job list: game login, character creation, the home town, quitting
+// and the kick-out / resume, against the server stand-in started here on a free loopback port.
+[Collection("Engine")]
+public class LoginTests : IDisposable
+{
+    const string Create = TestGame.UiPanel + "/ui_create_mainchar(Clone)/content";
+    const string Top = TestGame.UiPanel + "/ui_main(Clone)/content_top";
+    const string Head = Top + "/layerHead/layerMainChar";
+    const string Tip = TestGame.UiPanel + "/ui_pop_tips(Clone)/label_tips";
+    readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
+
+    public LoginTests()
+    {
+        server.Start(0);
+    }
+
+    public void Dispose()
+    {
+        server.Dispose();
+    }
+
+    // Runs frames in real time, so the server can answer, until done() holds (at most 10 s).
+    static bool Await(Func<bool> done)
+    {
+        DateTime end = DateTime.Now.AddSeconds(10);
+        while (!done() && DateTime.Now < end)
+        {
+            EngineLoop.Frame();
+            Thread.Sleep(1);
+        }
+        return done();
+    }
+
+    static bool In(GameStateEnum state)
+    {
+        return Game.GetInstance().curStateType == state;
+    }
+
+    // A fresh start up to the login screen, the settings' first server pointed at the stand-in, then login.
+    void LogIn()
+    {
+        TestGame.Start();
+        Assert.True(TestGame.RunUntil(() => TestGame.Text(TestGame.Login + "/layerLogin/server/label_server") != null));
+        RunParam.GetInstance().serverList[0].port = server.Port.ToString();
+        TestGame.Click(TestGame.Login + "/layerLogin/btn_login");
+    }
+
+    void CreateCharacter(string name)
+    {
+        PlayerHost.Type(PlayerHost.Find(Create + "/layerName/input"), name);
+        TestGame.Click(Create + "/btn_star_game");
+    }
+
+    void ReachHome(string name)
+    {
+        LogIn();
+        Assert.True(Await(() => In(GameStateEnum.CHAR_CREATE)));
+        CreateCharacter(name);
+        Assert.True(Await(() => TestGame.Text(Head + "/label_name") == name));
+    }
+
+    // Job 5: a uid the server does not know logs in and is sent to character creation.
+    [Fact]
+    public void NewUserLogsInToCharacterCreation()
+    {
+        LogIn();
+        Assert.True(Await(() => In(GameStateEnum.CHAR_CREATE)));
+        Assert.True(PlayerHost.Find(Create + "/btn_star_game").activeInHierarchy);
+        Assert.Equal(SystemInfo.deviceUniqueIdentifier, Game.GetInstance().home.logicMainChar.accountName);
+        Assert.Empty(server.accounts);
+    }
+
+    // Job 7: an empty name and a name another player holds are refused with their tips; a new
+    // name creates the account with it and the chosen sex, and the game goes home.
+    [Fact]
+    public void CharacterCreationChecksTheName()
+    {
+        LogIn();
+        Assert.True(Await(() => In(GameStateEnum.CHAR_CREATE)));
+        CreateCharacter(" ");
+        Assert.Equal(DataMngr.GetText("UITXT_TIPS_NICKNAME_EMPTY"), TestGame.Text(Tip));
+        CreateCharacter(server.data.players[0].name);
+        Assert.True(Await(() => TestGame.Text(Tip) == DataMngr.GetText("UITXT_MAIN_CHAR_CREATE_ERROR_NAME")));
+        Assert.Empty(server.accounts);
+
+        CreateCharacter("Nova");
+        Assert.True(Await(() => In(GameStateEnum.HOME)));
+        Stub.Account account = server.accounts[SystemInfo.deviceUniqueIdentifier];
+        Assert.Equal("Nova", account.name);
+        Assert.Equal(LogicDef.SEX_MALE, account.sex);
+        Assert.Equal("Nova", Game.GetInstance().home.logicMainChar.charName);
+    }
+
+    // Job 8: home shows the synced name, level, gold and fight power (the formation's sum); a
+    // second login goes straight home.
+    [Fact]
+    public void HomeShowsTheAccountAndReturningUserGoesStraightHome()
+    {
+        ReachHome("Nova");
+        Stub.Account account = server.accounts[SystemInfo.deviceUniqueIdentifier];
+        int fight = account.formationChars.Sum(f => account.characters.First(c => c.instanceID == f.charInstanceID).fightscore);
+        Assert.Equal(account.MainChar.level.ToString(), TestGame.Text(Head + "/label_level"));
+        Assert.Equal(fight.ToString(), TestGame.Text(Head + "/label_fightValue"));
+        Assert.Equal(account.data.gold.ToString(), TestGame.Text(Top + "/layer_gold/label_num"));
+
+        bool created = false;
+        LogIn();
+        Assert.True(Await(() => (created |= In(GameStateEnum.CHAR_CREATE)) || TestGame.Text(Head + "/label_name") == "Nova"));
+        Assert.False(created);
+        Assert.Equal(GameStateEnum.HOME, Game.GetInstance().curStateType);
+    }
+
+    // Job 47: Escape at home goes through the platform's exit, which ends the program.
+    [Fact]
+    public void EscapeAtHomeQuits()
+    {
+        ReachHome("Nova");
+        PlayerHost.Key(KeyCode.Escape);
+        Assert.True(EngineLoop.QuitRequested);
+    }
+
+    class Listener : Observer
+    {
+        public int reconnects;
+
+        public Listener()
+        {
+            RegisterEvent((int)UIMsgEnum.NET_MSG_RECONNECT, (param, sender) => reconnects++);
+        }
+    }
+
+    // Job 48: a dropped connection logs in again with its serialNum and is resumed; a second login
+    // of the same uid puts the game out with the kick-out message.
+    [Fact]
+    public void DropIsResumedAndSecondLoginKicksOut()
+    {
+        ReachHome("Nova");
+        Listener listener = new Listener();
+        UILogic.GetInstance().RegisterObserver(listener);
+        NetMsg.GetInstance().net.Disconnect();
+        Assert.True(Await(() => listener.reconnects == 1));
+        UILogic.GetInstance().UnregisterObserver(listener);
+        Assert.Equal(GameStateEnum.HOME, Game.GetInstance().curStateType);
+
+        NetClient other = new NetClient();
+        other.Initialize();
+        other.Connect("127.0.0.1", server.Port);
+        NetClient.NetEvent connected = null;
+        Assert.True(Await(() => (connected = connected ?? other.PollEvent()) != null));
+        other.SendData(CmdType.LOGIN, new Login { uid = SystemInfo.deviceUniqueIdentifier, session = "" });
+        Assert.True(Await(() => TestGame.Text(TestGame.UiPanel + "/ui_kickout_msg_box(Clone)/content/label_msg") == DataMngr.GetText("UITXT_KICKOUT_1")));
+        Assert.False(RunParam.GetInstance().needReconnect);
+        other.Disconnect();
+    }
+}
