@@ -12,10 +12,9 @@ using Stub = server::GameServer;
 [Collection("Engine")]
 public class LoginTests : IDisposable
 {
-    const string Create = TestGame.UiPanel + "/ui_create_mainchar(Clone)/content";
     const string Top = TestGame.UiPanel + "/ui_main(Clone)/content_top";
-    const string Head = Top + "/layerHead/layerMainChar";
-    const string Tip = TestGame.UiPanel + "/ui_pop_tips(Clone)/label_tips";
+    const string Head = TestGame.Head;
+    const string Tip = TestGame.Tip;
     readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
 
     public LoginTests()
@@ -28,44 +27,29 @@ public class LoginTests : IDisposable
         server.Dispose();
     }
 
-    // Runs frames in real time, so the server can answer, until done() holds (at most 10 s).
     static bool Await(Func<bool> done)
     {
-        DateTime end = DateTime.Now.AddSeconds(10);
-        while (!done() && DateTime.Now < end)
-        {
-            EngineLoop.Frame();
-            Thread.Sleep(1);
-        }
-        return done();
+        return TestGame.Await(done);
     }
 
     static bool In(GameStateEnum state)
     {
-        return Game.GetInstance().curStateType == state;
+        return TestGame.In(state);
     }
 
-    // A fresh start up to the login screen, the settings' first server pointed at the stand-in, then login.
     void LogIn()
     {
-        TestGame.Start();
-        Assert.True(TestGame.RunUntil(() => TestGame.Text(TestGame.Login + "/layerLogin/server/label_server") != null));
-        RunParam.GetInstance().serverList[0].port = server.Port.ToString();
-        TestGame.Click(TestGame.Login + "/layerLogin/btn_login");
+        TestGame.LogIn(server.Port);
     }
 
-    void CreateCharacter(string name)
+    static void CreateCharacter(string name)
     {
-        PlayerHost.Type(PlayerHost.Find(Create + "/layerName/input"), name);
-        TestGame.Click(Create + "/btn_star_game");
+        TestGame.CreateCharacter(name);
     }
 
     void ReachHome(string name)
     {
-        LogIn();
-        Assert.True(Await(() => In(GameStateEnum.CHAR_CREATE)));
-        CreateCharacter(name);
-        Assert.True(Await(() => TestGame.Text(Head + "/label_name") == name));
+        TestGame.ReachHome(server.Port, name);
     }
 
     // Job 5: a uid the server does not know logs in and is sent to character creation.
@@ -74,7 +58,7 @@ public class LoginTests : IDisposable
     {
         LogIn();
         Assert.True(Await(() => In(GameStateEnum.CHAR_CREATE)));
-        Assert.True(PlayerHost.Find(Create + "/btn_star_game").activeInHierarchy);
+        Assert.True(PlayerHost.Find(TestGame.Create + "/btn_star_game").activeInHierarchy);
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, Game.GetInstance().home.logicMainChar.accountName);
         Assert.Empty(server.accounts);
     }

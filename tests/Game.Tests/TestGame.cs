@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 
 // Starts the game as the player does (stubs/Player: PlayerHost) and drives it by object paths.
@@ -8,6 +9,9 @@ static class TestGame
 {
     public const string UiPanel = "ui_root/ui_camera/ui_anchor/ui_main_panel";
     public const string Login = UiPanel + "/ui_login(Clone)";
+    public const string Create = UiPanel + "/ui_create_mainchar(Clone)/content";
+    public const string Head = UiPanel + "/ui_main(Clone)/content_top/layerHead/layerMainChar";
+    public const string Tip = UiPanel + "/ui_pop_tips(Clone)/label_tips";
 
     // A fresh engine with the first scene. A game that an earlier test left loaded first goes back
     // to the version check the way logging out does (UILogic.ToVersionCheckState), and the
@@ -50,5 +54,46 @@ static class TestGame
         GameObject go = PlayerHost.Find(path);
         if (go == null) throw new ArgumentException("no object " + path);
         PlayerHost.Click(go);
+    }
+
+    // Runs frames in real time, so the server can answer, until done() holds (at most 10 s).
+    public static bool Await(Func<bool> done)
+    {
+        DateTime end = DateTime.Now.AddSeconds(10);
+        while (!done() && DateTime.Now < end)
+        {
+            EngineLoop.Frame();
+            Thread.Sleep(1);
+        }
+        return done();
+    }
+
+    public static bool In(GameStateEnum state)
+    {
+        return Game.GetInstance().curStateType == state;
+    }
+
+    // A fresh start up to the login screen, the settings' first server pointed at the stand-in, then login.
+    public static void LogIn(int port)
+    {
+        Start();
+        if (!RunUntil(() => Text(Login + "/layerLogin/server/label_server") != null)) throw new InvalidOperationException("no login screen");
+        RunParam.GetInstance().serverList[0].port = port.ToString();
+        Click(Login + "/layerLogin/btn_login");
+    }
+
+    public static void CreateCharacter(string name)
+    {
+        PlayerHost.Type(PlayerHost.Find(Create + "/layerName/input"), name);
+        Click(Create + "/btn_star_game");
+    }
+
+    // Logs in to the stand-in on port as a new account called name and waits for the home town.
+    public static void ReachHome(int port, string name)
+    {
+        LogIn(port);
+        if (!Await(() => In(GameStateEnum.CHAR_CREATE))) throw new InvalidOperationException("no character creation");
+        CreateCharacter(name);
+        if (!Await(() => Text(Head + "/label_name") == name)) throw new InvalidOperationException("not home");
     }
 }
