@@ -91,6 +91,14 @@ public static class PlayerHost
 		EngineLoop.Frame();
 	}
 
+	// A finger on a home building. The home scene is a blank placeholder here, so no ray can hit the
+	// building: this hands on to what HomeState does when a tap is released over one.
+	public static void Tap(string building)
+	{
+		Game.GetInstance().home.TriggerFuncBuilding(building);
+		EngineLoop.Frame();
+	}
+
 	public static void Key(KeyCode key)
 	{
 		EngineLoop.PressKeyUp(key);

@@ -3,6 +3,8 @@
 //   wait SECONDS   run frames for that long (30 a second, paced in real time)
 //   click PATH     NGUI click on the object at PATH, e.g. ui_root/ui_camera/ui_anchor/ui_main_panel/ui_login(Clone)/layerLogin/btn_login
 //   type PATH TEXT type TEXT into the UIInput at PATH (value + onChange)
+//   tap BUILDING   a finger on a home building (home_zhao_jiang, home_lei_tai, home_shang_chen, home_shi_lian,
+//                  home_huo_dong, home_zhen_zhan, shang_ren)
 //   key NAME       release a key (e.g. Escape) for one frame
 //   show           print each active object that holds a label: path = text
 //   quit           end
@@ -50,6 +52,9 @@ static class Program
 				int space = rest.IndexOf(' ');
 				GameObject input = Found(space < 0 ? rest : rest.Substring(0, space));
 				if (input != null) PlayerHost.Type(input, space < 0 ? "" : rest.Substring(space + 1));
+				break;
+			case "tap":
+				PlayerHost.Tap(rest);
 				break;
 			case "key":
 				PlayerHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
