@@ -413,7 +413,7 @@ class HomeState : GameState
 		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
 		{
 			LogicMainChar mainChar = Game.GetInstance().home.logicMainChar;
-			LevupRewardTable.Template lt = mainChar.myLevelupReward.GetLastTemplate();
+			LevupRewardTable.Template lt = mainChar.myLevelupReward.levupRewardTemplates.Last == null ? null : mainChar.myLevelupReward.levupRewardTemplates.Last.Value;
 			if (lt != null)
 			{
 				return;

@@ -178,6 +178,7 @@ class SUIFirstChargeDialog : SUIDialog
 
     protected override void OnDialogFinish()
     {
+        instanceFirst = null;
         mDropList.Clear();
         mDropList = new List<DropsObjectTable.Template>();
         mAmount.Clear();

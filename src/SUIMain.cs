@@ -599,7 +599,7 @@ internal class SUIMain : SUIWindow {
         else {
 			LogicMainChar mainChar = Game.GetInstance().home.logicMainChar;
 			// A pending level-up reward takes priority and suppresses every feature-opening guide.
-			LevupRewardTable.Template lastTemplate = mainChar.myLevelupReward.GetLastTemplate();
+			LevupRewardTable.Template lastTemplate = mainChar.myLevelupReward.levupRewardTemplates.Last == null ? null : mainChar.myLevelupReward.levupRewardTemplates.Last.Value;
 			if (lastTemplate != null) {
 				SUIGuide.GetInstance().HideSelf();
 				return;

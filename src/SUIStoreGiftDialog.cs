@@ -15,7 +15,7 @@ class SUIStoreGiftDialog : SUIDialog
     private UILabel labelGoldNum;
     private UISprite spCurrencyIcon;
     private SUIScrollView mScrollView;
-    private int mBuyNum = 0;
+    private int mBuyNum = 1;
     private ShopUIItem mItemData = null;
     private ItemTable.Template mItemTemplate = null;
     public int frameCount = 5;

@@ -78,7 +78,7 @@ namespace GameServer
         void SendLoginSync(Connection conn, Account acc)
         {
             AccountData d = acc.data;
-            DateTimeOffset now = DateTimeOffset.Now;
+            DateTimeOffset now = Now;
             conn.Send(MsgType.SERVER_TIME, new ServerTime { serverTicks = now.ToUnixTimeMilliseconds(), zone = (int)now.Offset.TotalMilliseconds });
 
             CharacterAdd add = new CharacterAdd();
@@ -135,6 +135,14 @@ namespace GameServer
             guide.guides.AddRange(d.guides);
             conn.Send(MsgType.SYNC_USER_GUIDE, guide);
 
+            SendHoldingsLoginSync(conn, acc);
+            SendHeroSync(conn, acc);
+            SendRechargeLoginSync(conn, acc);
+            SendSettingsLoginSync(conn, acc);
+            SendActivityLoginSync(conn, acc);
+
+            SendMailSync(conn, acc);
+            SendShopRecord(conn, acc);
             conn.Send(MsgType.LOAD_DATA_OVER, new LoadDataOver());
         }
     }

@@ -28,6 +28,13 @@ namespace GameServer
         {
             this.data = data;
             RegisterLogin();
+            RegisterMail();
+            RegisterShop();
+            RegisterHero();
+            RegisterItem();
+            RegisterRecharge();
+            RegisterSettings();
+            RegisterActivity();
         }
 
         void On<T>(CmdType cmd, Action<Connection, T> handler)

@@ -1,6 +1,6 @@
 // Stand-in for the game server: the data file beside it (account.json). It holds the start of the
 // player's account (resources, main-character stats by sex, heroes, formation, tutorial progress),
-// the game parameters the server sends, and the other players (names, characters, formations).
+// the game parameters the server sends, the gift codes, and the other players (names, characters, formations).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +15,9 @@ namespace GameServer
         public AccountData account;
         public List<PlayerData> players = new List<PlayerData>();
         public ParamsData @params;
+        public List<GachaData> gacha = new List<GachaData>();   // by gacha type: 0 copper, 1 silver, 2 gold
+        public List<GiftCardData> giftCards = new List<GiftCardData>();
+        public ActivityData activity = new ActivityData();   // the feast's meal, notices, marquee texts
 
         static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
@@ -59,6 +62,13 @@ namespace GameServer
         public int currentFormation;
         public List<CellData> formation = new List<CellData>();
         public List<GuideInfo> guides = new List<GuideInfo>();
+        public Dictionary<int, int> items = new Dictionary<int, int>();       // item prototype -> count
+        public Dictionary<int, int> heroSouls = new Dictionary<int, int>();   // hero_soul 将魂编号 -> count
+        public int talentPoint;
+        public int honor;                                                      // arena honour, the honour shop's currency
+        public List<MailData> mails = new List<MailData>();
+        public List<int> unreadTips = new List<int>();         // red-dot tips (MyUnreadTip.UNREADTIP_*) not read yet
+        public ActivityState activity = new ActivityState();   // tasks, sign-in, 7-day gift, activities
     }
 
     /// <summary>Another player: characters[0] is the main character; formation cells name heroes by prototype.</summary>

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's assets and their loading (TextAsset, Texture, AudioClip, Material,
 // Shader, RenderSettings, Resources, AssetBundle), written for this project (not Unity's source).
 // Text assets are real files: path.<any extension> under the content folder (Resources) or inside a
-// bundle folder. A prefab whose file is not there loads as a blank placeholder GameObject.
+// bundle folder; a .png or .jpg file loads as a Texture. A prefab whose file is not there loads as a
+// blank placeholder GameObject.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -101,7 +102,16 @@ namespace UnityEngine
 			if (!loaded.TryGetValue(path, out obj) || obj == null)
 			{
 				string file = FileFor(path);
-				if (file != null)
+				if (file != null && (file.EndsWith(".png") || file.EndsWith(".jpg")))
+				{
+					obj = new Texture();   // an image: a texture, its pixels not read
+					obj.name = Path.GetFileNameWithoutExtension(file);
+				}
+				else if (file != null && file.EndsWith(".prefab"))
+				{
+					obj = Scene.NewPlaceholderView(Path.GetFileName(path), File.ReadAllLines(file));
+				}
+				else if (file != null)
 				{
 					TextAsset t = new TextAsset();
 					t.name = Path.GetFileNameWithoutExtension(file);

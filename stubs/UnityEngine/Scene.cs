@@ -208,6 +208,35 @@ namespace UnityEngine
 			return go;
 		}
 
+		// A view file (path.prefab): a placeholder prefab with the objects its lines name, one a line,
+		// "child/path Component Component ...", where a component is named by its type (a placeholder
+		// still makes what else is asked of it).
+		internal static GameObject NewPlaceholderView(string name, string[] lines)
+		{
+			GameObject go = NewPlaceholderAsset(name);
+			foreach (string line in lines)
+			{
+				string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				if (words.Length == 0) continue;
+				GameObject child = go.transform.Find(words[0]).gameObject;
+				for (int i = 1; i < words.Length; i++)
+				{
+					child.AddComponent(ComponentType(words[i]));
+				}
+			}
+			return go;
+		}
+
+		static Type ComponentType(string name)
+		{
+			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+				if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
+			}
+			throw new ArgumentException("no component type " + name);
+		}
+
 		// ---- Instantiate ----
 
 		// Copies the tree below src with its components; fields are copied memberwise, references to
