@@ -41,6 +41,13 @@ namespace GameServer
             {
                 acc.items[item.Key] = item.Value;
             }
+            foreach (EquipInfo e in data.equips)
+            {
+                e.equipInstanceID = Server.FormationEquip.NewEquipID(acc);
+                e.charInstanceID = -1;
+                Server.FormationEquip.SetStats(e);
+                acc.equips.Add(e);
+            }
             acc.collection.heroes.AddRange(data.heroes.Select(h => h.prototype).Distinct());
             for (int i = 0; i < data.mails.Count; i++)
             {

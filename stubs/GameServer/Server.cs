@@ -28,6 +28,7 @@ namespace GameServer
         {
             this.data = data;
             RegisterLogin();
+            RegisterFormationEquip();
             RegisterMail();
             RegisterShop();
             RegisterHero();

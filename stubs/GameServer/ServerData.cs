@@ -63,6 +63,7 @@ namespace GameServer
         public List<CellData> formation = new List<CellData>();
         public List<GuideInfo> guides = new List<GuideInfo>();
         public Dictionary<int, int> items = new Dictionary<int, int>();       // item prototype -> count
+        public List<EquipInfo> equips = new List<EquipInfo>();                // equipment pieces: prototypeID, level
         public Dictionary<int, int> heroSouls = new Dictionary<int, int>();   // hero_soul 将魂编号 -> count
         public int talentPoint;
         public int honor;                                                      // arena honour, the honour shop's currency
