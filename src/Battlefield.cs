@@ -287,9 +287,11 @@ class Battlefield
                     if (grid == null)
                     {
 						Debug.LogError("battlefield grid: " + cellIdx + "." + gridIdx + " is not found.");
+						grid = new BattlefieldGrid();
+						grid.idx = gridIdx;
                     }
-                    // A missing node still adds a null entry, so the list keeps 18 slots and
-                    // indices keep their layout.
+                    // A missing node still adds its grid, without a node (a dummy), so the list
+                    // keeps 18 slots and indices keep their layout.
                     cell.gridList.Add(grid);
                 }
 

@@ -98,6 +98,8 @@ class ResMngr
         {
             return bundle.Load(path);
         }
-        return Resources.Load(path);
+        Object obj = Resources.Load(path);
+        // The audio package holds clips: one whose file is not there stands as a blank clip.
+        return package == "audio" && obj is GameObject ? new AudioClip() : obj;
     }
 }

@@ -14,6 +14,7 @@ namespace GameServer
         public AccountData data;                      // resources, formations and guides as they stand now
         public List<CharDetailInfo> characters = new List<CharDetailInfo>();   // the main character first
         public List<FormationSyncChars.CharInfo> formationChars = new List<FormationSyncChars.CharInfo>();
+        public MissionState mission = new MissionState();                         // campaign progress, the mission being fought
         public Dictionary<int, int> items = new Dictionary<int, int>();            // item prototype -> count
         public List<EquipInfo> equips = new List<EquipInfo>();
         public CollectionSync collection = new CollectionSync();                   // hero and equipment prototypes ever held

@@ -135,6 +135,7 @@ namespace GameServer
             guide.guides.AddRange(d.guides);
             conn.Send(MsgType.SYNC_USER_GUIDE, guide);
 
+            SendMissionSync(conn, acc);
             SendHoldingsLoginSync(conn, acc);
             SendHeroSync(conn, acc);
             SendRechargeLoginSync(conn, acc);

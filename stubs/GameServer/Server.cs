@@ -28,6 +28,7 @@ namespace GameServer
         {
             this.data = data;
             RegisterLogin();
+            RegisterMission();
             RegisterFormationEquip();
             RegisterMail();
             RegisterShop();

@@ -46,9 +46,18 @@ namespace GameServer
             return data;
         }
 
+        /// <summary>Set by the option --tutorial: new accounts start with no tutorial step done, so the
+        /// opening battle runs first.</summary>
+        public bool tutorial;
+
         public AccountData NewAccountData()
         {
-            return JsonSerializer.Deserialize<AccountData>(accountJson, options);
+            AccountData d = JsonSerializer.Deserialize<AccountData>(accountJson, options);
+            if (tutorial)
+            {
+                d.guides.Clear();
+            }
+            return d;
         }
     }
 
