@@ -308,8 +308,7 @@ internal class MyPiece
 		pieceLog.m_dropresult = dropResult;
 		pieceLog.m_replayid = replayid;
 		pieceLog.m_isread = isread;
-		// 时间单位 10 分钟
-		pieceLog.m_tickDiffer = Game.GetInstance().serverTime.TicksDiffer(ticks) / TimeSpan.TicksPerMinute / 10;
+		pieceLog.m_tickDiffer = Game.GetInstance().serverTime.TicksDiffer(ticks) / TimeSpan.TicksPerMinute;
 		m_logList.Add(pieceLog);
 		return pieceLog;
 	}

@@ -32,6 +32,7 @@ namespace GameServer
             On<DayRewardTake>(CmdType.DAY_REWARD_TAKE, OnDayRewardTake);
             On<QueryServerActivity>(CmdType.QUERY_SERVER_ACTIVITY, (conn, req) => SendActivities(conn, Activity(accounts[conn.session.uid])));
             On<DailyFoodEat>(CmdType.DAILY_FOOD_EAT, OnDailyFoodEat);
+            On<ProtectGirl>(CmdType.GIRL_PROTECT_FIGHT, OnProtectGirl);
             On<GainGirlProtectReward>(CmdType.GIRL_GAIN_PROTECT_REWARD, OnGirlProtectReward);
             On<QueryGirlGiftList>(CmdType.GIRL_QUERY_GIFT_LIST, (conn, req) => SendGirlGifts(conn, Activity(accounts[conn.session.uid]), req.stamp));
             On<GainGirlGift>(CmdType.GIRL_GAIN_GIFT, OnGainGirlGift);
@@ -300,6 +301,36 @@ namespace GameServer
         void SendRescue(Connection conn, ActivityState a)
         {
             conn.Send(MsgType.GIRL_PROTECT_SYNC, new GirlProtectSync { rescuecount = a.rescueCount, rewardID = a.rescueReward, rescuenext = RescueWait(a) });
+        }
+
+        /// <summary>The first entry of a data-set cell: "(a)(b)" gives "a".</summary>
+        static string FirstOf(string set)
+        {
+            return set.TrimStart('(').Split(')')[0];
+        }
+
+        /// <summary>The rescue fight, at the rescue activity's level while today's rescues last, the last
+        /// reward is taken and the wait is over: the formation against the girl mission's (400000) first
+        /// battlefield, won; the reward won is the activity's first shown drop.</summary>
+        void OnProtectGirl(Connection conn, ProtectGirl req)
+        {
+            Account acc = accounts[conn.session.uid];
+            ActivityState a = Activity(acc);
+            Dictionary<string, string> act = TableFile.Get("activity").Find("活动编号", ActivityRescue.ToString());
+            if (acc.MainChar.level < TableFile.Int(act, "级别下限") || a.rescueCount >= TableFile.Get("girlrescue").rows.Count)
+            {
+                ActivityFeedback(conn, ErrorCode.ACTIVITY_NOT_ENABLED);
+                return;
+            }
+            if (a.rescueReward != -1 || a.rescueReady > Now)
+            {
+                ActivityFeedback(conn, ErrorCode.GIRL_RESCUE_PREPAREING);
+                return;
+            }
+            string battlefield = FirstOf(TableFile.Get("mission").Find("关卡编号", "400000")["战场列表"]);
+            a.rescueReward = TableFile.Int(TableFile.Get("drops_object").Find("物品索引", FirstOf(act["显示掉落"])), "物品编号");
+            SendRescue(conn, a);
+            conn.Send(MsgType.GIRL_PROTECT_RESULT, new GirlProtectResult { replay = ReplayBuilder.Build(ReplayBuilder.Formation(acc), ReplayBuilder.Battlefield(battlefield), acc.name, ""), bfresult = true, star = 3 });
         }
 
         /// <summary>The won rescue's reward: the girlrescue row of today's rescue count and the won drop (a

@@ -1,8 +1,8 @@
 // Stand-in for the game server: giving an account what a reward names. A reward names a row of the
 // drops table (drops_object: 物品索引, 类型, 索引, 数量), and its type says what it gives: gold,
-// coins, dragon souls or sky tokens, an item (item table), a piece of equipment (item_equipment) or a
-// hero (character, with its talent's subitems), each sent with the sync the client reads; a new
-// hero or piece of equipment also enters the collection (COLLECTION_UPDATE).
+// coins, dragon souls or sky tokens, an item (item table), a piece of equipment (item_equipment), a
+// hero (character, with its talent's subitems) or hero souls (hero_soul), each sent with the sync
+// the client reads; a new hero or piece of equipment also enters the collection (COLLECTION_UPDATE).
 using System.Collections.Generic;
 using System.Linq;
 using Elvaro.Proto;
@@ -33,6 +33,11 @@ namespace GameServer
                 case "铜币": d.money += amount; resources = true; break;
                 case "龙魂": d.dragonSoul += amount; resources = true; break;
                 case "乾坤令": d.skyStone += amount; resources = true; break;
+                case "将魂":
+                    int soul = TableFile.Int(TableFile.Get("hero_soul").Find("将魂索引", index), "将魂编号");
+                    d.heroSouls[soul] = d.heroSouls.GetValueOrDefault(soul) + amount;
+                    SendSouls(conn, acc, soul);
+                    break;
                 case "道具":
                     int item = TableFile.Int(TableFile.Get("item").Find("道具索引", index), "道具编号");
                     acc.items[item] = acc.items.GetValueOrDefault(item) + amount;

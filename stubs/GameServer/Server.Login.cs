@@ -141,6 +141,8 @@ namespace GameServer
             SendRechargeLoginSync(conn, acc);
             SendSettingsLoginSync(conn, acc);
             SendActivityLoginSync(conn, acc);
+            SendArenaLoginSync(conn, acc);
+            SendTrialLoginSync(conn, acc);
 
             SendMailSync(conn, acc);
             SendShopRecord(conn, acc);

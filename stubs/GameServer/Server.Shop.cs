@@ -93,6 +93,10 @@ namespace GameServer
             purchases[req.itemid] = bought + req.itemcount;
             GiveDrops(conn, acc, new[] { new KeyValuePair<string, int>(row["商品索引"], TableFile.Int(row, "商品数量") * req.itemcount) });
             SendPurse(conn, acc);
+            if (currency == CostHonour)
+            {
+                SendArenaSync(conn, acc);
+            }
             conn.Send(MsgType.SHOP_BUY_RESULT, new ShopBuyResult { shopprotoid = req.itemid, purchasedcount = bought + req.itemcount });
         }
 

@@ -28,6 +28,7 @@ namespace GameServer
         {
             this.data = data;
             RegisterLogin();
+            RegisterArena();
             RegisterMission();
             RegisterFormationEquip();
             RegisterMail();
@@ -37,6 +38,9 @@ namespace GameServer
             RegisterRecharge();
             RegisterSettings();
             RegisterActivity();
+            RegisterTower();
+            RegisterPiece();
+            RegisterReplay();
         }
 
         void On<T>(CmdType cmd, Action<Connection, T> handler)

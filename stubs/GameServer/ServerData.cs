@@ -18,6 +18,8 @@ namespace GameServer
         public List<GachaData> gacha = new List<GachaData>();   // by gacha type: 0 copper, 1 silver, 2 gold
         public List<GiftCardData> giftCards = new List<GiftCardData>();
         public ActivityData activity = new ActivityData();   // the feast's meal, notices, marquee texts
+        public ArenaData arena = new ArenaData();             // what an arena win gives, the rank list's page size
+        public TrialData trial = new TrialData();            // the tower's floor score, a fragment fight's spirit
 
         static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
@@ -79,6 +81,8 @@ namespace GameServer
         public List<MailData> mails = new List<MailData>();
         public List<int> unreadTips = new List<int>();         // red-dot tips (MyUnreadTip.UNREADTIP_*) not read yet
         public ActivityState activity = new ActivityState();   // tasks, sign-in, 7-day gift, activities
+        public PieceState piece = new PieceState();            // fragments held, sets composed, the fragment fight log
+        public BabelState babel = new BabelState();            // the tower climb
     }
 
     /// <summary>Another player: characters[0] is the main character; formation cells name heroes by prototype.</summary>
@@ -86,8 +90,11 @@ namespace GameServer
     {
         public string name;
         public int sex;
+        public int formationID, formationLevel;   // the formation (formation 阵法编号) and its level
         public List<CharDetailInfo> characters = new List<CharDetailInfo>();
         public List<CellData> formation = new List<CellData>();
+        public Dictionary<int, List<int>> pieces = new Dictionary<int, List<int>>();   // piece 编号 -> count held of each part
+        public int babelScore;                                                           // tower score
     }
 
     /// <summary>A formation cell: the main character, or the hero of that prototype.</summary>

@@ -1,6 +1,5 @@
 extern alias server;
 using System;
-using Elvaro.Proto;
 using UnityEngine;
 using Xunit;
 using Stub = server::GameServer;
@@ -13,7 +12,6 @@ public class ActivityTests : IDisposable
 {
     const string Panel = TestGame.UiPanel;
     const string Main = Panel + "/ui_main(Clone)";
-    const string Gold = Main + "/content_top/layer_gold/label_num";
     const string Tasks = Panel + "/ui_task_list(Clone)/content_right/content_list";
     const string Quest = Tasks + "/content_DailyTask_list/scroll_view/grid/ui_item_";
     const string Achievement = Tasks + "/content_Achievement_list/scroll_view/grid/ui_item_";
@@ -268,6 +266,56 @@ public class ActivityTests : IDisposable
         TestGame.Click(Hall + "/tab/scroll_view/grid/4");
         Assert.Equal(string.Format(DataMngr.GetText("UITXT_FOOD_NEXT"), "18:00-20:00"), TestGame.Text(Food + "/Label_Wait"));
         Assert.False(Shown(Food + "/Eat_Button"));
+    }
+
+    // Job 35c: at the rescue's level the lady is rescued in a fight replayed to its result, the
+    // rescue's reward is taken (her gift with it), and the gift list shows her gift, which is
+    // claimed once it is ready (before, the server refuses it).
+    [Fact]
+    public void RescueGirlFightRewardAndGifts()
+    {
+        const string Rescue = Hall + "/tab_content/2";
+        const string End = Panel + "/ui_battle_end(Clone)";
+        const string Gift = Panel + "/ui_girl_list(Clone)/content_list/content_girl_list/scroll_view/grid/ui_mail_0";
+        ReachHome();
+        Account.MainChar.level = 10;
+        Account.data.activity.levelRewarded = 10;
+        Account.data.guides.Add(new server::Elvaro.Proto.GuideInfo { groupID = 2, guideID = 202 });   // the hall's tutorial done
+        LogInAgain();
+        OpenHall();
+        TestGame.Click(Hall + "/tab/scroll_view/grid/2");
+        Assert.True(Shown(Rescue + "/content_reward/Btn_Rescue"));
+        TestGame.Click(Rescue + "/content_reward/Btn_Rescue");
+        Assert.True(Await(() => Shown(End + "/btn_continue") && PlayerHost.Find(End + "/btn_continue").GetComponent<SUIImageButton>().isEnabled));
+        TestGame.Click(End + "/btn_continue");
+        Assert.True(Await(() => TestGame.In(GameStateEnum.HOME) && Shown(Rescue + "/content_reward/Btn_Gain")));
+        Assert.Equal(DataMngr.GetText("UITXT_ACTIVITY_JIU_MEI_WIN"), TestGame.Text(Rescue + "/content_reward/Reward_Title"));
+        TestGame.Click(Rescue + "/content_reward/Btn_Gain");
+        Assert.True(Await(() => TestGame.Text(Obtain + "0/label_name") == "Coins" && TestGame.Text(Obtain + "0/label_num") == "500"));
+        Assert.Equal(1500, Account.data.money);
+        Assert.True(Shown(Rescue + "/content_reward/Label_Wait"));
+        Assert.False(Shown(Rescue + "/content_reward/Btn_Rescue"));
+        Assert.Equal("1", TestGame.Text(Rescue + "/content_gift/Gift_Button/unread/Label"));
+        TestGame.Click(Panel + "/ui_mask(Clone)/objBox");
+        Assert.True(Await(() => !Game.GetInstance().uiObtain.IsOpen()));
+
+        TestGame.Click(Rescue + "/content_gift/Gift_Button");
+        Assert.True(Await(() => TestGame.Text(Gift + "/layer_info/label_name") == "Xiao Qiao"));
+        Assert.Equal("Coins x1000", TestGame.Text(Gift + "/layer_free/label_free_item"));
+        Assert.False(Shown(Gift + "/layer_free/btn_free"));
+        UILogic.GetInstance().ApplyGirlGift(Me.myGirl.QueryGiftByPos(0).giftID, 0);
+        Assert.True(Tipped("UITXT_ERROR_613"));
+        TestGame.Click(Panel + "/ui_mask(Clone)/objBox");
+        Assert.True(Await(() => !Game.GetInstance().uiGirlGift.IsOpen()));
+
+        server.Now = Noon.AddMinutes(2);   // her gift is ready a minute after the rescue
+        TestGame.Click(Rescue + "/content_gift/Gift_Button");
+        Assert.True(Await(() => Shown(Gift + "/layer_free/btn_free")));
+        TestGame.Click(Gift + "/layer_free/btn_free");
+        Assert.True(Await(() => TestGame.Text(Obtain + "0/label_num") == "1000"));
+        Assert.Equal(2500, Account.data.money);
+        Assert.Empty(Account.data.activity.gifts);
+        Assert.Equal(0, Me.myGirl.GetGiftCount());
     }
 
     // Job 35b: a level milestone reached is claimed in the level rush; the next is not yet.
