@@ -122,11 +122,12 @@ public class TowerPieceTests : IDisposable
         TestGame.Click(Jobs + "/tx_piece");
         Assert.True(Await(() => TestGame.Text(Piece + "/content_part/ui_part_3/label_intro") == DataMngr.GetText("UITXT_PIECE_CAN_PIAN_ZHI") + "2"));
         Assert.Equal(2, Me.myPiece.GetPieceCount());
+        Assert.True(Shown(Panel + "/ui_piece(Clone)/content_main/content_tab/scroll_view/grid/ui_piece_1"));
         Assert.Equal("1", TestGame.Text(Piece + "/content_part/ui_part_1/label_count"));
         Assert.Equal("30/30", TestGame.Text(Piece + "/content_sprite/label_spritecount"));
 
         // the sword lacks its second part: the combine button is off, and the server refuses too
-        TestGame.Click(Piece + "/content_compose/button");
+        Assert.False(PlayerHost.Find(Piece + "/content_compose/button").GetComponent<SUIImageButton>().isEnabled);
         UILogic.GetInstance().ComposePiece(1);
         Assert.True(Tipped(DataMngr.GetText("UITXT_ERROR_309")));
         Assert.Equal(new[] { 1, 0, 1 }, Account.data.piece.pieces[1]);
@@ -185,9 +186,11 @@ public class TowerPieceTests : IDisposable
         PlayBattleToResult();
         Assert.True(Await(() => Shown(Tower + "/content_fight/layer_reward/btn_reward")));
         Assert.Equal(250, Account.data.babel.score);
+        int stones = Account.items.GetValueOrDefault(20);
         TestGame.Click(Tower + "/content_fight/layer_reward/btn_reward");
         Assert.True(Await(() => Shown(Floor + "/layer_result/btn_reset")));
         Assert.True(Shown(Floor + "/layer_result/label_win"));
+        Assert.Equal(stones + 1, Account.items[20]);   // the floor's upgrade stone
         Assert.Equal(LogicDef.BABEL_LEVEL_COMPLETE, Me.myBabel.GetCurLevelInfo().status);
 
         int gold = Account.data.gold;
