@@ -183,7 +183,7 @@ namespace GameServer
             d.money += times * money;
             d.skyStone += times * skyStone;
             conn.Send(MsgType.MAIN_CHARACTER_UPDATE, new MainCharacterUpdate { stamina = d.stamina, money = d.money, skyStone = d.skyStone });
-            GainExp(conn, acc, times * exp);
+            GainExp(conn, acc, acc.mission.fighters, times * exp);
             GiveDrops(conn, acc, drops.Select(n => new KeyValuePair<string, int>(n, times)));
 
             Dictionary<string, string> trial = TrialRow(mission);
@@ -213,11 +213,11 @@ namespace GameServer
         }
 
         /// <summary>Exp for each character that fought: the exp table (its 升级类型 column) levels it up.</summary>
-        void GainExp(Connection conn, Account acc, int exp)
+        void GainExp(Connection conn, Account acc, IEnumerable<long> fighters, int exp)
         {
             int mainLevel = acc.MainChar.level;
             CharacterUpdateExp exps = new CharacterUpdateExp();
-            foreach (long id in acc.mission.fighters)
+            foreach (long id in fighters)
             {
                 CharDetailInfo c = acc.characters.Find(x => x.instanceID == id);
                 if (c == null)

@@ -117,6 +117,8 @@ namespace GameServer
             sync.pieces.Add(PieceInfoOf(ps, req.pieceprotoID));
             conn.Send(MsgType.PIECE_SYNC, sync);
             Dictionary<string, string> reward = TableFile.Get("piecereward").Find("等级", acc.MainChar.level.ToString());
+            int exp = reward == null ? 0 : TableFile.Int(reward, "经验");
+            GainExp(conn, acc, acc.formationChars.Select(f => f.charInstanceID), exp);
             conn.Send(MsgType.PIECE_FIGHT_RESULT, new PieceFightResult
             {
                 replay = FightReplay(acc, req.mcID - 1, true),
@@ -124,7 +126,7 @@ namespace GameServer
                 dropresult = true,
                 targetname = holder.name,
                 star = 3,
-                exp = reward == null ? 0 : TableFile.Int(reward, "经验"),
+                exp = exp,
             });
         }
 
