@@ -1,6 +1,5 @@
 extern alias server;
 using System;
-using UnityEngine;
 using Xunit;
 using Stub = server::GameServer;
 
@@ -8,9 +7,8 @@ using Stub = server::GameServer;
 // sign-in, the 7-day gift, the activity hall, notices and the marquee, the tutorial, level-up
 // rewards and red dots, against the server stand-in started here, its clock set to a fixed day.
 [Collection("Engine")]
-public class ActivityTests : IDisposable
+public class ActivityTests : ServerGameTest
 {
-    const string Panel = TestGame.UiPanel;
     const string Main = Panel + "/ui_main(Clone)";
     const string Tasks = Panel + "/ui_task_list(Clone)/content_right/content_list";
     const string Quest = Tasks + "/content_DailyTask_list/scroll_view/grid/ui_item_";
@@ -20,46 +18,12 @@ public class ActivityTests : IDisposable
     const string Day = Panel + "/ui_7_day(Clone)/content_main/content_item/scroll_view/grid/ui_day_";
     const string Hall = Panel + "/ui_activity_base(Clone)/content_main";
     const string Obtain = Panel + "/ui_Obtain_dialog(Clone)/layer_mid/content_item/ui_Obtain_item_0/ui_item";
-    const string Tip = TestGame.Tip;
     // Monday 2 March 2026, 12:30 (an odd month: the single sign-in table; inside the first meal window)
     static readonly DateTimeOffset Noon = new DateTimeOffset(2026, 3, 2, 12, 30, 0, TimeSpan.Zero);
-    readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
 
     public ActivityTests()
     {
         server.Now = Noon;
-        server.Start(0);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    Stub.Account Account
-    {
-        get { return server.accounts[SystemInfo.deviceUniqueIdentifier]; }
-    }
-
-    static LogicMainChar Me
-    {
-        get { return Game.GetInstance().home.logicMainChar; }
-    }
-
-    static bool Await(Func<bool> done)
-    {
-        return TestGame.Await(done);
-    }
-
-    static bool Tipped(string key)
-    {
-        return Await(() => TestGame.Text(Tip) == DataMngr.GetText(key));
-    }
-
-    static bool Shown(string path)
-    {
-        GameObject go = PlayerHost.Find(path);
-        return go != null && go.activeInHierarchy;
     }
 
     // The path of the list row whose label (by its name) reads text.
@@ -82,18 +46,6 @@ public class ActivityTests : IDisposable
             RegisterEvent((int)msg, (param, sender) => count++);
             UILogic.GetInstance().RegisterObserver(this);
         }
-    }
-
-    void ReachHome()
-    {
-        TestGame.ReachHome(server.Port, "Nova");
-    }
-
-    // Logs the account in again and waits for the home town.
-    void LogInAgain()
-    {
-        TestGame.LogIn(server.Port);
-        Assert.True(Await(() => TestGame.Text(TestGame.Head + "/label_level") == Account.MainChar.level.ToString()));
     }
 
     // A new account whose main character has reached level (its level-up rewards given on the way).

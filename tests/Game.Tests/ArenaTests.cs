@@ -1,8 +1,6 @@
 extern alias server;
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using Stub = server::GameServer;
@@ -14,9 +12,8 @@ using Stub = server::GameServer;
 // players (SimaYi, SunQuan, XiaoQiao, ZhouYu, GuanYu, HuangZhong), the account joining at rank 7; a
 // search lists the next three others in turn; a won fight gives 20 score and 30 honour.
 [Collection("Engine")]
-public class ArenaTests : IDisposable
+public class ArenaTests : ServerGameTest
 {
-    const string Panel = TestGame.UiPanel;
     const string Pvp = Panel + "/ui_pvp_win(Clone)/content_main";
     const string Race = Pvp + "/content_race";
     const string Enemies = Race + "/grid";
@@ -29,40 +26,6 @@ public class ArenaTests : IDisposable
     const string Honour = Panel + "/ui_honor_store_win(Clone)/content_main/content_honor/scroll_view/grid/ui_prop_item_0";
     const string ItemDialog = Panel + "/ui_item_dialog(Clone)";
     const int ZhaoYunSoul = 1, ExpPotion = 11;   // hero_soul 将魂编号, item 道具编号
-
-    readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
-
-    public ArenaTests()
-    {
-        server.Start(0);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    static LogicMainChar Me
-    {
-        get { return Game.GetInstance().home.logicMainChar; }
-    }
-
-    static bool Await(Func<bool> done)
-    {
-        return TestGame.Await(done);
-    }
-
-    static string Text(string path)
-    {
-        return TestGame.Text(path);
-    }
-
-    // A few frames and a pause, so that a request the game sent has reached the server.
-    static void SettleServer()
-    {
-        EngineLoop.Run(3);
-        Thread.Sleep(200);
-    }
 
     // The account "Nova" with its main character at the arena's level and this honour, logged in,
     // in the arena.

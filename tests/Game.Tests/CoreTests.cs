@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,13 +7,7 @@ public class CoreTests
 {
     public CoreTests()
     {
-        EngineLoop.Reset();
-        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!File.Exists(Path.Combine(dir.FullName, "Game.sln")))
-        {
-            dir = dir.Parent;
-        }
-        EngineLoop.ContentFolder = Path.Combine(dir.FullName, "Resources");
+        TestGame.UseRepoContent();
     }
 
     // Version check hands over to the update state and back: each time the new state's Start runs

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,18 +7,7 @@ public class DataTableTests
 {
     public DataTableTests()
     {
-        EngineLoop.Reset();
-        EngineLoop.ContentFolder = Path.Combine(RepoRoot(), "Resources");
-    }
-
-    static string RepoRoot()
-    {
-        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!File.Exists(Path.Combine(dir.FullName, "Game.sln")))
-        {
-            dir = dir.Parent;
-        }
-        return dir.FullName;
+        TestGame.UseRepoContent();
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 extern alias server;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -11,9 +10,8 @@ using Proto = server::Elvaro.Proto;
 // up, reset) and the equipment windows (equip, unequip, strengthen, evolve, break), against the
 // server stand-in started here on a free loopback port.
 [Collection("Engine")]
-public class FormationEquipTests : IDisposable
+public class FormationEquipTests : ServerGameTest
 {
-    const string Panel = TestGame.UiPanel;
     const string SetWin = Panel + "/ui_setformation_win(Clone)";
     const string Block = SetWin + "/content_left/content_formation";
     const string HeroList = SetWin + "/content_right/content_herolist/layer_char_list";
@@ -30,38 +28,11 @@ public class FormationEquipTests : IDisposable
     const int ZhaoYun = 11, DiaoChan = 13;   // character 编号
     const int Stone = 20;                    // item 道具编号 of the upgrade stone
 
-    readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
-
-    public FormationEquipTests()
-    {
-        server.Start(0);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    static bool Await(Func<bool> done)
-    {
-        return TestGame.Await(done);
-    }
-
-    static string Text(string path)
-    {
-        return TestGame.Text(path);
-    }
-
-    static void Click(string path)
+    // A click and one frame for it to take effect.
+    static new void Click(string path)
     {
         TestGame.Click(path);
         EngineLoop.Frame();
-    }
-
-    Stub.Account ReachHome()
-    {
-        TestGame.ReachHome(server.Port, "Nova");
-        return server.accounts[SystemInfo.deviceUniqueIdentifier];
     }
 
     static long Id(Stub.Account acc, int prototype)

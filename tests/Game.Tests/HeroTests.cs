@@ -1,7 +1,5 @@
 extern alias server;
-using System;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 using Stub = server::GameServer;
 
@@ -12,9 +10,8 @@ using Stub = server::GameServer;
 // evolve materials (stubs/GameServer/account.json); draws take the hero_soul table's recruitable
 // heroes in turn: Zhao Yun, Diao Chan, Hua Tuo, Lu Bu.
 [Collection("Engine")]
-public class HeroTests : IDisposable
+public class HeroTests : ServerGameTest
 {
-    const string Panel = TestGame.UiPanel;
     const string Gacha = Panel + "/ui_gacha(Clone)/content_main";
     const string Result = Panel + "/ui_gacha_result(Clone)/content_main";
     const string List = Panel + "/ui_character_list(Clone)";
@@ -29,44 +26,6 @@ public class HeroTests : IDisposable
     const string Shapes = Panel + "/ui_main_char_talent(Clone)";
     const int ZhaoYunSoul = 1, DiaoChanSoul = 2, HuaTuoSoul = 3;   // hero_soul 将魂编号
     const int ExpPotion = 10, StarReset = 21, EvolveMaterial = 22; // item 道具编号
-
-    readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
-
-    public HeroTests()
-    {
-        server.Start(0);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    Stub.Account ReachHome()
-    {
-        TestGame.ReachHome(server.Port, "Nova");
-        return server.accounts[SystemInfo.deviceUniqueIdentifier];
-    }
-
-    static LogicMainChar Me
-    {
-        get { return Game.GetInstance().home.logicMainChar; }
-    }
-
-    static bool Await(Func<bool> done)
-    {
-        return TestGame.Await(done);
-    }
-
-    static string Text(string path)
-    {
-        return TestGame.Text(path);
-    }
-
-    static void Click(string path)
-    {
-        TestGame.Click(path);
-    }
 
     static int SoulCount(int soul)
     {

@@ -1,7 +1,5 @@
 extern alias server;
-using System;
 using System.Linq;
-using System.Threading;
 using Elvaro.Proto;
 using UnityEngine;
 using Xunit;
@@ -10,32 +8,10 @@ using Stub = server::GameServer;
 // Jobs 5, 7, 8, 47 and 48 of the job list: game login, character creation, the home town, quitting
 // and the kick-out / resume, against the server stand-in started here on a free loopback port.
 [Collection("Engine")]
-public class LoginTests : IDisposable
+public class LoginTests : ServerGameTest
 {
     const string Top = TestGame.UiPanel + "/ui_main(Clone)/content_top";
     const string Head = TestGame.Head;
-    const string Tip = TestGame.Tip;
-    readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
-
-    public LoginTests()
-    {
-        server.Start(0);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    static bool Await(Func<bool> done)
-    {
-        return TestGame.Await(done);
-    }
-
-    static bool In(GameStateEnum state)
-    {
-        return TestGame.In(state);
-    }
 
     void LogIn()
     {

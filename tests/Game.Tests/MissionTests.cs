@@ -1,8 +1,6 @@
 extern alias server;
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 using Stub = server::GameServer;
 
@@ -10,7 +8,7 @@ using Stub = server::GameServer;
 // state to the result window, sweeps, resets, the chapter chest, the daily trial, the drop guide and
 // the opening battle, against the server stand-in started here on a free loopback port.
 [Collection("Engine")]
-public class MissionTests : IDisposable
+public class MissionTests : ServerGameTest
 {
     const string Map = TestGame.UiPanel + "/ui_map(Clone)/content_main/scroll_view/grid";
     const string MissionWin = TestGame.UiPanel + "/ui_mission_win(Clone)/content_main";
@@ -19,38 +17,6 @@ public class MissionTests : IDisposable
     const string BattleUi = TestGame.UiPanel + "/ui_battle(Clone)";
     const string End = TestGame.UiPanel + "/ui_battle_end(Clone)";
     const string Reward = End + "/layer_mission_reward";
-    readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
-
-    public MissionTests()
-    {
-        server.Start(0);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    static bool Await(Func<bool> done)
-    {
-        return TestGame.Await(done);
-    }
-
-    static bool In(GameStateEnum state)
-    {
-        return TestGame.In(state);
-    }
-
-    static bool Shown(string path)
-    {
-        GameObject go = PlayerHost.Find(path);
-        return go != null && go.activeInHierarchy;
-    }
-
-    Stub.Account Account
-    {
-        get { return server.accounts[SystemInfo.deviceUniqueIdentifier]; }
-    }
 
     // A new account at home, with the missions given already won with three stars.
     Stub.Account ReachHome(params int[] won)
@@ -75,7 +41,7 @@ public class MissionTests : IDisposable
     }
 
     // A second login, so the client has what the test changed in the server's account.
-    Stub.Account LogInAgain()
+    new Stub.Account LogInAgain()
     {
         TestGame.LogIn(server.Port);
         Assert.True(Await(() => In(GameStateEnum.HOME) && TestGame.Text(TestGame.Head + "/label_level") == Account.MainChar.level.ToString()));

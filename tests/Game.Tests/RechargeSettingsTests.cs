@@ -11,9 +11,8 @@ using Stub = server::GameServer;
 // the gift code (CDKEY) and the handbooks, against the server stand-in started here. The billing
 // stand-in answers unpaid unless a test makes it pay (DeviceActivity.PayForTest).
 [Collection("Engine")]
-public class RechargeSettingsTests : IDisposable
+public class RechargeSettingsTests : ServerGameTest
 {
-    const string Panel = TestGame.UiPanel;
     const string Main = Panel + "/ui_main(Clone)";
     const string Gold = Main + "/content_top/layer_gold/label_num";
     const string Recharge = Panel + "/ui_recharge_vip(Clone)/content_main";
@@ -23,38 +22,11 @@ public class RechargeSettingsTests : IDisposable
     const string Cdkey = Panel + "/ui_CDKEY(Clone)";
     const string HeroBook = Panel + "/ui_manual_character(Clone)/content_right/content_list/content_char_all";
     const string EquipBook = Panel + "/ui_manual_equipment(Clone)/content_right/content_list/content_char_all";
-    const string Tip = TestGame.Tip;
-    readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
 
-    public RechargeSettingsTests()
-    {
-        server.Start(0);
-    }
-
-    public void Dispose()
+    public override void Dispose()
     {
         DeviceActivity.PayForTest(false);
-        server.Dispose();
-    }
-
-    Stub.Account Account
-    {
-        get { return server.accounts[SystemInfo.deviceUniqueIdentifier]; }
-    }
-
-    static LogicMainChar Me
-    {
-        get { return Game.GetInstance().home.logicMainChar; }
-    }
-
-    static bool Await(Func<bool> done)
-    {
-        return TestGame.Await(done);
-    }
-
-    static bool Tipped(string key)
-    {
-        return Await(() => TestGame.Text(Tip) == DataMngr.GetText(key));
+        base.Dispose();
     }
 
     // The path of the list frame whose name label reads name.

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,18 +6,7 @@ public class ResourceTests
 {
     public ResourceTests()
     {
-        EngineLoop.Reset();
-        EngineLoop.ContentFolder = Path.Combine(RepoRoot(), "Resources");
-    }
-
-    static string RepoRoot()
-    {
-        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!File.Exists(Path.Combine(dir.FullName, "Game.sln")))
-        {
-            dir = dir.Parent;
-        }
-        return dir.FullName;
+        TestGame.UseRepoContent();
     }
 
     [Fact]

@@ -59,7 +59,7 @@ public class ResourceUpdateTests
     // the resource server as file://../stubs/ResourceServer/).
     static string ContentWithoutData(string device)
     {
-        string repo = RepoRoot();
+        string repo = TestGame.RepoRoot();
         string content = Path.Combine(device, "Resources");
         Directory.CreateDirectory(content);
         foreach (string entry in Directory.GetFileSystemEntries(Path.Combine(repo, "Resources")))
@@ -102,15 +102,5 @@ public class ResourceUpdateTests
             Assert.True(ended, "the player did not end:\n" + output.Result + errors.Result);
             return new List<string>(output.Result.Split('\n', StringSplitOptions.TrimEntries));
         }
-    }
-
-    static string RepoRoot()
-    {
-        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!File.Exists(Path.Combine(dir.FullName, "Game.sln")))
-        {
-            dir = dir.Parent;
-        }
-        return dir.FullName;
     }
 }

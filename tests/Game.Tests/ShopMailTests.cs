@@ -1,8 +1,6 @@
 extern alias server;
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using Stub = server::GameServer;
@@ -10,9 +8,8 @@ using Stub = server::GameServer;
 // Jobs 27, 28, 30 and 31 of the job list: the package, the mall, the wandering merchant and the
 // mailbox, against the server stand-in started here on a free loopback port.
 [Collection("Engine")]
-public class ShopMailTests : IDisposable
+public class ShopMailTests : ServerGameTest
 {
-    const string Panel = TestGame.UiPanel;
     const string Pack = Panel + "/ui_package(Clone)";
     const string PackList = Pack + "/content_right/content_list/scroll_view/grid";
     const string Store = Panel + "/ui_store_win(Clone)/content_main";
@@ -27,40 +24,10 @@ public class ShopMailTests : IDisposable
     // item prototypes of Resources/Data/item
     const int SmallExpPotion = 10, StaminaPotion = 30, GiftBox = 40, Rose = 50;
 
-    readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
-
-    public ShopMailTests()
-    {
-        server.Start(0);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    Stub.Account ReachHome()
-    {
-        TestGame.ReachHome(server.Port, "Nova");
-        return server.accounts[SystemInfo.deviceUniqueIdentifier];
-    }
-
-    static LogicMainChar Me
-    {
-        get { return Game.GetInstance().home.logicMainChar; }
-    }
-
     static int Held(int item)
     {
         ItemInfo info = Me.myItem.GetItem(item);
         return info == null ? 0 : info.count;
-    }
-
-    // A few frames and a pause, so that a request the game sent has reached the server.
-    static void SettleServer()
-    {
-        EngineLoop.Run(3);
-        Thread.Sleep(200);
     }
 
     static bool Shows(string text)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -12,6 +13,24 @@ static class TestGame
     public const string Create = UiPanel + "/ui_create_mainchar(Clone)/content";
     public const string Head = UiPanel + "/ui_main(Clone)/content_top/layerHead/layerMainChar";
     public const string Tip = UiPanel + "/ui_pop_tips(Clone)/label_tips";
+
+    // The repository: the nearest folder above the test binaries that holds Game.sln.
+    public static string RepoRoot()
+    {
+        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(dir.FullName, "Game.sln")))
+        {
+            dir = dir.Parent;
+        }
+        return dir.FullName;
+    }
+
+    // A reset engine that loads its content from the repository's Resources folder.
+    public static void UseRepoContent()
+    {
+        EngineLoop.Reset();
+        EngineLoop.ContentFolder = Path.Combine(RepoRoot(), "Resources");
+    }
 
     // A fresh engine with the first scene. A game that an earlier test left loaded first goes back
     // to the version check the way logging out does (UILogic.ToVersionCheckState), and the

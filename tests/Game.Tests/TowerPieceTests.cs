@@ -1,17 +1,14 @@
 extern alias server;
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 using Stub = server::GameServer;
 
 // Jobs 15, 18 and 19 of the job list: the trial hall, the fragment battles and the babel tower,
 // against the server stand-in started here.
 [Collection("Engine")]
-public class TowerPieceTests : IDisposable
+public class TowerPieceTests : ServerGameTest
 {
-    const string Panel = TestGame.UiPanel;
     const string Jobs = Panel + "/ui_job_list(Clone)/content_main/scroll_view/jobgroup";
     const string Piece = Panel + "/ui_piece(Clone)/content_main/content_piece";
     const string Dual = Panel + "/ui_piece_dual(Clone)/content_main/content_enemy";
@@ -19,56 +16,17 @@ public class TowerPieceTests : IDisposable
     const string Tower = Panel + "/ui_babel_win(Clone)/content_main";
     const string Floor = Tower + "/content_fight/layer_fight";
     const string Box = Panel + "/ui_pop_msg_box(Clone)/content";
-    const string Tip = TestGame.Tip;
-    readonly Stub.Server server = new Stub.Server(Stub.ServerData.Load(Stub.ServerData.DefaultPath));
 
-    public TowerPieceTests()
-    {
-        server.Start(0);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    Stub.Account Account
-    {
-        get { return server.accounts[SystemInfo.deviceUniqueIdentifier]; }
-    }
-
-    static LogicMainChar Me
-    {
-        get { return Game.GetInstance().home.logicMainChar; }
-    }
-
-    static bool Await(Func<bool> done)
-    {
-        return TestGame.Await(done);
-    }
-
-    static bool Tipped(string text)
+    // Waits for the tip that reads text.
+    static new bool Tipped(string text)
     {
         return Await(() => TestGame.Text(Tip) == text);
-    }
-
-    static bool Shown(string path)
-    {
-        GameObject go = PlayerHost.Find(path);
-        return go != null && go.activeInHierarchy;
     }
 
     // The texts of every active label at path (rows of a list may share one path).
     static List<string> Texts(string path)
     {
         return PlayerHost.Labels().Where(l => l.Key == path).Select(l => l.Value).ToList();
-    }
-
-    // Logs the account in again and waits for the home town.
-    void LogInAgain()
-    {
-        TestGame.LogIn(server.Port);
-        Assert.True(Await(() => TestGame.Text(TestGame.Head + "/label_level") == Account.MainChar.level.ToString()));
     }
 
     static void OpenHall()

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,13 +7,7 @@ public class UiManagerTests
     public UiManagerTests()
     {
         SUIMngr.GetInstance().FiniSUI();
-        EngineLoop.Reset();
-        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!File.Exists(Path.Combine(dir.FullName, "Game.sln")))
-        {
-            dir = dir.Parent;
-        }
-        EngineLoop.ContentFolder = Path.Combine(dir.FullName, "Resources");
+        TestGame.UseRepoContent();
         SUIMngr.GetInstance().InitSUI();
     }
 
