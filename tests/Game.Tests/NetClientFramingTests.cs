@@ -20,7 +20,7 @@ public class NetClientFramingTests
             client.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
             using (TcpClient server = listener.AcceptTcpClient())
             {
-                Assert.Equal(NetClient.NetEventType.CONNECT, Next(client).type);
+                Assert.Equal(NetClient.NetEventType.CONNECT, ProtocolTests.WaitEvent(client).type);
                 NetworkStream stream = server.GetStream();
                 byte[] first = Packet(1001, 1, 2, 3, 4, 5);
                 stream.Write(first, 0, 6);
@@ -33,11 +33,11 @@ public class NetClientFramingTests
                 Array.Copy(second, 0, rest, first.Length - 6, second.Length);
                 stream.Write(rest, 0, rest.Length);
 
-                NetClient.NetPacket a = Next(client).packet;
+                NetClient.NetPacket a = ProtocolTests.WaitEvent(client).packet;
                 Assert.Equal(9, a.packSize);
                 Assert.Equal(1001, a.msgType);
                 Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, a.dataStream.ToArray());
-                NetClient.NetPacket b = Next(client).packet;
+                NetClient.NetPacket b = ProtocolTests.WaitEvent(client).packet;
                 Assert.Equal(5, b.packSize);
                 Assert.Equal(1002, b.msgType);
                 Assert.Equal(new byte[] { 9 }, b.dataStream.ToArray());
@@ -57,17 +57,5 @@ public class NetClientFramingTests
         BitConverter.GetBytes(id).CopyTo(p, 2);
         body.CopyTo(p, 4);
         return p;
-    }
-
-    static NetClient.NetEvent Next(NetClient client)
-    {
-        DateTime end = DateTime.Now.AddSeconds(5);
-        NetClient.NetEvent ev;
-        while ((ev = client.PollEvent()) == null && DateTime.Now < end)
-        {
-            Thread.Sleep(10);
-        }
-        Assert.NotNull(ev);
-        return ev;
     }
 }

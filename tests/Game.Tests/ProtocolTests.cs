@@ -78,7 +78,7 @@ public class ProtocolTests
         Assert.Equal(Platform.UC_ANDROID, PlatformMngr.GetInstance().mChannel);
     }
 
-    static NetClient.NetEvent WaitEvent(NetClient client)
+    internal static NetClient.NetEvent WaitEvent(NetClient client)
     {
         DateTime end = DateTime.Now.AddSeconds(5);
         NetClient.NetEvent ev;
