@@ -345,7 +345,6 @@ class SUIStoreGiftDialog : SUIDialog
                     UILogic.GetInstance().BuyItemFromShop(mItemData.template.protoId, 1);
                     return;
                 }
-                // mBuyNum is never changed in this class, so it stays 0 unless set elsewhere.
                 UILogic.GetInstance().BuyItemFromShop(mItemData.template.protoId, mBuyNum);
             }
         }

@@ -13,7 +13,7 @@ namespace UnityEngine
 {
 	public class WWW
 	{
-		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		static readonly HttpClient http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { Timeout = TimeSpan.FromSeconds(30) };
 
 		byte[] mBytes = new byte[0];
 		string mError;

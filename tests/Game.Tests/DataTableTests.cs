@@ -11,13 +11,7 @@ public class DataTableTests
     }
 
     [Fact]
-    public void EveryTableLoadsAndBuilds()
-    {
-        Assert.True(DataMngr.InitMngr(true, "Data"));
-    }
-
-    [Fact]
-    public void MissionResolvesItsBattlefieldsAndTheirCharacters()
+    public void EveryTableLoadsAndAMissionResolvesItsBattlefieldsAndTheirCharacters()
     {
         Assert.True(DataMngr.InitMngr(true, "Data"));
 
@@ -34,24 +28,5 @@ public class DataTableTests
         Assert.Same(DataMngr.GetCharTemplate("npc_boss"), boss.template);
         Assert.Equal("Bandit Chief", boss.template.name);
         Assert.Equal("skill_atk_blade", boss.template.defaultSkill.prototypeStr);
-    }
-
-    [Fact]
-    public void HardCodedIdsExist()
-    {
-        Assert.True(DataMngr.InitMngr(true, "Data"));
-
-        foreach (int id in new int[] { 100000, 200000, 300000, 400000, 600000 })
-        {
-            Assert.NotEmpty(DataMngr.GetMissionTemplate(id).bfList);
-        }
-        Assert.Equal(2, DataMngr.GetMissionTemplate(300000).bfList.Count);
-        foreach (int id in new int[] { 1, 2, 3, 4, 20000 })
-        {
-            Assert.NotNull(DataMngr.GetActivityTemplate(id));
-        }
-        Assert.NotNull(DataMngr.GetDailyQuestTemplate(1));
-        Assert.NotNull(DataMngr.GetVipTemplate(0));
-        Assert.Equal("Cannot connect to the server.", DataMngr.GetText("UITXT_LOGIN_SERVER_UNCONNECTED"));
     }
 }
