@@ -65,6 +65,8 @@ namespace GameServer
 
         // ---- gacha, recruiting, splitting ----
 
+        const int QuestGacha = 8;   // LogicDef.QUEST_GACHA_UTIL
+
         void OnGacha(Connection conn, GachaRequest req)
         {
             Account acc = accounts[conn.session.uid];
@@ -107,6 +109,7 @@ namespace GameServer
             }
             SendGachaSync(conn, acc, req.gachaType);
             conn.Send(MsgType.GACHA_REPLY, reply);
+            AddQuestProgress(acc, QuestGacha, 1);
         }
 
         void OnSoulRecruit(Connection conn, HeroSoulRecruitRequest req)

@@ -16,6 +16,7 @@ namespace GameServer
     public partial class Server
     {
         const int MonthCardPack = 7;                 // the pack the client times as the month card (SUIRechargeContent)
+        const int QuestMonthOrder = 41;              // LogicDef.QUEST_MONTH_ORDER
         static readonly TimeSpan MonthCardTime = TimeSpan.FromDays(30);
 
         void RegisterRecharge()
@@ -57,6 +58,7 @@ namespace GameServer
             {
                 long now = DateTimeOffset.Now.ToUnixTimeMilliseconds();
                 acc.charge.monthCardExpiry = Math.Max(now, acc.charge.monthCardExpiry) + (long)MonthCardTime.TotalMilliseconds;
+                AddQuestProgress(acc, QuestMonthOrder, 1);
             }
             if (acc.charge.firstPayFlag == 0)
             {
