@@ -44,10 +44,7 @@ namespace GameServer
             }
             foreach (EquipInfo e in data.equips)
             {
-                e.equipInstanceID = Server.FormationEquip.NewEquipID(acc);
-                e.charInstanceID = -1;
-                Server.FormationEquip.SetStats(e);
-                acc.equips.Add(e);
+                Server.FormationEquip.Keep(acc, e);
             }
             acc.collection.heroes.AddRange(data.heroes.Select(h => h.prototype).Distinct());
             for (int i = 0; i < data.mails.Count; i++)

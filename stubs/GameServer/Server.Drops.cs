@@ -48,17 +48,7 @@ namespace GameServer
                     Dictionary<string, string> equipRow = TableFile.Get("item_equipment").Find("道具索引", index);
                     for (int n = 0; n < amount; n++)
                     {
-                        EquipInfo e = new EquipInfo
-                        {
-                            equipInstanceID = acc.equips.Count == 0 ? 1 : acc.equips.Max(x => x.equipInstanceID) + 1,
-                            prototypeID = TableFile.Int(equipRow, "道具编号"),
-                            level = 1,
-                            maxLevel = acc.MainChar.level,
-                            physAtk = TableFile.Int(equipRow, "物攻"),
-                            physDef = TableFile.Int(equipRow, "物防"),
-                            maxHp = TableFile.Int(equipRow, "气血"),
-                        };
-                        acc.equips.Add(e);
+                        EquipInfo e = FormationEquip.Keep(acc, new EquipInfo { prototypeID = TableFile.Int(equipRow, "道具编号"), level = 1 });
                         equips.equipInfos.Add(e);
                         Collect(acc.collection.equips, CollectionEquip, e.prototypeID, collected);
                     }

@@ -210,7 +210,7 @@ namespace GameServer
             }
             FormationEquip.SetStats(e);
             conn.Send(MsgType.MAIN_CHARACTER_UPDATE, new MainCharacterUpdate { money = d.money });
-            FormationEquip.SendItems(conn, acc, itemsUsed);
+            SendItemCounts(conn, acc, itemsUsed.ToArray());
             FormationEquip.SendEquips(conn, new List<EquipInfo> { e });
             if (e.charInstanceID != -1)
             {
@@ -254,7 +254,7 @@ namespace GameServer
             };
             FormationEquip.SetStats(next);
             acc.equips[acc.equips.IndexOf(e)] = next;
-            FormationEquip.SendItems(conn, acc, cost.Keys);
+            SendItemCounts(conn, acc, cost.Keys.ToArray());
             conn.Send(MsgType.EQUIP_REMOVE, new EquipRemove { instanceID = e.equipInstanceID });
             FormationEquip.SendEquips(conn, new List<EquipInfo> { next });
             if (next.charInstanceID != -1)
@@ -306,7 +306,7 @@ namespace GameServer
                 reply.breakList.Add(info);
             }
             conn.Send(MsgType.MAIN_CHARACTER_UPDATE, new MainCharacterUpdate { money = d.money });
-            FormationEquip.SendItems(conn, acc, stones);
+            SendItemCounts(conn, acc, stones.ToArray());
             GiveDrops(conn, acc, drops);
             foreach (EquipInfo e in pieces)
             {
@@ -376,6 +376,16 @@ namespace GameServer
                 return acc.equips.Count == 0 ? 1 : acc.equips.Max(x => x.equipInstanceID) + 1;
             }
 
+            /// <summary>A new piece of equipment enters the account unequipped, with its stats.</summary>
+            public static EquipInfo Keep(Account acc, EquipInfo e)
+            {
+                e.equipInstanceID = NewEquipID(acc);
+                e.charInstanceID = -1;
+                SetStats(e);
+                acc.equips.Add(e);
+                return e;
+            }
+
             public static List<Dictionary<string, string>> UpRows(int equipID)
             {
                 string up = Equip(equipID)["强化类型"];
@@ -425,16 +435,6 @@ namespace GameServer
                 e.ignoreBlockingLev = TableFile.Int(row, "击破等级");
                 e.blockingFactorLev = TableFile.Int(row, "化解等级");
                 e.maxLevel = UpRows(e.prototypeID).Select(r => TableFile.Int(r, "强化等级")).DefaultIfEmpty(e.level).Max();
-            }
-
-            public static void SendItems(Connection conn, Account acc, IEnumerable<int> items)
-            {
-                ItemSync sync = new ItemSync();
-                sync.itemInfos.AddRange(items.Distinct().Select(id => new ItemSync.ItemInfo { prototypeID = id, count = acc.items.GetValueOrDefault(id) }));
-                if (sync.itemInfos.Count > 0)
-                {
-                    conn.Send(MsgType.ITEM_SYNC, sync);
-                }
             }
 
             public static void SendEquips(Connection conn, List<EquipInfo> equips)

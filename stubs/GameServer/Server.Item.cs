@@ -23,7 +23,10 @@ namespace GameServer
             {
                 sync.itemInfos.Add(new ItemSync.ItemInfo { prototypeID = item, count = acc.items.GetValueOrDefault(item) });
             }
-            conn.Send(MsgType.ITEM_SYNC, sync);
+            if (sync.itemInfos.Count > 0)
+            {
+                conn.Send(MsgType.ITEM_SYNC, sync);
+            }
         }
 
         void OnItemUse(Connection conn, ItemUse req)
@@ -105,18 +108,10 @@ namespace GameServer
                 acc.items[u.Key] -= u.Value;
                 c.exp += u.Value * TableFile.Int(TableFile.Get("item").Find("道具编号", u.Key.ToString()), "道具价值");
             }
-            string column = "ABCDEF"[TableFile.Int(charRow, "升级类型") - 1] + "型经验";
-            List<Dictionary<string, string>> levels = TableFile.Get("exp").rows;
-            int level = c.level;
-            while (c.level < TableFile.Int(charRow, "等级上限") && c.level <= levels.Count && c.exp >= TableFile.Int(levels[c.level - 1], column))
-            {
-                c.exp -= TableFile.Int(levels[c.level - 1], column);
-                c.level++;
-            }
+            bool rose = LevelUp(c);
             SendItemCounts(conn, acc, used.Keys.ToArray());
-            if (c.level != level)
+            if (rose)
             {
-                HeroStats(c);
                 conn.Send(MsgType.CHARACTER_UPDATE, new CharacterUpdate { charInfo = c });
             }
             else
@@ -126,7 +121,7 @@ namespace GameServer
                 conn.Send(MsgType.CHARACTER_UPDATE_EXP, exp);
             }
             conn.Send(MsgType.ITEM_USE_REPLY, new ItemUseReply { prototypeID = items.Last() });
-            if (c.level != level)
+            if (rose)
             {
                 conn.Send(MsgType.ITEM_MAKE_CHAR_LEVELUP, new ItemUseReply { prototypeID = items.Last() });
             }

@@ -224,19 +224,9 @@ namespace GameServer
                 {
                     continue;
                 }
-                Dictionary<string, string> charRow = CharRow(c.prototype);
-                string column = "ABCDEF"[TableFile.Int(charRow, "升级类型") - 1] + "型经验";
-                List<Dictionary<string, string>> levels = TableFile.Get("exp").rows;
-                int level = c.level;
                 c.exp += exp;
-                while (c.level < TableFile.Int(charRow, "等级上限") && c.level <= levels.Count && c.exp >= TableFile.Int(levels[c.level - 1], column))
+                if (LevelUp(c))
                 {
-                    c.exp -= TableFile.Int(levels[c.level - 1], column);
-                    c.level++;
-                }
-                if (c.level != level)
-                {
-                    HeroStats(c);
                     conn.Send(MsgType.CHARACTER_UPDATE, new CharacterUpdate { charInfo = c });
                 }
                 else
@@ -252,6 +242,27 @@ namespace GameServer
             {
                 SendLevelUpRewards(conn, acc);
             }
+        }
+
+        /// <summary>Levels the character up by the exp table (its 升级类型 column) as far as its exp and
+        /// 等级上限 go, and recomputes its stats when it rose; true when it did.</summary>
+        static bool LevelUp(CharDetailInfo c)
+        {
+            Dictionary<string, string> charRow = CharRow(c.prototype);
+            string column = "ABCDEF"[TableFile.Int(charRow, "升级类型") - 1] + "型经验";
+            List<Dictionary<string, string>> levels = TableFile.Get("exp").rows;
+            int level = c.level;
+            while (c.level < TableFile.Int(charRow, "等级上限") && c.level <= levels.Count && c.exp >= TableFile.Int(levels[c.level - 1], column))
+            {
+                c.exp -= TableFile.Int(levels[c.level - 1], column);
+                c.level++;
+            }
+            if (c.level == level)
+            {
+                return false;
+            }
+            HeroStats(c);
+            return true;
         }
 
         /// <summary>Part of the sync after login, and sent again when the progress changes: each map of
