@@ -119,20 +119,20 @@ class MyActivity
     }
 
     /// <summary>
-    /// Holds the first registered activity's id. GetDefaultActivityID returns it only when no table
-    /// entry is enabled.
+    /// Holds the first registered activity's id. GetDefaultActivityID returns it only when the hub
+    /// shows no tab.
     /// </summary>
     int defaultActivityID = -1;
     /// <summary>
-    /// Returns the first enabled entry in table order, which may be one with no registered view,
-    /// such as id 1.
+    /// Returns the first entry in table order that the hub shows a tab for: a registered view,
+    /// enabled, its level reached.
     /// </summary>
     public int GetDefaultActivityID()
     {
         List<ActivityTable.Template> activityTpls = DataMngr.GetActivityList();
         for (int i = 0; i < activityTpls.Count; ++i)
         {
-            if (IsActivityEnabled(activityTpls[i]))
+            if (GetAcitvity(activityTpls[i].prototypeID) != null && IsActivityEnabled(activityTpls[i]) && IsActivityLevelEnough(activityTpls[i]))
             {
                 return activityTpls[i].prototypeID;
             }

@@ -86,7 +86,7 @@ public class SUICharacterSoulInfo
 
     /// <summary>
     /// The panel hides itself when there is no soul, or when the player's own soul list has no
-    /// entry for this prototype. So a stale selection never shows.
+    /// entry for this prototype; otherwise it shows that entry, the current count.
     /// </summary>
     public void UpdateData()
     {
@@ -97,11 +97,13 @@ public class SUICharacterSoulInfo
         }
 
         //如果玩家没有获取过该魂碎片则隐藏该界面
-        if(Game.GetInstance().home.logicMainChar.myHeroSoul.GetHeroSoul(mSoul.template.prototypeID) == null)
+        HeroSoulInfo current = Game.GetInstance().home.logicMainChar.myHeroSoul.GetHeroSoul(mSoul.template.prototypeID);
+        if(current == null)
         {
             mContentObj.SetActive(false);
             return;
         }
+        mSoul = current;
 
         SUITools.SetCharFrame(spFrame, mSoul.template.recruitChar, true);
 

@@ -309,6 +309,7 @@ class SUILogin : SUIWidget
 
 		frameLastServer = trans_layerServer.FindChild ("last_server_frame").gameObject;
 		labelLastServer = trans_layerServer.FindChild ("last_server_frame/label_nameLastServer").gameObject.GetComponent<UILabel> ();
+        UIEventListener.Get(frameLastServer).onClick = OnLastServer;
         dragPanel = trans_layerServer.FindChild("panel_list/ui_drag_panel").gameObject;
         gridObj   = trans_layerServer.FindChild("panel_list/ui_drag_panel/ui_grid").gameObject;
 

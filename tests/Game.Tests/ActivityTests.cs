@@ -164,7 +164,7 @@ public class ActivityTests : ServerGameTest
         Assert.Equal(150, Account.data.gold);
     }
 
-    // Job 35: the activity hall opens from its building with the tabs the level allows, asks the
+    // Job 35: the activity hall opens from its building on the first tab the level allows, asks the
     // server for its activities, and switches tabs.
     [Fact]
     public void ActivityHallSwitchesTabs()
@@ -175,6 +175,7 @@ public class ActivityTests : ServerGameTest
         Assert.Equal("Level Rush", TestGame.Text(Hall + "/tab/scroll_view/grid/3/name"));
         Assert.Equal("Daily Feast", TestGame.Text(Hall + "/tab/scroll_view/grid/4/name"));
         Assert.False(Shown(Hall + "/tab/scroll_view/grid/2"));
+        Assert.True(Shown(Hall + "/tab_content/3"));   // it opens on its first tab
         TestGame.Click(Hall + "/tab/scroll_view/grid/4");
         Assert.True(Shown(Hall + "/tab_content/4"));
         Assert.False(Shown(Hall + "/tab_content/3"));
