@@ -1,8 +1,8 @@
 // Stand-in for NGUI's UICamera, written for this project (not NGUI's source).
-// Nothing is rendered or touched here, so the host delivers input through Click, Press and Drag:
-// each makes the object the hovered one, picks the camera that shows it, and sends the NGUI
-// message by name to the object's behaviours (GameObject.SendMessage), where UIEventListener and
-// any other behaviour with that method receive it.
+// Nothing is rendered or touched here, so the host delivers input through Click, Press, Drag and
+// Release: each makes the object the hovered one (Release: the one the finger is lifted over),
+// picks the camera that shows it, and sends the NGUI message by name to the object's behaviours
+// (GameObject.SendMessage), where UIEventListener and any other behaviour with that method receive it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -39,6 +39,14 @@ public class UICamera : MonoBehaviour
 	{
 		Target(go);
 		go.SendMessage("OnDrag", delta);
+	}
+
+	// The finger pressed on go is lifted over another object: go gets OnPress(false) while over is hovered.
+	public static void Release(GameObject go, GameObject over)
+	{
+		Target(go);
+		hoveredObject = over;
+		go.SendMessage("OnPress", false);
 	}
 
 	static void Target(GameObject go)

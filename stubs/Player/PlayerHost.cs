@@ -91,11 +91,36 @@ public static class PlayerHost
 		EngineLoop.Frame();
 	}
 
-	// A finger on a home building. The home scene is a blank placeholder here, so no ray can hit the
-	// building: this hands on to what HomeState does when a tap is released over one.
-	public static void Tap(string building)
+	public static void Press(GameObject go, bool pressed)
 	{
-		Game.GetInstance().home.TriggerFuncBuilding(building);
+		UICamera.Press(go, pressed);
+		EngineLoop.Frame();
+	}
+
+	// A drag by delta on go, e.g. a list's scroll view.
+	public static void Drag(GameObject go, Vector2 delta)
+	{
+		UICamera.Drag(go, delta);
+		EngineLoop.Frame();
+	}
+
+	// A finger pressed on from, dragged and lifted over to.
+	public static void Drag(GameObject from, GameObject to)
+	{
+		UICamera.Press(from, true);
+		Vector3 d = to.transform.position - from.transform.position;
+		UICamera.Drag(from, new Vector2(d.x, d.y));
+		UICamera.Release(from, to);
+		EngineLoop.Frame();
+	}
+
+	// A finger on a home building, or on a character model while the creation window is up. The
+	// scenes are blank placeholders here, so no ray can hit either: this hands on to what HomeState
+	// (CharacterCreateState) does when a tap is released over one.
+	public static void Tap(string name)
+	{
+		if (Game.GetInstance().curStateType == GameStateEnum.CHAR_CREATE) CharacterCreateState.PickModel(name);
+		else Game.GetInstance().home.TriggerFuncBuilding(name);
 		EngineLoop.Frame();
 	}
 

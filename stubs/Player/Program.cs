@@ -3,8 +3,12 @@
 //   wait SECONDS   run frames for that long (30 a second, paced in real time)
 //   click PATH     NGUI click on the object at PATH, e.g. ui_root/ui_camera/ui_anchor/ui_main_panel/ui_login(Clone)/layerLogin/btn_login
 //   type PATH TEXT type TEXT into the UIInput at PATH (value + onChange)
-//   tap BUILDING   a finger on a home building (home_zhao_jiang, home_lei_tai, home_shang_chen, home_shi_lian,
-//                  home_huo_dong, home_zhen_zhan, shang_ren)
+//   press PATH     NGUI press (OnPress true) on the object at PATH; release PATH lifts it (OnPress false)
+//   drag PATH DX DY  NGUI drag by (DX, DY) on the object at PATH, e.g. a list's scroll_view
+//   drag FROM TO   press on FROM, drag it and lift it over TO (the hovered object when FROM gets OnPress false)
+//   tap NAME       a finger on a home building (home_zhao_jiang, home_lei_tai, home_shang_chen, home_shi_lian,
+//                  home_huo_dong, home_zhen_zhan, shang_ren), or on a character model while the creation
+//                  window is up (create_male, create_female)
 //   key NAME       release a key (e.g. Escape) for one frame
 //   show           print each active object that holds a label: path = text
 //   quit           end
@@ -37,7 +41,7 @@ static class Program
 			switch (words[0])
 			{
 			case "wait":
-				int frames = (int)(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) * 30);
+				int frames = (int)(Number(rest) * 30);
 				for (int i = 0; i < frames && !EngineLoop.QuitRequested; i++)
 				{
 					EngineLoop.Frame();
@@ -52,6 +56,18 @@ static class Program
 				int space = rest.IndexOf(' ');
 				GameObject input = Found(space < 0 ? rest : rest.Substring(0, space));
 				if (input != null) PlayerHost.Type(input, space < 0 ? "" : rest.Substring(space + 1));
+				break;
+			case "press":
+			case "release":
+				GameObject pressed = Found(rest);
+				if (pressed != null) PlayerHost.Press(pressed, words[0] == "press");
+				break;
+			case "drag":
+				string[] parts = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				GameObject from = Found(parts[0]);
+				GameObject to = parts.Length == 2 ? Found(parts[1]) : null;
+				if (from != null && parts.Length == 3) PlayerHost.Drag(from, new Vector2(Number(parts[1]), Number(parts[2])));
+				else if (from != null && to != null) PlayerHost.Drag(from, to);
 				break;
 			case "tap":
 				PlayerHost.Tap(rest);
@@ -75,6 +91,11 @@ static class Program
 			Thread.Sleep(33);
 		}
 		return 0;
+	}
+
+	static float Number(string text)
+	{
+		return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	static GameObject Found(string path)

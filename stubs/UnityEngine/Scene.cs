@@ -209,8 +209,8 @@ namespace UnityEngine
 		}
 
 		// A view file (path.prefab): a placeholder prefab with the objects its lines name, one a line,
-		// "child/path Component Component ...", where a component is named by its type (a placeholder
-		// still makes what else is asked of it).
+		// "child/path Component Component ...", where a component is named by its type and a word
+		// tag=NAME gives the object its tag (a placeholder still makes what else is asked of it).
 		internal static GameObject NewPlaceholderView(string name, string[] lines)
 		{
 			GameObject go = NewPlaceholderAsset(name);
@@ -221,7 +221,8 @@ namespace UnityEngine
 				GameObject child = go.transform.Find(words[0]).gameObject;
 				for (int i = 1; i < words.Length; i++)
 				{
-					child.AddComponent(ComponentType(words[i]));
+					if (words[i].StartsWith("tag=")) child.tag = words[i].Substring(4);
+					else child.AddComponent(ComponentType(words[i]));
 				}
 			}
 			return go;

@@ -101,6 +101,23 @@ public class FormationEquipTests : ServerGameTest
         Assert.Equal(10, acc.data.skyStone);
     }
 
+    // Job 25: Zhao Yun (cell 1) dragged onto the empty cell 0 moves there; the main character
+    // (cell 4) dragged onto him swaps with him; closing the window sends the new cells.
+    [Fact]
+    public void FormationHeroesMoveAndSwapByDrag()
+    {
+        Stub.Account acc = ReachHome();
+        Click(Panel + "/ui_main(Clone)/layerBottom/layerButton/layer_formation/btn_formation");
+        PlayerHost.Drag(PlayerHost.Find(Block + "/layer_block/block2"), PlayerHost.Find(Block + "/block_bg01"));
+        EngineLoop.Run(10);
+        PlayerHost.Drag(PlayerHost.Find(Block + "/layer_block/block5"), PlayerHost.Find(Block + "/layer_block/block2"));
+        EngineLoop.Run(10);
+        Click(SetWin + "/content_top/button_close");
+        Assert.True(Await(() => acc.formationChars.Any(c => c.cellIndex == 0)));
+        Assert.Equal(new[] { 0, 4 }, acc.formationChars.Select(c => c.cellIndex));
+        Assert.Equal(new[] { acc.MainChar.instanceID, Id(acc, ZhaoYun) }, acc.formationChars.Select(c => c.charInstanceID));
+    }
+
     // Job 26: Zhao Yun's weapon slot puts an Iron Sword on him and takes it off again; the sword
     // is strengthened once (100 coins, a stone) and then as far as the coins go (to level 4, 300
     // coins left), where one more level is refused for coins; 5 stones evolve it into a Steel

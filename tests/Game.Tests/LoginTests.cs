@@ -28,13 +28,14 @@ public class LoginTests : ServerGameTest
         TestGame.ReachHome(server.Port, name);
     }
 
-    // Job 5: a uid the server does not know logs in and is sent to character creation.
+    // Job 5: a uid the server does not know logs in and is sent to character creation, where the
+    // name and start controls wait for a sex to be picked.
     [Fact]
     public void NewUserLogsInToCharacterCreation()
     {
         LogIn();
         Assert.True(Await(() => In(GameStateEnum.CHAR_CREATE)));
-        Assert.True(PlayerHost.Find(TestGame.Create + "/btn_star_game").activeInHierarchy);
+        Assert.False(PlayerHost.Find(TestGame.Create + "/btn_star_game").activeInHierarchy);
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, Game.GetInstance().home.logicMainChar.accountName);
         Assert.Empty(server.accounts);
     }
@@ -58,6 +59,24 @@ public class LoginTests : ServerGameTest
         Assert.Equal("Nova", account.name);
         Assert.Equal(LogicDef.SEX_MALE, account.sex);
         Assert.Equal("Nova", Game.GetInstance().home.logicMainChar.charName);
+    }
+
+    // Job 7: the female model picked, the name is drawn from the girl list and the account is
+    // created with sex 1.
+    [Fact]
+    public void FemalePickDrawsAGirlNameAndCreatesSexOne()
+    {
+        LogIn();
+        Assert.True(Await(() => In(GameStateEnum.CHAR_CREATE)));
+        PlayerHost.Tap(CharacterCreateState.MODELS[LogicDef.SEX_FEMALE]);
+        string name = TestGame.Text(TestGame.Create + "/layerName/input/Label");
+        UserNameTable.Template names = DataMngr.GetUsernameTemplate();
+        Assert.Matches("^(" + string.Join("|", names.firstNameArray) + ")(" + string.Join("|", names.girlNameArray) + "){1,2}$", name);
+        TestGame.Click(TestGame.Create + "/btn_star_game");
+        Assert.True(Await(() => In(GameStateEnum.HOME)));
+        Stub.Account account = server.accounts[SystemInfo.deviceUniqueIdentifier];
+        Assert.Equal(name, account.name);
+        Assert.Equal(LogicDef.SEX_FEMALE, account.sex);
     }
 
     // Job 8: home shows the synced name, level, gold and fight power (the formation's sum); a

@@ -101,8 +101,10 @@ static class TestGame
         Click(Login + "/layerLogin/btn_login");
     }
 
+    // Picks the male model (a no-op once picked), names the character and starts.
     public static void CreateCharacter(string name)
     {
+        PlayerHost.Tap(CharacterCreateState.MODELS[LogicDef.SEX_MALE]);
         PlayerHost.Type(PlayerHost.Find(Create + "/layerName/input"), name);
         Click(Create + "/btn_star_game");
     }
