@@ -47,6 +47,7 @@ namespace GameServer
                 Server.FormationEquip.Keep(acc, e);
             }
             acc.collection.heroes.AddRange(data.heroes.Select(h => h.prototype).Distinct());
+            acc.collection.equips.AddRange(data.equips.Select(e => e.prototypeID).Distinct());
             for (int i = 0; i < data.mails.Count; i++)
             {
                 acc.mails.Add(data.mails[i].ToMail(i + 1, System.DateTimeOffset.Now));

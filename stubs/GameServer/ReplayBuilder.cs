@@ -1,18 +1,19 @@
 // Stand-in for the game server's battle: fights are not simulated. A BattleReplay (the client's
 // ReplayDecoder reads it) is built from the two sides' fighters, with their prototypes and normal
-// skills (普通技) from the data tables: in rounds, each living fighter of the own side strikes down
-// the first living enemy in one blow, and each living enemy strikes the first own fighter for a
-// tenth of its health, until no enemy stands. The own side always wins. Cells 0-8 are the own side,
-// 9-17 the enemy side (battlefield position + 9).
+// skills (普通技) from the data tables. The stronger side wins: the one with the higher fight power
+// (the sum of its fighters' fight scores, as the client shows a line-up's; the own side on a tie).
+// In rounds, each living fighter of the winning side strikes down the first living one of the
+// other side in one blow, and each living loser strikes the first winner for a tenth of its
+// health, until no loser stands. Cells 0-8 are the own side, 9-17 the enemy side (battlefield
+// position + 9).
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Elvaro.Proto;
 
 namespace GameServer
 {
     /// <summary>One fighter of a battle: its cell, instance id, prototype (character or npc 编号),
-    /// name ("" keeps the client's own), health and normal skill (skill 技能编号).</summary>
+    /// name ("" keeps the client's own), health, normal skill (skill 技能编号) and fight score.</summary>
     public class Fighter
     {
         public int cell;
@@ -21,6 +22,7 @@ namespace GameServer
         public string name = "";
         public int maxHp;
         public int skill;
+        public int power;
     }
 
     public static class ReplayBuilder
@@ -28,11 +30,11 @@ namespace GameServer
         public const int EnemyCell = 9;    // the enemy side's cells start here
         const int MaxXp = 100;
 
-        /// <summary>An account's character in an own cell (0-8): its health, and the normal skill of its character row.</summary>
+        /// <summary>An account's character in an own cell (0-8): its health and fight score, and the normal skill of its character row.</summary>
         public static Fighter Own(CharDetailInfo c, int cell, string name)
         {
             Dictionary<string, string> row = TableFile.Get("character").Find("编号", c.prototype.ToString());
-            return new Fighter { cell = cell, instanceID = c.instanceID, prototypeID = c.prototype, name = name ?? "", maxHp = c.maxHp, skill = Skill(row) };
+            return new Fighter { cell = cell, instanceID = c.instanceID, prototypeID = c.prototype, name = name ?? "", maxHp = c.maxHp, skill = Skill(row), power = c.fightscore };
         }
 
         /// <summary>The account's formation (FORMATION_SYNC_CHARS cells) as the own side.</summary>
@@ -53,7 +55,7 @@ namespace GameServer
         /// <summary>
         /// The enemies a battlefield row (battlefield or battlefield_event, by 战场索引) places: the npc in
         /// each of its 0号位-8号位 at cell position + 9, with instance id -(position + 9) as the client
-        /// gives them, health from the npc's 体力 at its level.
+        /// gives them, health and fight score as a character's stats at the npc's level.
         /// </summary>
         public static List<Fighter> Battlefield(string bfIndex)
         {
@@ -67,15 +69,16 @@ namespace GameServer
                     continue;
                 }
                 Dictionary<string, string> npc = TableFile.Get("npc").Find("武将索引", npcIndex);
-                int level = TableFile.Int(npc, "等级");
-                int strong = TableFile.Int(npc, "体力") + (int)(double.Parse(npc["体力成长"], CultureInfo.InvariantCulture) * (level - 1));
+                CharDetailInfo stats = new CharDetailInfo { level = TableFile.Int(npc, "等级") };
+                Server.Stats(stats, npc);
                 enemies.Add(new Fighter
                 {
                     cell = pos + EnemyCell,
                     instanceID = -(pos + EnemyCell),
                     prototypeID = TableFile.Int(npc, "编号"),
-                    maxHp = 20 * strong,
+                    maxHp = stats.maxHp,
                     skill = Skill(npc),
+                    power = stats.fightscore,
                 });
             }
             return enemies;
@@ -86,10 +89,13 @@ namespace GameServer
             return TableFile.Int(TableFile.Get("skill").Find("技能索引", charRow["普通技"]), "技能编号");
         }
 
-        /// <summary>The replay of the own side beating the enemy side; squads named ownName and enemyName.</summary>
-        public static BattleReplay Build(List<Fighter> own, List<Fighter> enemy, string ownName, string enemyName)
+        /// <summary>The replay of the fight, squads named ownName and enemyName: the stronger side wins, or
+        /// the side ownWins names (a logged fight's outcome).</summary>
+        public static BattleReplay Build(List<Fighter> own, List<Fighter> enemy, string ownName, string enemyName, bool? ownWins = null)
         {
-            BattleReplay replay = new BattleReplay { winner = 0 };
+            bool won = ownWins ?? own.Sum(f => f.power) >= enemy.Sum(f => f.power);
+            BattleReplay replay = new BattleReplay { winner = won ? 0 : 1 };
+            List<Fighter> losers = won ? enemy : own;
             Dictionary<Fighter, int> hp = new Dictionary<Fighter, int>();
             foreach (Fighter f in own.Concat(enemy))
             {
@@ -103,22 +109,17 @@ namespace GameServer
             replay.squads.Add(new BattleReplay.SquadInfo { name = ownName ?? "" });
             replay.squads.Add(new BattleReplay.SquadInfo { name = enemyName ?? "" });
 
-            for (int round = 1; enemy.Any(e => hp[e] > 0); round++)
+            for (int round = 1; losers.Any(e => hp[e] > 0); round++)
             {
                 replay.cmds.Add(new BattleReplay.ReplayCmd { cmdChangeRound = new BattleReplay.CmdChangeRound { round = round } });
-                foreach (Fighter f in own.OrderBy(x => x.cell))
+                foreach (Fighter f in own.OrderBy(x => x.cell).Concat(enemy.OrderBy(x => x.cell)).Where(x => hp[x] > 0))
                 {
-                    Fighter target = enemy.OrderBy(x => x.cell).FirstOrDefault(e => hp[e] > 0);
+                    Fighter target = (own.Contains(f) ? enemy : own).OrderBy(x => x.cell).FirstOrDefault(x => hp[x] > 0);
                     if (target == null)
                     {
                         break;
                     }
-                    Strike(replay, f, target, hp[target], hp);
-                }
-                foreach (Fighter e in enemy.OrderBy(x => x.cell).Where(x => hp[x] > 0))
-                {
-                    Fighter target = own.OrderBy(x => x.cell).First();
-                    Strike(replay, e, target, System.Math.Min(target.maxHp / 10, hp[target] - 1), hp);
+                    Strike(replay, f, target, losers.Contains(f) ? System.Math.Min(target.maxHp / 10, hp[target] - 1) : hp[target], hp);
                 }
             }
             return replay;

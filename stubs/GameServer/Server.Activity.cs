@@ -30,7 +30,7 @@ namespace GameServer
             On<AchievementQueryReward>(CmdType.ACHIEVEMENT_QUERY_REWARD, OnAchievementReward);
             On<SignRewardTake>(CmdType.SIGN_REWARD_TAKE, OnSignRewardTake);
             On<DayRewardTake>(CmdType.DAY_REWARD_TAKE, OnDayRewardTake);
-            On<QueryServerActivity>(CmdType.QUERY_SERVER_ACTIVITY, (conn, req) => SendActivities(conn, Activity(accounts[conn.session.uid])));
+            On<QueryServerActivity>(CmdType.QUERY_SERVER_ACTIVITY, (conn, req) => SendActivities(conn, accounts[conn.session.uid]));
             On<DailyFoodEat>(CmdType.DAILY_FOOD_EAT, OnDailyFoodEat);
             On<ProtectGirl>(CmdType.GIRL_PROTECT_FIGHT, OnProtectGirl);
             On<GainGirlProtectReward>(CmdType.GIRL_GAIN_PROTECT_REWARD, OnGirlProtectReward);
@@ -55,7 +55,7 @@ namespace GameServer
             conn.Send(MsgType.ACHIEVEMENT_SYNC, achievements);
             conn.Send(MsgType.SIGN_REWARD_SYNC, new SignRewardSync { month = Now.Month, takeTimes = a.signTimes, lastSignTime = a.signLast });
             conn.Send(MsgType.DAY_REWARD_SYNC, new DayRewardSync { prototypeID = a.loginDays, isTook = a.dayRewardTaken });
-            SendActivities(conn, a);
+            SendActivities(conn, acc);
             SendRescue(conn, a);
             conn.Send(MsgType.GIRL_GIFT_COUNT_SYNC, new GirlGiftCountSync { count = a.gifts.Count });
             LoginNotice notice = new LoginNotice();
@@ -245,9 +245,11 @@ namespace GameServer
         }
 
         /// <summary>The activity table's activities open for the server day, and today's records of the
-        /// feast (meals eaten) and the rescue (rescues, time to the next); other records are kept.</summary>
-        void SendActivities(Connection conn, ActivityState a)
+        /// feast (meals eaten), the rescue (rescues, time to the next) and the daily trials (the missions'
+        /// 关联活动编号: plays, cooldown left); other records are kept.</summary>
+        void SendActivities(Connection conn, Account acc)
         {
+            ActivityState a = Activity(acc);
             ActivitySync list = new ActivitySync();
             long dayStart = new DateTimeOffset(a.day, Now.Offset).ToUnixTimeMilliseconds();
             list.activitylist.AddRange(TableFile.Get("activity").rows.Select(row => new ActivityDB { activityID = TableFile.Int(row, "活动编号"), begintime = dayStart, endtime = dayStart + 86400000 }));
@@ -255,6 +257,10 @@ namespace GameServer
             ActivityRecordGroup records = new ActivityRecordGroup { isFullUpdate = false };
             records.activities.Add(new ActivityRecord { activityID = ActivityFood, completecount = Enumerable.Range(0, 31).Count(i => (a.foodAte >> i & 1) == 1) });
             records.activities.Add(new ActivityRecord { activityID = ActivityRescue, completecount = a.rescueCount, cdlasttime = RescueWait(a) });
+            foreach (int trial in TableFile.Get("mission").rows.Where(r => r["关联活动编号"].Length > 0).Select(r => TableFile.Int(r, "关联活动编号")).Distinct())
+            {
+                records.activities.Add(TrialRecord(Missions(acc), trial));
+            }
             conn.Send(MsgType.ACTIVITY_RECORD_SYNC, records);
         }
 
@@ -311,7 +317,7 @@ namespace GameServer
 
         /// <summary>The rescue fight, at the rescue activity's level while today's rescues last, the last
         /// reward is taken and the wait is over: the formation against the girl mission's (400000) first
-        /// battlefield, won; the reward won is the activity's first shown drop.</summary>
+        /// battlefield, the stronger side winning; the reward won is the activity's first shown drop.</summary>
         void OnProtectGirl(Connection conn, ProtectGirl req)
         {
             Account acc = accounts[conn.session.uid];
@@ -328,9 +334,14 @@ namespace GameServer
                 return;
             }
             string battlefield = FirstOf(TableFile.Get("mission").Find("关卡编号", "400000")["战场列表"]);
-            a.rescueReward = TableFile.Int(TableFile.Get("drops_object").Find("物品索引", FirstOf(act["显示掉落"])), "物品编号");
-            SendRescue(conn, a);
-            conn.Send(MsgType.GIRL_PROTECT_RESULT, new GirlProtectResult { replay = ReplayBuilder.Build(ReplayBuilder.Formation(acc), ReplayBuilder.Battlefield(battlefield), acc.name, ""), bfresult = true, star = 3 });
+            BattleReplay replay = ReplayBuilder.Build(ReplayBuilder.Formation(acc), ReplayBuilder.Battlefield(battlefield), acc.name, "");
+            bool won = replay.winner == 0;
+            if (won)
+            {
+                a.rescueReward = TableFile.Int(TableFile.Get("drops_object").Find("物品索引", FirstOf(act["显示掉落"])), "物品编号");
+                SendRescue(conn, a);
+            }
+            conn.Send(MsgType.GIRL_PROTECT_RESULT, new GirlProtectResult { replay = replay, bfresult = won, star = won ? 3 : 0 });
         }
 
         /// <summary>The won rescue's reward: the girlrescue row of today's rescue count and the won drop (a

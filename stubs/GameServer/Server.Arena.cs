@@ -1,11 +1,12 @@
 // Stand-in for the game server: the arena (flow-and-jobs.md jobs 20 and 46). The ranking holds the
 // other players of the data file in their order, then each account from the first time it is seen at
 // the arena's open level (at the bottom). A search lists the next three other entrants in turn. A
-// fight is won by the challenger (ReplayBuilder's replay, the opponent's formation on the enemy
-// side), who takes the opponent's rank when it is better and gains account.json's arena score and
-// honour; both sides' fight counts and the accounts' fight logs follow, the replay saved for
-// REQUEST_REPLAY. The daily reward is the arena_day_rewards row of the rank, once a day; the arena
-// level is the arena_level row the score reaches; the VIP row's 每日竞技次数 limits the day's fights.
+// fight is won by the stronger side (ReplayBuilder's replay, the opponent's formation on the enemy
+// side); a winning challenger takes the opponent's rank when it is better and gains account.json's
+// arena score and honour, a losing one gains nothing; both sides' fight counts and the accounts'
+// fight logs follow, the replay saved for REQUEST_REPLAY. The daily reward is the arena_day_rewards
+// row of the rank, once a day; the arena level is the arena_level row the score reaches; the VIP
+// row's 每日竞技次数 limits the day's fights.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -291,21 +292,31 @@ namespace GameServer
             BattleReplay replay = ArenaReplay(me, enemy);
             SaveReplay(replay);
 
+            bool won = replay.winner == 0;
+            int score = won ? data.arena.winScore : 0, honor = won ? data.arena.winHonor : 0;
             int oldRank = Rank(me), enemyRank = Rank(enemy);
-            if (enemyRank < oldRank)
+            if (won && enemyRank < oldRank)
             {
                 ArenaRanking[enemyRank - 1] = me;
                 ArenaRanking[oldRank - 1] = enemy;
             }
             me.dailyFights++;
             me.totalFights++;
-            me.wins++;
-            me.score += data.arena.winScore;
             enemy.totalFights++;
-            enemy.losses++;
-            acc.data.honor += data.arena.winHonor;
-            Log(me, enemy, true, data.arena.winScore, oldRank, replay.saveID);
-            Log(enemy, me, false, 0, enemyRank, replay.saveID);
+            if (won)
+            {
+                me.wins++;
+                enemy.losses++;
+            }
+            else
+            {
+                me.losses++;
+                enemy.wins++;
+            }
+            me.score += score;
+            acc.data.honor += honor;
+            Log(me, enemy, true, won, score, oldRank, replay.saveID);
+            Log(enemy, me, false, !won, 0, enemyRank, replay.saveID);
             AddQuestProgress(acc, QuestArenaFight, 1);
 
             SendArenaSync(conn, acc);
@@ -313,16 +324,16 @@ namespace GameServer
             conn.Send(MsgType.ARENA_FIGHT_REPLY, new ArenaFightReply
             {
                 replay = replay,
-                star = 3,   // the builder's own side loses no one
-                score = data.arena.winScore,
-                honor = data.arena.winHonor,
+                star = won ? 3 : 0,   // the builder's winners lose no one
+                score = score,
+                honor = honor,
                 oldRank = oldRank,
                 newRank = Rank(me),
             });
         }
 
         /// <summary>
-        /// The challenger's formation beating the opponent's (its cells + 9, instance ids -cell as the
+        /// The challenger's formation fighting the opponent's (its cells + 9, instance ids -cell as the
         /// enemy side's npcs have, its main character under the player's name).
         /// </summary>
         static BattleReplay ArenaReplay(ArenaEntrant me, ArenaEntrant enemy)
@@ -336,7 +347,7 @@ namespace GameServer
         }
 
         /// <summary>A fight into an account's log (other players keep none), unread.</summary>
-        void Log(ArenaEntrant e, ArenaEntrant target, bool challenger, int scoreDiff, int oldRank, int saveID)
+        void Log(ArenaEntrant e, ArenaEntrant target, bool challenger, bool won, int scoreDiff, int oldRank, int saveID)
         {
             if (e.account == null)
             {
@@ -353,7 +364,7 @@ namespace GameServer
                     scoreDiff = scoreDiff,
                     oldRank = oldRank,
                     newRank = Rank(e),
-                    isWin = challenger,
+                    isWin = won,
                     replaySaveID = saveID,
                 },
             });

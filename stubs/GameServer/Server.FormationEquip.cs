@@ -1,8 +1,8 @@
 // Stand-in for the game server: the formation (line-up, formation choice, level up, reset) and the
 // equipment (equip, unequip, strengthen, evolve, break) requests of flow-and-jobs.md 4.3, jobs 25
 // and 26. Costs, stats and returns come from the data tables (formation, item_equipment,
-// item_equipment_up, item_equipment_evolution, item, drops_normal). A level row holds the cost of
-// leaving that level, as the client shows it.
+// item_equipment_up, item_equipment_evolution, item, drops_normal); a character's stats grow by
+// the pieces it wears. A level row holds the cost of leaving that level, as the client shows it.
 using System.Collections.Generic;
 using System.Linq;
 using Elvaro.Proto;
@@ -444,18 +444,50 @@ namespace GameServer
                 conn.Send(MsgType.EQUIP_SYNC, sync);
             }
 
-            /// <summary>The characters' equipment slots 0..5 as the account holds them now, each sent in CHARACTER_UPDATE.</summary>
+            /// <summary>
+            /// Adds (sign 1) or takes away (sign -1) the stats of the pieces in the character's slots,
+            /// each by its table row at its level, and their fight score as a character's follows
+            /// from its stats: attack, physical defence and a twentieth of the health.
+            /// </summary>
+            public static void AddEquipStats(CharDetailInfo c, int sign)
+            {
+                foreach (EquipSnapshot slot in c.equips.Where(x => x.prototypeID > 0))
+                {
+                    EquipInfo e = new EquipInfo { prototypeID = slot.prototypeID, level = slot.level };
+                    SetStats(e);
+                    c.physAtk += sign * e.physAtk;
+                    c.physDef += sign * e.physDef;
+                    c.magicAtk += sign * e.magicAtk;
+                    c.magicDef += sign * e.magicDef;
+                    c.healPower += sign * e.healPower;
+                    c.maxHp += sign * e.maxHp;
+                    c.hitLev += sign * e.hitLev;
+                    c.evasionLev += sign * e.evasionLev;
+                    c.critHitLev += sign * e.critHitLev;
+                    c.ignoreCritHitLev += sign * e.ignoreCritHitLev;
+                    c.critHitFactorLev += sign * e.critHitFactorLev;
+                    c.blockingLev += sign * e.blockingLev;
+                    c.ignoreBlockingLev += sign * e.ignoreBlockingLev;
+                    c.blockingFactorLev += sign * e.blockingFactorLev;
+                    c.fightscore += sign * (e.physAtk + e.magicAtk + e.physDef + e.maxHp / 20);
+                }
+            }
+
+            /// <summary>The characters' equipment slots 0..5 as the account holds them now, their stats
+            /// following the pieces worn, each sent in CHARACTER_UPDATE.</summary>
             public static void SendCharacterEquips(Connection conn, Account acc, IEnumerable<long> chars)
             {
                 foreach (long id in chars)
                 {
                     CharDetailInfo c = acc.characters.Find(x => x.instanceID == id);
+                    AddEquipStats(c, -1);
                     c.equips.Clear();
                     for (int part = 0; part < EquipParts; part++)
                     {
                         EquipInfo e = acc.equips.Find(x => x.charInstanceID == c.instanceID && Part(x.prototypeID) == part);
                         c.equips.Add(e == null ? new EquipSnapshot() : new EquipSnapshot { prototypeID = e.prototypeID, level = e.level, instanceID = e.equipInstanceID });
                     }
+                    AddEquipStats(c, 1);
                     conn.Send(MsgType.CHARACTER_UPDATE, new CharacterUpdate { charInfo = c });
                 }
             }

@@ -370,7 +370,8 @@ namespace GameServer
 
         /// <summary>
         /// Each piece the hero wears goes up as many levels as its item_equipment_up rows' coins and
-        /// stones allow, up to its maxLevel; the reply names the slots that went up.
+        /// stones allow, up to its maxLevel; the reply names the slots that went up. When none went up,
+        /// the reason is answered as the single strengthen does (coins, stones, top level).
         /// </summary>
         void OnEquipLevelUpAll(Connection conn, EquipLevelUpAll req)
         {
@@ -385,6 +386,7 @@ namespace GameServer
             EquipLevelUpAllReply reply = new EquipLevelUpAllReply { charInstanceID = c.instanceID };
             EquipSync sync = new EquipSync();
             List<int> stones = new List<int>();
+            ErrorCode stop = ErrorCode.EQUIP_MAX_LEVEL;
             for (int slot = 0; slot < c.equips.Count; slot++)
             {
                 EquipInfo e = acc.equips.Find(x => x.equipInstanceID == c.equips[slot].instanceID);
@@ -402,6 +404,7 @@ namespace GameServer
                     int stone = count > 0 ? ItemID(up["消耗道具"]) : 0;
                     if (d.money < money || (count > 0 && acc.items.GetValueOrDefault(stone) < count))
                     {
+                        stop = d.money < money ? ErrorCode.NO_MONEY : ErrorCode.ITEM_NOT_ENOUGH;
                         break;
                     }
                     d.money -= money;
@@ -414,24 +417,23 @@ namespace GameServer
                 }
                 if (e.level != level)
                 {
-                    e.physAtk = TableFile.Int(row, "物攻") + TableFile.Int(row, "物攻成长") * (e.level - 1);
-                    e.physDef = TableFile.Int(row, "物防") + TableFile.Int(row, "物防成长") * (e.level - 1);
-                    e.maxHp = TableFile.Int(row, "气血") + TableFile.Int(row, "气血成长") * (e.level - 1);
-                    c.equips[slot].level = e.level;
+                    FormationEquip.SetStats(e);
                     sync.equipInfos.Add(e);
                     reply.parts.Add(slot);
                 }
             }
-            if (reply.parts.Count > 0)
+            if (reply.parts.Count == 0)
             {
-                conn.Send(MsgType.MAIN_CHARACTER_UPDATE, new MainCharacterUpdate { money = d.money });
-                if (stones.Count > 0)
-                {
-                    SendItemCounts(conn, acc, stones.ToArray());
-                }
-                conn.Send(MsgType.EQUIP_SYNC, sync);
-                conn.Send(MsgType.CHARACTER_UPDATE, new CharacterUpdate { charInfo = c });
+                HeroFeedback(conn, stop);
+                return;
             }
+            conn.Send(MsgType.MAIN_CHARACTER_UPDATE, new MainCharacterUpdate { money = d.money });
+            if (stones.Count > 0)
+            {
+                SendItemCounts(conn, acc, stones.ToArray());
+            }
+            conn.Send(MsgType.EQUIP_SYNC, sync);
+            FormationEquip.SendCharacterEquips(conn, acc, new[] { c.instanceID });
             conn.Send(MsgType.EQUIP_LEVEL_UP_ALL_REPLY, reply);
         }
 
@@ -555,13 +557,19 @@ namespace GameServer
             return TableFile.Int(TableFile.Get("item").Find("道具索引", index), "道具编号");
         }
 
-        /// <summary>
-        /// The hero's stats at its level from its character row: 武力, 智力, 体力 with their growth per
-        /// level, and what follows from them (attack, defence, health, fight score).
-        /// </summary>
+        /// <summary>The character's stats by its character row.</summary>
         static void HeroStats(CharDetailInfo c)
         {
-            Dictionary<string, string> row = CharRow(c.prototype);
+            Stats(c, CharRow(c.prototype));
+        }
+
+        /// <summary>
+        /// The stats at the character's level from its row (character or npc): 武力, 智力, 体力 with their
+        /// growth per level, what follows from them (attack, defence, health, fight score), and what
+        /// its worn equipment adds.
+        /// </summary>
+        internal static void Stats(CharDetailInfo c, Dictionary<string, string> row)
+        {
             Func<string, int> stat = col => TableFile.Int(row, col) + (int)(double.Parse(row[col + "成长"], CultureInfo.InvariantCulture) * (c.level - 1));
             c.strength = stat("武力");
             c.intell = stat("智力");
@@ -572,6 +580,7 @@ namespace GameServer
             c.magicDef = c.intell + c.strong / 2;
             c.maxHp = 20 * c.strong;
             c.fightscore = 2 * (c.strength + c.intell + c.strong);
+            FormationEquip.AddEquipStats(c, 1);
         }
     }
 }

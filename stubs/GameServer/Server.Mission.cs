@@ -1,11 +1,13 @@
 // Stand-in for the game server: the campaign and its battles (flow-and-jobs.md jobs 9-17). A
 // mission (mission table) is started, each of its battlefields (战场列表) is fought with a BATTLE_START
-// that gets a replay the own side wins (ReplayBuilder), and after the last one the mission's rewards
-// go to the account: 通关经验/铜币/乾坤令 with each battlefield's 战斗经验/铜币/乾坤令, one of each drop it
-// shows (掉落显示), three stars, a play today and its stamina (精力消耗). The campaign's maps
-// (mission_map) are sent as MISSION_SYNC; a map's difficulty opens when the one before it is cleared,
-// and a difficulty's chest (通关奖励) when all its missions are. Trials (关联活动编号) count against their
-// activity's 每日次数限制 and 活动冷却时间 instead (ACTIVITY_RECORD_SYNC).
+// that gets a replay the stronger side wins (ReplayBuilder: the fighters sent against the
+// battlefield's npcs). A lost battle ends the mission (MissionOver FAIL) with nothing given or
+// taken; after the last one won, the mission's rewards go to the account: 通关经验/铜币/乾坤令 with
+// each battlefield's 战斗经验/铜币/乾坤令, one of each drop it shows (掉落显示), three stars, a play
+// today and its stamina (精力消耗). The campaign's maps (mission_map) are sent as MISSION_SYNC; a
+// map's difficulty opens when the one before it is cleared, and a difficulty's chest (通关奖励) when
+// all its missions are. Trials (关联活动编号) count against their activity's 每日次数限制 and
+// 活动冷却时间 instead (ACTIVITY_RECORD_SYNC).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -117,7 +119,7 @@ namespace GameServer
         }
 
         /// <summary>A battle of the mission started: the request's cells against the battlefield's enemies,
-        /// the own side winning; after the last battlefield, the mission is over.</summary>
+        /// the stronger side winning; after a lost battle or the last battlefield, the mission is over.</summary>
         void OnBattleStart(Connection conn, BattleStart req)
         {
             Account acc = accounts[conn.session.uid];
@@ -144,10 +146,14 @@ namespace GameServer
             BattleReplay replay = ReplayBuilder.Build(own, ReplayBuilder.Battlefield(battlefields[req.BattleIndex]), acc.name, "");
             conn.Send(MsgType.BATTLE_START_REPLY, new BattleStartReply { missionID = req.missionID, BattleIndex = req.BattleIndex, replay = replay });
             m.nextBattle++;
-            if (m.nextBattle == battlefields.Count)
+            bool lost = replay.winner != 0;
+            if (lost || m.nextBattle == battlefields.Count)
             {
-                MissionOver over = new MissionOver { result = MissionOver.ResultType.COMPLETE, missionID = m.current };
-                over.missionReward = Win(conn, acc, MissionRow(m.current), 1, 3)[0];
+                MissionOver over = new MissionOver { result = lost ? MissionOver.ResultType.FAIL : MissionOver.ResultType.COMPLETE, missionID = m.current };
+                if (!lost)
+                {
+                    over.missionReward = Win(conn, acc, MissionRow(m.current), 1, 3)[0];
+                }
                 m.current = 0;
                 conn.Send(MsgType.MISSION_OVER, over);
             }
@@ -193,7 +199,7 @@ namespace GameServer
                 m.trialPlays[id] = m.trialPlays.GetValueOrDefault(id) + times;
                 m.trialReady[id] = Now.AddSeconds(TableFile.Int(trial, "活动冷却时间"));
                 ActivityRecordGroup records = new ActivityRecordGroup { isFullUpdate = false };
-                records.activities.Add(new ActivityRecord { activityID = id, completecount = m.trialPlays[id], cdlasttime = (long)(m.trialReady[id] - Now).TotalMilliseconds });
+                records.activities.Add(TrialRecord(m, id));
                 conn.Send(MsgType.ACTIVITY_RECORD_SYNC, records);
             }
             else
@@ -210,6 +216,14 @@ namespace GameServer
             }
             AddQuestProgress(acc, 1, times);   // 目标类别 1: missions won
             return rewards;
+        }
+
+        /// <summary>A daily trial's activity record: today's plays and the cooldown left (ms).</summary>
+        ActivityRecord TrialRecord(MissionState m, int id)
+        {
+            DateTimeOffset ready;
+            long wait = m.trialReady.TryGetValue(id, out ready) && ready > Now ? (long)(ready - Now).TotalMilliseconds : 0;
+            return new ActivityRecord { activityID = id, completecount = m.trialPlays.GetValueOrDefault(id), cdlasttime = wait };
         }
 
         /// <summary>Exp for each character that fought: the exp table (its 升级类型 column) levels it up.</summary>

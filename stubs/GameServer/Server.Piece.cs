@@ -1,10 +1,10 @@
 // Stand-in for the game server: fragment (piece) battles (flow-and-jobs.md job 18). Each piece of
 // the piece table comes in parts (需求总量); the other players of the data file hold parts too.
-// A fight for a missing part is fought with a holder, takes the data file's spirit and is won
-// (the fight is not simulated): the part moves from the holder to the account, and the piece
-// reward table gives exp by the main character's level. A full set composes into its item or
-// equipment (合成类别, 合成索引), one of each part spent. The log lists the fights others fought
-// for the account's parts, each with its replay.
+// A fight for a missing part is fought with a holder and takes the data file's spirit; the
+// stronger side wins it (ReplayBuilder). Won, the part moves from the holder to the account, and
+// the piece reward table gives exp by the main character's level. A full set composes into its
+// item or equipment (合成类别, 合成索引), one of each part spent. The log lists the fights others
+// fought for the account's parts, each with its replay.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -111,21 +111,27 @@ namespace GameServer
             }
             d.sprite -= data.trial.pieceSprite;
             conn.Send(MsgType.MAIN_CHARACTER_UPDATE, new MainCharacterUpdate { sprite = d.sprite });
-            holder.pieces[req.pieceprotoID][req.pos]--;
-            parts[req.pos]++;
-            PieceSync sync = new PieceSync { type = PieceSync.SyncType.PST_SYNC };
-            sync.pieces.Add(PieceInfoOf(ps, req.pieceprotoID));
-            conn.Send(MsgType.PIECE_SYNC, sync);
-            Dictionary<string, string> reward = TableFile.Get("piecereward").Find("等级", acc.MainChar.level.ToString());
-            int exp = reward == null ? 0 : TableFile.Int(reward, "经验");
-            GainExp(conn, acc, acc.formationChars.Select(f => f.charInstanceID), exp);
+            BattleReplay replay = FightReplay(acc, req.mcID - 1);
+            bool won = replay.winner == 0;
+            int exp = 0;
+            if (won)
+            {
+                holder.pieces[req.pieceprotoID][req.pos]--;
+                parts[req.pos]++;
+                PieceSync sync = new PieceSync { type = PieceSync.SyncType.PST_SYNC };
+                sync.pieces.Add(PieceInfoOf(ps, req.pieceprotoID));
+                conn.Send(MsgType.PIECE_SYNC, sync);
+                Dictionary<string, string> reward = TableFile.Get("piecereward").Find("等级", acc.MainChar.level.ToString());
+                exp = reward == null ? 0 : TableFile.Int(reward, "经验");
+                GainExp(conn, acc, acc.formationChars.Select(f => f.charInstanceID), exp);
+            }
             conn.Send(MsgType.PIECE_FIGHT_RESULT, new PieceFightResult
             {
-                replay = FightReplay(acc, req.mcID - 1, true),
-                bfresult = true,
-                dropresult = true,
+                replay = replay,
+                bfresult = won,
+                dropresult = won,
                 targetname = holder.name,
-                star = 3,
+                star = won ? 3 : 0,
                 exp = exp,
             });
         }

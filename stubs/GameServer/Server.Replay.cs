@@ -1,8 +1,8 @@
 // Stand-in for the game server: fights against other players (the data file's players) and the
-// replays of logged fights. A fight puts the winner's line-up on the own side of the replay (cells
-// 0-8, as the replay builder's own side always wins) and the loser's on the enemy side; an account
-// fights with its formation, another player with its data-file formation. A logged fight's replay
-// (of any log: the fragment log's, the arena's) is saved under a save id (its saveID), which
+// replays of logged fights. A fight puts the account's formation on the own side of the replay
+// (cells 0-8) and the other player's data-file formation on the enemy side; the stronger side
+// wins, or, in a logged fight's replay, the side the log names. A logged fight's replay (of any
+// log: the fragment log's, the arena's) is saved under a save id (its saveID), which
 // REQUEST_REPLAY asks for.
 using System.Collections.Generic;
 using Elvaro.Proto;
@@ -65,49 +65,24 @@ namespace GameServer
             return s;
         }
 
-        /// <summary>The account's formation on the enemy side of a fight.</summary>
-        static List<Fighter> AccountEnemies(Account acc)
-        {
-            List<Fighter> side = new List<Fighter>();
-            foreach (FormationSyncChars.CharInfo f in acc.formationChars)
-            {
-                CharDetailInfo c = acc.characters.Find(x => x.instanceID == f.charInstanceID);
-                side.Add(ReplayBuilder.Enemy(c, f.cellIndex, -(f.cellIndex + ReplayBuilder.EnemyCell), c == acc.MainChar ? acc.name : ""));
-            }
-            return side;
-        }
-
-        /// <summary>A data-file player's formation as one side of a fight; its characters take instance
-        /// ids of their cells (own side 100 + cell, enemy side -(cell + 9)), apart from the account's.</summary>
-        List<Fighter> PlayerFighters(int index, bool winner)
+        /// <summary>A data-file player's formation on the enemy side of a fight; its characters take the
+        /// instance ids of their cells, -(cell + 9).</summary>
+        List<Fighter> PlayerFighters(int index)
         {
             PlayerData p = data.players[index];
             List<Fighter> side = new List<Fighter>();
             foreach (CellData cell in p.formation)
             {
-                CharDetailInfo c = PlayerChar(p, cell);
-                string name = cell.main ? p.name : "";
-                if (winner)
-                {
-                    Fighter f = ReplayBuilder.Own(c, cell.cell, name);
-                    f.instanceID = 100 + cell.cell;
-                    side.Add(f);
-                }
-                else
-                {
-                    side.Add(ReplayBuilder.Enemy(c, cell.cell, -(cell.cell + ReplayBuilder.EnemyCell), name));
-                }
+                side.Add(ReplayBuilder.Enemy(PlayerChar(p, cell), cell.cell, -(cell.cell + ReplayBuilder.EnemyCell), cell.main ? p.name : ""));
             }
             return side;
         }
 
-        /// <summary>The replay of the account's fight with a data-file player.</summary>
-        BattleReplay FightReplay(Account acc, int player, bool accountWins)
+        /// <summary>The replay of the account's fight with a data-file player: won by the stronger side, or
+        /// as logged when accountWins is given.</summary>
+        BattleReplay FightReplay(Account acc, int player, bool? accountWins = null)
         {
-            string other = data.players[player].name;
-            return accountWins
-                ? ReplayBuilder.Build(ReplayBuilder.Formation(acc), PlayerFighters(player, false), acc.name, other)
-                : ReplayBuilder.Build(PlayerFighters(player, true), AccountEnemies(acc), other, acc.name);
+            return ReplayBuilder.Build(ReplayBuilder.Formation(acc), PlayerFighters(player), acc.name, data.players[player].name, accountWins);
         }
     }
 }

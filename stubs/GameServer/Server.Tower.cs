@@ -1,11 +1,12 @@
 // Stand-in for the game server: the babel tower (flow-and-jobs.md job 19). The tower's floors are
 // the rows of babelmatch; each floor is fought against one of the data file's players, matched by
-// fight power (the weakest on the first floor, the strongest on the top). A fight is won (it is not
-// simulated) and gives the floor times the data file's score; the won floor's reward is its
-// 掉落显示 drops, and then the next floor is open, or, on the top, the climb is over. A lost or
-// finished climb starts again at the first floor by a reset, which costs the params' gold of the
-// resets taken today. Score rewards are babelscoregift's 掉落显示 drops. The ladder ranks everyone
-// with a tower score (the data file's players' babelScore, the accounts' scores).
+// fight power (the weakest on the first floor, the strongest on the top). The stronger side wins a
+// fight (ReplayBuilder); a won one gives the floor times the data file's score, the floor's reward
+// is its 掉落显示 drops, and then the next floor is open, or, on the top, the climb is over; a lost
+// one ends the climb. A lost or finished climb starts again at the first floor by a reset, which
+// costs the params' gold of the resets taken today. Score rewards are babelscoregift's 掉落显示
+// drops. The ladder ranks everyone with a tower score (the data file's players' babelScore, the
+// accounts' scores).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -96,10 +97,20 @@ namespace GameServer
                 BabelFeedback(conn, ErrorCode.BABEL_LEVEL_NO_OPPONENT);
                 return;
             }
-            BabelFightResult result = new BabelFightResult { replay = FightReplay(acc, b.opponent, true), result = true, star = 3, score = b.floor * data.trial.floorScore };
+            BattleReplay replay = FightReplay(acc, b.opponent);
+            bool won = replay.winner == 0;
+            BabelFightResult result = new BabelFightResult { replay = replay, result = won, star = won ? 3 : 0, score = won ? b.floor * data.trial.floorScore : 0 };
             b.score += result.score;
-            b.status = BabelState.Won;
-            b.opponent = -1;
+            if (won)
+            {
+                b.status = BabelState.Won;
+                b.opponent = -1;
+            }
+            else
+            {
+                b.status = BabelState.Lost;
+                b.challengeCount++;
+            }
             // the client adds the score to its own total, so the sync that sets it comes after
             conn.Send(MsgType.BABEL_FIGHT_RESULT, result);
             SendBabel(conn, acc);

@@ -10,7 +10,8 @@ using Stub = server::GameServer;
 // arenaOpenLev (10): the account is made here before its first login, from the data file's account
 // start with its main character at that level. The ranking starts with the data file's six other
 // players (SimaYi, SunQuan, XiaoQiao, ZhouYu, GuanYu, HuangZhong), the account joining at rank 7; a
-// search lists the next three others in turn; a won fight gives 20 score and 30 honour.
+// search lists the next three others in turn; the stronger line-up wins a fight, a won one gives 20
+// score and 30 honour.
 [Collection("Engine")]
 public class ArenaTests : ServerGameTest
 {
@@ -156,6 +157,7 @@ public class ArenaTests : ServerGameTest
     public void ChallengeRunsTheReplayAndTheLogPlaysItAgain()
     {
         Stub.Account acc = EnterArena();
+        acc.MainChar.fightscore = 2400;   // with Zhao Yun's 300, above SimaYi's 2600
         TestGame.Click(Enemies + "/ui_enemy_item0/btn_detail");
         Assert.True(Await(() => Text(Challenge + "/content_right/label_player_name") == "SimaYi"));
         Assert.Equal("Nova", Text(Challenge + "/content_left/content_formation/label_player_name"));

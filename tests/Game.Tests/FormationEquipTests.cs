@@ -41,9 +41,9 @@ public class FormationEquipTests : ServerGameTest
     }
 
     // Job 25: with the line-up full (main character and Zhao Yun, two at level 1) Diao Chan is
-    // refused with the level it takes; Zhao Yun is made leader, then leaves, and Diao Chan takes
-    // the free cell. The Guard formation is chosen, levelled up for its coins and sky tokens, and
-    // reset for gold, giving the tokens back.
+    // refused with the level it takes; Zhao Yun leads the line-up from the start, then leaves, and
+    // Diao Chan takes the free cell and the lead, the only leader. The Guard formation is chosen,
+    // levelled up for its coins and sky tokens, and reset for gold, giving the tokens back.
     [Fact]
     public void FormationPlacesHeroesSetsLeaderAndLevelsFormation()
     {
@@ -58,8 +58,6 @@ public class FormationEquipTests : ServerGameTest
         Assert.Equal(2, main.formationCharList.Count);
 
         // closing the window sends the line-up; the FORMATION_SYNC_CHARS answer replaces the list
-        Click(Vanguard + "/layer_vanguard/layer_vanguard_fill/btn_vanguard");
-        Click(Block + "/layer_block/block2");
         List<FormationChar> sent = main.formationCharList;
         Click(SetWin + "/content_top/button_close");
         Assert.True(Await(() => main.formationCharList != sent));
@@ -77,6 +75,7 @@ public class FormationEquipTests : ServerGameTest
         Assert.Equal(new[] { acc.MainChar.instanceID, Id(acc, DiaoChan) }, acc.formationChars.Select(c => c.charInstanceID));
         Assert.Equal(new[] { 4, 0 }, acc.formationChars.Select(c => c.cellIndex));
         Assert.Equal(new[] { 4, 0 }, main.formationCharList.Select(c => c.cell));
+        Assert.Equal(Id(acc, DiaoChan), acc.formationChars.Single(c => c.isLeader).charInstanceID);
 
         Click(Vanguard + "/layer_formation/btn_formation");
         Click(Forms + "/ui_item_2/bg");
@@ -101,10 +100,12 @@ public class FormationEquipTests : ServerGameTest
         Assert.Equal(10, acc.data.skyStone);
     }
 
-    // Job 26: Zhao Yun's weapon slot puts an Iron Sword on him and takes it off again; the sword
-    // is strengthened once (100 coins, a stone) and then as far as the coins go (to level 4, 300
-    // coins left), where one more level is refused for coins; 5 stones evolve it into a Steel
-    // Sword; the other Iron Sword is broken for its price and the drops of its break index.
+    // Job 26: Zhao Yun's weapon slot puts an Iron Sword on him, raising his attack and fight power
+    // by the sword's (the hero window's one-tap strengthen, job 23, without the coins gives their
+    // tip), and takes it off again; the sword is strengthened once (100 coins, a stone) and then as
+    // far as the coins go (to level 4, 300 coins left), where one more level is refused for coins;
+    // 5 stones evolve it into a Steel Sword; the other Iron Sword is broken for its price and the
+    // drops of its break index.
     [Fact]
     public void EquipmentIsWornStrengthenedEvolvedAndBroken()
     {
@@ -118,6 +119,13 @@ public class FormationEquipTests : ServerGameTest
         Assert.True(Await(() => Text(Slot0 + "/label_equip_level") == "1"));
         Assert.Equal(Id(acc, ZhaoYun), sword.charInstanceID);
         Assert.Equal(Id(acc, ZhaoYun), myEquip.GetEquip(sword.equipInstanceID).charInstanceID);
+        Assert.Equal("160", Text(Hero + "/content_left/content_attribute/content/layer_view/layer_detial_attr/attr_phys_atk"));
+        Assert.Equal("350", Text(Hero + "/content_right/content_char/layer_info/label_fightValue"));
+        acc.data.money = 50;
+        Click(Hero + "/content_right/content_char/layer_equip/btn_level_up");
+        Assert.True(Await(() => Text(TestGame.Tip) == DataMngr.GetText("UITXT_ERROR_102")));
+        acc.data.money = 1000;
+        TestGame.RunUntil(() => Text(TestGame.Tip) == null);
 
         LogicChar zhaoYun = Game.GetInstance().home.logicCharDict[Id(acc, ZhaoYun)];
         Assert.Equal(sword.equipInstanceID, zhaoYun.equipList[0].instanceID);

@@ -158,6 +158,29 @@ public class MissionTests : ServerGameTest
         Assert.Equal(3, Game.GetInstance().home.logicMainChar.myMission.GetMission(103).star);
     }
 
+    // Job 11, lost: Nightmare's first mission is stronger than the line-up; its battle is lost, the
+    // result window shows the loss with its shortcuts, nothing is won or taken, and the formation
+    // shortcut goes home to the formation window.
+    [Fact]
+    public void MissionAboveTheLineUpsStrengthIsLost()
+    {
+        Stub.Account acc = ReachHomeAtLevel(10, 101, 102, 103);
+        int money = acc.data.money, stamina = acc.data.stamina;
+        OpenChapter();
+        Assert.Equal("Chapter 1 Nightmare", TestGame.Text(Info + "/label_name"));
+        TestGame.Click(Info + "/btn_fight");
+        FightStage();
+        Assert.Equal(104, Game.GetInstance().battle.curLevelId);
+        Assert.True(Await(() => Shown(End + "/layer_loseUp/layer_formationUp/btn_formationUp")));
+        Assert.True(Shown(End + "/layer_lose") && Shown(End + "/layer_loseUp/layer_gachaUp/btn_gachaUp"));
+        Assert.False(Shown(End + "/layer_win"));
+        Assert.False(acc.mission.records.ContainsKey(104));
+        Assert.Equal(money, acc.data.money);
+        Assert.Equal(stamina, acc.data.stamina);
+        TestGame.Click(End + "/layer_loseUp/layer_formationUp/btn_formationUp");
+        Assert.True(Await(() => In(GameStateEnum.HOME) && Game.GetInstance().uiSetFormationWin.IsOpen()));
+    }
+
     // Job 9: a mission above the player's level is refused with its tip, and nothing is fought.
     [Fact]
     public void MissionAboveThePlayersLevelGivesItsTip()
@@ -255,7 +278,8 @@ public class MissionTests : ServerGameTest
     // Job 16 (and the level tip of a mission above the player's level): below the trials' level the
     // trial hall's daily trial gives the level tip; at level 10 the day's trial lists its missions,
     // the one of level 20 locked with its level, and the open one is fought to the result; the trial
-    // then counts one of its plays.
+    // then counts one of its plays, and after a new login the map shows the plays left and the
+    // cooldown.
     [Fact]
     public void DailyTrialRunsAndALevelLockedOneShowsItsLevel()
     {
@@ -286,6 +310,12 @@ public class MissionTests : ServerGameTest
         Assert.Equal(money + 1500 + 1, acc.data.money);
         Assert.Equal(1, acc.mission.trialPlays[10001]);
         Assert.Equal(1, Game.GetInstance().home.logicMainChar.myActivity.GetActivityRecord(10001).completeCount);
+
+        LogInAgain();
+        Game.GetInstance().home.TriggerFuncBuilding(Home.NAME_SHI_LIAN);
+        TestGame.Click(JobList + "/tx_daily_mission");
+        Assert.True(Await(() => TestGame.Text(TrialMap + "/content_info/content_state/label_count") == "2/3"));
+        Assert.True(PlayerHost.Find(TrialMap + "/content_info/content_state/label_cd").GetComponent<UILabel>().enabled);
     }
 
     // Job 17: an exp potion's drop guide, opened from a hero's level-up items, lists the missions it

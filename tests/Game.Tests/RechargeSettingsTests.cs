@@ -280,7 +280,7 @@ public class RechargeSettingsTests : ServerGameTest
         Assert.Equal(gold + 50, Me.gold);
         Assert.Equal(gold + 50, Account.data.gold);
         Assert.Equal(equips + 1, Account.equips.Count);
-        Assert.Equal("equip_sword_1", DataMngr.GetEquipTemplate(Account.equips.Last().prototypeID).prototypeStr);
+        Assert.Equal("equip_armor_1", DataMngr.GetEquipTemplate(Account.equips.Last().prototypeID).prototypeStr);
 
         TestGame.RunUntil(() => TestGame.Text(Tip) == null, 200);
         TestGame.Click(Cdkey + "/btn_back_login");
@@ -292,8 +292,9 @@ public class RechargeSettingsTests : ServerGameTest
         Assert.Equal(gold + 50, Account.data.gold);
     }
 
-    // Job 40: the handbooks mark what COLLECTION_SYNC says was collected (the account's heroes from
-    // the start); a piece of equipment gained later is marked too, and the settings count follows.
+    // Job 40: the handbooks mark what COLLECTION_SYNC says was collected (the account's heroes and
+    // equipment from the start); a piece of equipment gained later is marked too, and the settings
+    // count follows.
     [Fact]
     public void HandbooksMarkTheCollection()
     {
@@ -312,8 +313,8 @@ public class RechargeSettingsTests : ServerGameTest
             Assert.Equal(heroes.Contains(c.prototypeID), Marked(Frame(HeroBook, c.name)));
         }
 
-        EquipTable.Template sword = DataMngr.GetEquipTemplate("equip_sword_1");
-        Assert.DoesNotContain(sword.prototypeID, Account.collection.equips);
+        EquipTable.Template armor = DataMngr.GetEquipTemplate("equip_armor_1");
+        Assert.DoesNotContain(armor.prototypeID, Account.collection.equips);
         OpenSettings();
         TestGame.Click(Settings + "/layer_bottom/btn_CDKEY");
         PlayerHost.Type(PlayerHost.Find(Cdkey + "/input"), server.data.giftCards[0].code);
@@ -322,7 +323,8 @@ public class RechargeSettingsTests : ServerGameTest
         OpenSettings();
         Assert.Equal(string.Format("({0}/{1})", equips + 1, SUIManualEquipSort.GetInstance().numEquip), TestGame.Text(Settings + "/content_manual_equipment/label_manual_num"));
         TestGame.Click(Settings + "/content_manual_equipment/sp_manual");
-        Assert.True(Marked(Frame(EquipBook, sword.name)));
+        Assert.True(Marked(Frame(EquipBook, armor.name)));
+        Assert.True(Marked(Frame(EquipBook, "Iron Sword")));   // a starting piece
         Assert.False(Marked(Frame(EquipBook, DataMngr.GetEquipTemplate("equip_sword_2").name)));
     }
 }

@@ -70,12 +70,14 @@ public class TowerPieceTests : ServerGameTest
     }
 
     // Job 18: the fragment window lists the fragments held; a missing part finds its holders;
-    // composing the incomplete set is refused; a won fight brings the part, the full set composes
-    // into its equipment; the log lists the fights fought for the account's parts and replays one.
+    // composing the incomplete set is refused; a fight won (by a line-up stronger than the holder's)
+    // brings the part, the full set composes into its equipment; the log lists the fights fought for
+    // the account's parts and replays one.
     [Fact]
     public void FragmentsAreFoughtForComposedAndLogged()
     {
         TestGame.ReachHome(server.Port, "Nova");
+        Account.MainChar.fightscore = 600;   // with Zhao Yun's 300, above XiaoQiao's 850
         OpenHall();
         TestGame.Click(Jobs + "/tx_piece");
         Assert.True(Await(() => TestGame.Text(Piece + "/content_part/ui_part_3/label_intro") == DataMngr.GetText("UITXT_PIECE_CAN_PIAN_ZHI") + "2"));
@@ -131,6 +133,7 @@ public class TowerPieceTests : ServerGameTest
         Account.MainChar.level = 20;
         Account.data.activity.levelRewarded = 20;
         Account.data.babel.floor = 5;   // the top floor of babelmatch
+        Account.MainChar.fightscore = 2400;   // with Zhao Yun's 300, above SimaYi's 2600
         LogInAgain();
         OpenHall();
         TestGame.Click(Jobs + "/tx_babel");
