@@ -221,9 +221,10 @@ public class ActivityTests : ServerGameTest
         Assert.False(Shown(Food + "/Eat_Button"));
     }
 
-    // Job 35c: at the rescue's level the lady is rescued in a fight replayed to its result, the
-    // rescue's reward is taken (her gift with it), and the gift list shows her gift, which is
-    // claimed once it is ready (before, the server refuses it).
+    // Job 35c: at the rescue's level the lady is rescued in a fight against her captors (bf_girl's
+    // two bandits and archer) replayed to its result, the rescue's reward is taken (her gift with
+    // it), and the gift list shows her gift, which is claimed once it is ready (before, the server
+    // refuses it).
     [Fact]
     public void RescueGirlFightRewardAndGifts()
     {
@@ -239,6 +240,7 @@ public class ActivityTests : ServerGameTest
         TestGame.Click(Hall + "/tab/scroll_view/grid/2");
         Assert.True(Shown(Rescue + "/content_reward/Btn_Rescue"));
         TestGame.Click(Rescue + "/content_reward/Btn_Rescue");
+        Assert.True(Await(() => TestGame.Text(Panel + "/ui_battle(Clone)/layer_top/layer_right_bar/bar_hp/label_num") == "1740/1740"));
         Assert.True(Await(() => Shown(End + "/btn_continue") && PlayerHost.Find(End + "/btn_continue").GetComponent<SUIImageButton>().isEnabled));
         TestGame.Click(End + "/btn_continue");
         Assert.True(Await(() => TestGame.In(GameStateEnum.HOME) && Shown(Rescue + "/content_reward/Btn_Gain")));

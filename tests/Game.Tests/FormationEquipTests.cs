@@ -25,6 +25,7 @@ public class FormationEquipTests : ServerGameTest
     const string Sell = Panel + "/ui_equipment_sell(Clone)/content_right/content_list";
     const string Broken = Panel + "/ui_equip_break_dialog(Clone)/scroll_view/Grid/ui_equip_break_item_0";
     const string BoxOk = Panel + "/ui_pop_msg_box(Clone)/content/btn_ok";
+    const string BoxMsg = Panel + "/ui_pop_msg_box(Clone)/content/label_msg";
     const int ZhaoYun = 11, DiaoChan = 13;   // character 编号
     const int Stone = 20;                    // item 道具编号 of the upgrade stone
 
@@ -122,7 +123,7 @@ public class FormationEquipTests : ServerGameTest
     // tip), and takes it off again; the sword is strengthened once (100 coins, a stone) and then as
     // far as the coins go (to level 4, 300 coins left), where one more level is refused for coins;
     // 5 stones evolve it into a Steel Sword; the other Iron Sword is broken for its price and the
-    // drops of its break index.
+    // drops of its break index, where a better piece (the Steel Sword) is warned of first.
     [Fact]
     public void EquipmentIsWornStrengthenedEvolvedAndBroken()
     {
@@ -177,6 +178,7 @@ public class FormationEquipTests : ServerGameTest
         Assert.Equal("Iron Sword", Text(Sell + "/scroll_view/grid/ui_item_1/label_name"));
         Click(Sell + "/scroll_view/grid/ui_item_1/bg");
         Click(Sell + "/btn_sell");
+        Assert.Equal("Break the selected equipment?", Text(BoxMsg));
         Click(BoxOk);
         Assert.True(Await(() => Text(Broken + "/container_reward1/label_num") == "500"));
         Assert.Equal("Iron Sword  Lv.1", Text(Broken + "/label_title"));
@@ -186,5 +188,9 @@ public class FormationEquipTests : ServerGameTest
         Assert.Equal(850, acc.data.money);
         Assert.Equal(4, acc.items[Stone]);
         Assert.Equal(2, myEquip.equipDict.Count);
+
+        Click(Sell + "/scroll_view/grid/ui_item_0/bg");
+        Click(Sell + "/btn_sell");
+        Assert.Equal("Good equipment is selected. Break it anyway?", Text(BoxMsg));   // the Steel Sword, quality 3
     }
 }

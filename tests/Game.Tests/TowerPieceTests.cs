@@ -59,25 +59,34 @@ public class TowerPieceTests : ServerGameTest
         Assert.False(Game.GetInstance().uiPiece.IsOpen());
     }
 
-    // Plays the fight's replay to its result screen and goes on, back to the home town.
-    static void PlayBattleToResult()
+    // Plays the fight's replay to its result screen (which shows the exp given, where exp is named)
+    // and goes on, back to the home town.
+    static void PlayBattleToResult(string exp = null)
     {
         Assert.True(TestGame.RunUntil(() => TestGame.In(GameStateEnum.REPLAY), 3000), "no replay, in " + Game.GetInstance().curStateType);
         Assert.True(TestGame.RunUntil(() => TestGame.In(GameStateEnum.BATTLE_END), 30000), "no battle end, in " + Game.GetInstance().curStateType);
         Assert.True(Await(() => Shown(Panel + "/ui_battle_end(Clone)/btn_continue") && PlayerHost.Find(Panel + "/ui_battle_end(Clone)/btn_continue").GetComponent<SUIImageButton>().isEnabled), "no result");
+        if (exp != null)
+        {
+            Assert.Equal(exp, TestGame.Text(Panel + "/ui_battle_end(Clone)/layer_mission_reward/layer_char/ui_char_0/label_exp"));
+        }
         TestGame.Click(Panel + "/ui_battle_end(Clone)/btn_continue");
         Assert.True(Await(() => TestGame.In(GameStateEnum.HOME)), "not home");
     }
 
     // Job 18: the fragment window lists the fragments held; a missing part finds its holders;
     // composing the incomplete set is refused; a fight won (by a line-up stronger than the holder's)
-    // brings the part, the full set composes into its equipment; the log lists the fights fought for
-    // the account's parts and replays one.
+    // brings the part and the exp of the level's piecereward row to the line-up, the full set
+    // composes into its equipment; the log lists the fights fought for the account's parts and
+    // replays one.
     [Fact]
     public void FragmentsAreFoughtForComposedAndLogged()
     {
         TestGame.ReachHome(server.Port, "Nova");
         Account.MainChar.fightscore = 600;   // with Zhao Yun's 300, above XiaoQiao's 850
+        Account.MainChar.level = 10;
+        Account.data.activity.levelRewarded = 10;
+        LogInAgain();
         OpenHall();
         TestGame.Click(Jobs + "/tx_piece");
         Assert.True(Await(() => TestGame.Text(Piece + "/content_part/ui_part_3/label_intro") == DataMngr.GetText("UITXT_PIECE_CAN_PIAN_ZHI") + "2"));
@@ -98,7 +107,8 @@ public class TowerPieceTests : ServerGameTest
         Assert.Equal(new[] { "SimaYi", "SunQuan", "XiaoQiao" }, holders);
         int row = Enumerable.Range(0, 3).First(i => TestGame.Text(Dual + "/ui_piece_enemy_" + i + "/label_name") == "XiaoQiao");
         TestGame.Click(Dual + "/ui_piece_enemy_" + row + "/btn_challenge");
-        PlayBattleToResult();
+        PlayBattleToResult("+5500");
+        Assert.Equal(11, Account.MainChar.level);
         Assert.True(Await(() => TestGame.Text(Box + "/label_msg") == string.Format(DataMngr.GetText("UITXT_PIECE_QIANG_WIN1"), "Iron Sword" + DataMngr.GetText("UITXT_PIECE_CAN_PIAN") + "2")));
         TestGame.Click(Box + "/btn_ok");
         Assert.Equal(new[] { 1, 1, 1 }, Account.data.piece.pieces[1]);
