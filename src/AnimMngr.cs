@@ -97,7 +97,8 @@ class AnimMngr
     private void LoadAttr()
     {
         string file = "Anim/attribute";
-        TextAsset txt = (TextAsset)ResMngr.GetInstance().LoadSync("model", file).GetObject();
+        Res res = ResMngr.GetInstance().LoadSync("model", file);
+        TextAsset txt = res == null ? null : (TextAsset)res.GetObject();
         if (txt == null)
         {
             Debug.LogWarning("failed to parse file: " + file + ". file is not found.");
@@ -137,7 +138,8 @@ class AnimMngr
     private void LoadTransTbl()
     {
         string file = "Anim/translation";
-        TextAsset txt = (TextAsset)ResMngr.GetInstance().LoadSync("model", file).GetObject();
+        Res res = ResMngr.GetInstance().LoadSync("model", file);
+        TextAsset txt = res == null ? null : (TextAsset)res.GetObject();
         if (txt == null)
         {
             Debug.LogWarning("failed to parse file: " + file + ". file is not found.");
@@ -175,7 +177,8 @@ class AnimMngr
     private void LoadTrigger()
     {
         string file = "Anim/trigger";
-        TextAsset txt = (TextAsset)ResMngr.GetInstance().LoadSync("model", file).GetObject();
+        Res res = ResMngr.GetInstance().LoadSync("model", file);
+        TextAsset txt = res == null ? null : (TextAsset)res.GetObject();
         if (txt == null)
         {
             Debug.LogWarning("failed to parse file: " + file + ". file is not found.");
