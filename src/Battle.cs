@@ -1576,12 +1576,14 @@ class Battle {
 					}
 				}
 
-				// Look-at targets on both sides are cleared only once every own-side character has
-				// left embattle mode 0; with no "own_side" group, hasAllEnded stays true and the
-				// loop below reads a null group.
+				// Look-at targets on both sides are cleared only once every own-side character is
+				// in embattle mode 0; with no "own_side" group, hasAllEnded stays true and only
+				// the enemy side is cleared.
 				if(hasAllEnded) {
-					foreach(Character node in ownSideGroup) {
-						node.lookAtTarget = null;
+					if(ownSideGroup != null) {
+						foreach(Character node in ownSideGroup) {
+							node.lookAtTarget = null;
+						}
 					}
 					LinkedList<Character> enemySideGroup = Game.GetInstance().battle.GetCharGroupByTag("enemy_side");
 					if(enemySideGroup != null) {
@@ -1621,8 +1623,10 @@ class Battle {
 					}
 					
 					if(hasAllEnded) {
-						foreach(Character node3 in ownSideGroup) {
-							node3.lookAtTarget = null;
+						if(ownSideGroup != null) {
+							foreach(Character node3 in ownSideGroup) {
+								node3.lookAtTarget = null;
+							}
 						}
 						LinkedList<Character> enemySideGroup = Game.GetInstance().battle.GetCharGroupByTag("enemy_side");
 						if(enemySideGroup != null) {
