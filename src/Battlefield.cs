@@ -258,7 +258,7 @@ class Battlefield
                 BattlefieldCell cell = new BattlefieldCell();
                 // Only groups found are added, so a list index equals the group number only while
                 // every lower-numbered group exists. The second pass below indexes the list by
-                // group number.
+                // the cell's list index.
                 cellList.Add(cell);
                 Transform[] transArr = gridGroup.GetComponentsInChildren<Transform>();
                 // First pass collects every normal node, so every position exists before the
@@ -295,9 +295,10 @@ class Battlefield
                     cell.gridList.Add(grid);
                 }
 
+                int listIdx = cellList.Count - 1;
                 for (int gridIdx = 0; gridIdx < cell.gridList.Count; ++gridIdx)
                 {
-					CheckGridIdx(cellIdx, gridIdx);
+					CheckGridIdx(listIdx, gridIdx);
 
                     BattlefieldGrid grid = cell.gridList[gridIdx];
                     if (gridIdx < GRID_COUNT_PER_SIDE)
@@ -309,7 +310,7 @@ class Battlefield
 						grid.placeable = false;
                     }
 
-                    BattlefieldGrid mirroredGrid = GetMirroredGrid(cellIdx, gridIdx);
+                    BattlefieldGrid mirroredGrid = GetMirroredGrid(listIdx, gridIdx);
                     // Facing points at the mirrored tile, and atkPos sits one tile width (2) along
                     // it. For example, pos (0,0,0) and mirror (0,0,6) give dir (0,0,1) and atkPos
                     // (0,0,2).
