@@ -88,7 +88,7 @@ public class CharacterEvolutionTable : DataTable
         Template template = new Template();
 
         template.prototypeID = GetInt("进阶编号", 0, true);
-        // A null key here makes the strDict.Add call below throw.
+        // The key is optional; a row without one is indexed by number only.
         template.prototypeStr = GetString("进阶索引", null, false);
         template.level = GetInt("进阶等级", 1, false);
 
@@ -108,7 +108,10 @@ public class CharacterEvolutionTable : DataTable
         template.consumeSoulAmount = GetInt("将魂数量", 0, false);
         // No duplicate check: Dictionary.Add throws on a repeated number or key.
         idDict.Add(template.prototypeID, template);
-        strDict.Add(template.prototypeStr, template);
+        if (template.prototypeStr != null)
+        {
+            strDict.Add(template.prototypeStr, template);
+        }
         return true;
     }
 
