@@ -186,7 +186,7 @@ using System.Collections.Generic;
 
 		// When forward and up are nearly parallel, LookRotation has no defined roll, so the source
 		// node's own up axis is used.
-		if(Mathf.Abs(Vector3.Dot(forwardVec, upVec)) < 0.000001){
+		if(Mathf.Abs(Vector3.Dot(forwardVec, upVec)) > 1 - 0.000001){
 			upVec = Matrix4x4.TRS(Vector3.zero, sourceTrans.rotation, Vector3.one).MultiplyPoint(Vector3.up);
 		}
 
@@ -205,7 +205,7 @@ using System.Collections.Generic;
 				upVec = (upPos - sourcePos).normalized;
 			}
 			
-			if(Mathf.Abs(Vector3.Dot(forwardVec, upVec)) < 0.000001){
+			if(Mathf.Abs(Vector3.Dot(forwardVec, upVec)) > 1 - 0.000001){
 				upVec = Matrix4x4.TRS(Vector3.zero, sourceTrans.rotation, Vector3.one).MultiplyPoint(Vector3.up);
 			}
 
