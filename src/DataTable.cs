@@ -4,6 +4,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 /// <summary>
 /// Base for one CSV-style table: Load reads every file, hands each data row to OnParseLine, and
@@ -142,7 +143,7 @@ public abstract class DataTable
                 throw new ColumnNotFoundException(columnName);
             }
             float f = 0f;
-            if (!float.TryParse(values[index], out f))
+            if (!float.TryParse(values[index], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out f))
             {
                 throw new ParseException(values[index]);
             }
@@ -518,7 +519,7 @@ public abstract class DataTable
 			return defaultValue;
 		}
 		float fvalue= 0;
-		if(!float.TryParse(str, out fvalue))
+		if(!float.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out fvalue))
 		{
 			throw new ParseException(str);
 		}

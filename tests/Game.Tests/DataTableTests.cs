@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -28,5 +29,22 @@ public class DataTableTests
         Assert.Same(DataMngr.GetCharTemplate("npc_boss"), boss.template);
         Assert.Equal("Bandit Chief", boss.template.name);
         Assert.Equal("skill_atk_blade", boss.template.defaultSkill.prototypeStr);
+    }
+
+    // A device whose culture writes decimals with a comma still reads the tables' "1.1" as 1.1.
+    [Fact]
+    public void TablesLoadOnADeviceWithCommaDecimals()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.True(DataMngr.InitMngr(true, "Data"));
+            Assert.Equal(1.1f, DataMngr.GetVipTemplate(1).missionRewardMod);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }
