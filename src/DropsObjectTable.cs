@@ -64,7 +64,7 @@ public class DropsObjectTable : DataTable
                     }
                 case ((int)DropsObjectDefine.objType.Gem):
                     {
-                        return itemTemplate.name;
+                        return itemTemplate != null ? itemTemplate.name : string.Empty;
                     }
                 case ((int)DropsObjectDefine.objType.Soul):
                     {
@@ -88,7 +88,7 @@ public class DropsObjectTable : DataTable
                     }
                 case ((int)DropsObjectDefine.objType.Piece):
                     {
-                        return itemTemplate.name;
+                        return (pieceTemplate.itemTemplate != null ? pieceTemplate.itemTemplate.name : pieceTemplate.equipTemplate.name) + DataMngr.GetText("UITXT_PIECE_CAN_PIAN");
                     }
                 case ((int)DropsObjectDefine.objType.OnlineChar):
                     {
@@ -199,15 +199,15 @@ public class DropsObjectTable : DataTable
                     }
                 case ((int)DropsObjectDefine.objType.Gem):
                     {
-                        return itemTemplate.iconName;
+                        return itemTemplate != null ? itemTemplate.iconName : null;
                     }
                 case ((int)DropsObjectDefine.objType.Soul):
                     {
-						return charTemplate.headID;
+						return heroSoulTemplate.recruitChar.headID;
                     }
                 case ((int)DropsObjectDefine.objType.Piece):
                     {
-                        return itemTemplate.iconName;
+                        return pieceTemplate.itemTemplate != null ? pieceTemplate.itemTemplate.iconName : pieceTemplate.equipTemplate.iconName;
                     }
                 case ((int)DropsObjectDefine.objType.OnlineChar):
                     {
