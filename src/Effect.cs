@@ -139,6 +139,7 @@ class Effect : Node
 	/// </summary>
 	public void Destroy()
 	{
+		Detach();
 		detachList.Clear();
 		transDict.Clear();
 
@@ -151,6 +152,7 @@ class Effect : Node
 		}
 
 		res = null;
+		stopped = false;
 	}
 
 	public void Update()
@@ -249,6 +251,11 @@ class Effect : Node
 
 		for (int i = 0; i < detachList.Count; i++)
 		{
+			// A node destroyed with the model it was attached to is skipped.
+			if (detachList[i] == null)
+			{
+				continue;
+			}
 			detachList[i].parent = null;
 			detachList[i].parent = objTrans;
 		}
