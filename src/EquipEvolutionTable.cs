@@ -96,7 +96,8 @@ public class EquipEvolutionTable : DataTable
         idDict.Add(temp.prototypeID, temp);
         // Dictionary.Add throws on a repeated key, so both the id and the index name must be
         // unique across rows.
-        strDict.Add(temp.prototypeStr, temp);
+        if (temp.prototypeStr != null)
+            strDict.Add(temp.prototypeStr, temp);
 
         return true;
     }
