@@ -409,7 +409,7 @@ public class LogicChar : IComparable<LogicChar>
 	{
 		// The talent check only goes on once the talent count is full.
 		bool isFull = Game.GetInstance().home.logicMainChar.myTalent.IsTalentNumFull();
-		if (!isFull)
+		if (!isFull || talent == null)
 			return false;
 
 		for (int i = 0; i < talent.subitems.Count; i++) 
