@@ -182,8 +182,8 @@ class MyShop
 
     /// <summary>
     /// Refreshes price, sold-out and affordability flags on every item of one list, then re-sorts
-    /// that list in place. isSaleOut and isResValid are only ever set here, never reset, so flags
-    /// from an earlier pass stay in place.
+    /// that list in place. isSaleOut and isResValid are reset and recomputed on each pass for
+    /// every item that gets a price, and so is purchased for items outside the merchant.
     /// </summary>
     void _BuildOnSaleItem(List<ShopUIItem> itemList)
     {
@@ -217,6 +217,9 @@ class MyShop
                 item.tagType = dbItem.tagType;
             }
 
+            item.isSaleOut = 0;
+            item.isResValid = 1;
+
             // The sold-out check applies only when stockNum > 0. Example: stockNum 3 with
             // purchased 3 gives isSaleOut = 1.
             if (item.template.stockNum > 0)
@@ -249,6 +252,7 @@ class MyShop
                 }
                 else
                 {
+                    item.purchased = 0;
                     if (this.purchasedItemDict.ContainsKey(item.template.protoId))
                     {
                         item.purchased = this.purchasedItemDict[item.template.protoId];
