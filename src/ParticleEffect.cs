@@ -62,6 +62,7 @@ internal class ParticleEffect : Effect
 	{
 		// The object must be active before its systems and animations can play.
 		Enable();
+		time = Time.time;
 		for (int i = 0; i < effectList.Count; i++) {
 			if (effectList[i] == null) { continue; }
 			effectList[i].Play();
