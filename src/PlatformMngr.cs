@@ -103,12 +103,12 @@ public class PlatformMngr
 			string DeviceIdentify = null;
 			dicMsg.TryGetValue ("DeviceIdentify", out DeviceIdentify);
 
-			// Any non-empty DeviceIdentify value replaces uid, session and channel with the device
-			// identifier.
+			// Any non-empty DeviceIdentify value replaces uid and session with the device
+			// identifier, and clears the channel so it falls back to DEVELOPMENT.
 			if (!string.IsNullOrEmpty (DeviceIdentify)) {
 				uid = SystemInfo.deviceUniqueIdentifier;
 				sessionid = SystemInfo.deviceUniqueIdentifier;
-				channel = SystemInfo.deviceUniqueIdentifier;
+				channel = null;
 			}
 
 			Debug.Log ("uid " + uid);
@@ -511,9 +511,10 @@ public class PlatformMngr
 	public void InitPlatform ()
 	{
 		// On a repeat call, completion is reported at once, advancing the global state, and the
-		// SDK init below still runs.
+		// SDK init below is skipped.
 		if(mIsInit) {
 			OnPMsgInitComplete(null);
+			return;
 		}
 		
 		mIsInit = true;

@@ -76,6 +76,12 @@ public class ProtocolTests
         Assert.Equal("u-1001", PlatformMngr.GetInstance().mUserID);
         Assert.Equal("s-1", PlatformMngr.GetInstance().mSessionID);
         Assert.Equal(Platform.UC_ANDROID, PlatformMngr.GetInstance().mChannel);
+
+        // A device-identified login is kept as this device, on the development channel.
+        GameObject.Find(PlatformMsgDispatcher.OBJECT_NAME).SendMessage("OnPMsgLogin",
+            "{\"uid\":\"u-1001\",\"sessionid\":\"s-1\",\"username\":\"player\",\"channel\":\"4\",\"DeviceIdentify\":\"1\"}");
+        Assert.Equal(SystemInfo.deviceUniqueIdentifier, PlatformMngr.GetInstance().mUserID);
+        Assert.Equal(Platform.DEVELOPMENT, PlatformMngr.GetInstance().mChannel);
     }
 
     internal static NetClient.NetEvent WaitEvent(NetClient client)
