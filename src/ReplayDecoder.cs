@@ -438,7 +438,7 @@ class ReplayDecoder
                                 break;
                             }
 
-                            if (tmpCmd.cmdEffect != null && tmpCmd.cmdEffect.effOver != null)
+                            if (tmpCmd.cmdEffect != null && tmpCmd.cmdEffect.effOver != null && tmpCmd.cmdEffect.effOver != cmd.cmdEffect.effOver)
                             {
                                 break;
                             }
