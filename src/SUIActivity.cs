@@ -160,13 +160,16 @@ class SUIActivity : SUIWinFull
             if (!mainChar.myActivity.IsActivityEnabled(item.Value.m_activity.GetActivityTemplate())
                 || !mainChar.myActivity.IsActivityLevelEnough(item.Value.m_activity.GetActivityTemplate()))
             {
-                // Tabs are only ever hidden here, never shown again, so an activity that becomes
-                // available later stays hidden until the window is rebuilt.
+                // Unavailable tabs are hidden here; available ones are shown again below.
                 item.Value.m_GridObject.SetActive(false);
                 if (lastActivityID == item.Key)
                 {
                     lastActivityID = -1;
                 }
+            }
+            else
+            {
+                item.Value.m_GridObject.SetActive(true);
             }
         }
         tabGrid.Reposition();

@@ -183,6 +183,17 @@ public class ActivityTests : ServerGameTest
         Assert.True(Shown(Hall + "/tab_content/3"));
         Assert.False(Shown(Hall + "/tab_content/4"));
         Assert.Equal(string.Format(DataMngr.GetText("UITXT_ACTIVITY_LV_UP_LV"), 5), TestGame.Text(Hall + "/tab_content/3/content/levelrush_cell_1/Label_Title"));
+
+        // Closed, then the rescue's level reached by a sweep's exp: opened again, its tab shows.
+        TestGame.Click(Panel + "/ui_activity_base(Clone)/content_top/button_back");
+        Assert.True(Await(() => !Game.GetInstance().uiActivity.IsOpen()));
+        Account.mission.records[101] = new Stub.MissionState.Record { star = 3 };
+        Account.mission.fighters.Add(Account.MainChar.instanceID);
+        Account.MainChar.exp = 20000;
+        UILogic.GetInstance().RequestMissionSweep(101, 1);
+        Assert.True(Await(() => Me.character.level >= 10));
+        OpenHall();
+        Assert.True(Shown(Hall + "/tab/scroll_view/grid/2"));
     }
 
     // Job 35a: a meal is eaten inside a meal window and gives stamina, once; the server refuses it
