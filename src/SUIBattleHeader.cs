@@ -81,6 +81,7 @@ class SUIBattleHeader : SUIWidget
         if (!isHide)
         {
             name = charTemplate.name;
+            labelName.text = name;
             spSoldier.spriteName =
                 string.Format("soldier_{0}", charTemplate.soldierType);
         }
@@ -93,6 +94,10 @@ class SUIBattleHeader : SUIWidget
         string characterName)
     {
         name = characterName;
+        if (!isHide)
+        {
+            labelName.text = name;
+        }
         mFlag = freshCount;
     }
 
