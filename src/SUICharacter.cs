@@ -88,6 +88,7 @@ class SUICharacter : SUIWinHalf
                 labelLv.gameObject.SetActive(true);
                 spIcon.gameObject.SetActive(true);
                 spIconFrame.gameObject.SetActive(true);
+                spAdd.SetActive(false);
 
                 EquipTable.Template template = DataMngr.GetEquipTemplate(equipData.prototypeID);
 

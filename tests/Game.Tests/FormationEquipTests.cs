@@ -131,10 +131,12 @@ public class FormationEquipTests : ServerGameTest
         MyEquip myEquip = Game.GetInstance().home.logicMainChar.myEquip;
         Click(Panel + "/ui_main(Clone)/layerBottom/layerButton/layer_char/btn_char");
         Click(Panel + "/ui_character_list(Clone)/content_right/content_list/content_char_list/scroll_view/grid/ui_item_0/ui_frame_1");
+        Assert.True(Shown(Slot0 + "/sp_flag_add"));   // a sword fits the empty slot
         Click(Slot0);
         Proto.EquipInfo sword = acc.equips[0];
         Click(Equip + "/content_left/content_detial/layer_change_equip/btn_equip");
         Assert.True(Await(() => Text(Slot0 + "/label_equip_level") == "1"));
+        Assert.False(Shown(Slot0 + "/sp_flag_add"));
         Assert.Equal(Id(acc, ZhaoYun), sword.charInstanceID);
         Assert.Equal(Id(acc, ZhaoYun), myEquip.GetEquip(sword.equipInstanceID).charInstanceID);
         Assert.Equal("160", Text(Hero + "/content_left/content_attribute/content/layer_view/layer_detial_attr/attr_phys_atk"));
