@@ -108,14 +108,18 @@ class SUIDailyMissionMap : SUIWinFull
             scrollView.AddItem(itemFrame);
         }
 
-        // Icons are keyed by the template's picture name. Dictionary.Add throws if two activities
-        // share the same strBigPic.
+        // Icons are keyed by the template's picture name. Activities sharing the same strBigPic
+        // share one loaded texture.
         dicMapIcon = new Dictionary<string, Texture>();
         List<MyActivity.ActivityMissionInfo> listInfo = Game.GetInstance().home.logicMainChar.myActivity.GetActivityMissionList();
         for (int i = 0; i < listInfo.Count; ++i)
         {
             Texture tex = null;
             string strIcon = listInfo[i].activityTemplate.strBigPic;
+            if (dicMapIcon.ContainsKey(strIcon))
+            {
+                continue;
+            }
             string strPrefix = "UI/images/ui_pic_load/";
             Res res = ResMngr.GetInstance().LoadSync("ui", strPrefix + strIcon);
             if (res != null)
