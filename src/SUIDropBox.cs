@@ -427,13 +427,16 @@ class SUIDropBox : SUIWidget
 
 
                 // Only the last item's tween triggers the back button, so it appears after every
-                // item has popped in. With no items nothing triggers it and the popup cannot
-                // close.
+                // item has popped in. With no items the back button is shown at once.
                 if (i == Min - 1)
                 {
                     ts.onFinished.Clear();
                     EventDelegate.Add(ts.onFinished, OnPlayEnd, true);
                 }
+            }
+            if (Min == 0)
+            {
+                OnPlayEnd();
             }
         }
 
