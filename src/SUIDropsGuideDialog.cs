@@ -646,12 +646,11 @@ class SUIDropsGuideDialog : SUIDialog
                         labelMissionNum.gameObject.SetActive(true);
                         fightTimesNum = _missionInfo.dailyCount;
                         // Sweeping needs both character level 15 or more and a 3-star clear. Below
-                        // that only a single attempt is offered, through btnSweepOnce, whose
-                        // handler runs the same stamina and attempt checks as btnFight.
+                        // that the sweep buttons stay hidden and only btnFight is offered.
                         if (Game.GetInstance().home.logicMainChar.character.level < 15 || _missionInfo.star < 3)
                         {
                             //不能显示扫荡按钮
-                            btnSweepOnce.gameObject.SetActive(true);
+                            btnSweepOnce.gameObject.SetActive(false);
                             ItemStatusValue = ItemStatus.CanFight;
                             //活动关卡只能按下一次按钮，如果体力不够，只联系补充体力
                             if (GetStaminaEnableNum() == 0)
