@@ -156,10 +156,10 @@ class SUIMap : SUIWinFull
             {
                 mapTex = (res.GetObject()) as Texture;
             }
-            if (mapTex != null)
+            if (mapTex != null && !dicMapIcon.ContainsKey(texturename))
             {
-                // Add throws on a duplicate key, so two chapters sharing a mapResIndex would break
-                // init; failed loads are simply left out.
+                // Chapters sharing a mapResIndex share one entry; failed loads are simply left
+                // out.
                 dicMapIcon.Add(texturename, mapTex);
             }
         }
