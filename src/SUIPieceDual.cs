@@ -185,6 +185,10 @@ class SUIPieceDual : SUIWinFull
     {
         pieceProtoID = id;
         piecePos = pos;
+        for (int i = 0; i < listOps.Count; i++)
+        {
+            listOps[i].SetActive(false);
+        }
         UILogic.GetInstance().QueryPieceEnemy(pieceProtoID, piecePos);
         SUIWaiting.GetInstance().ShowSelf();
     }
