@@ -189,13 +189,13 @@ public class SUIRankContent : IPvpContent
                 SUITools.SetPVPLevel(labelGrade, alT.level);
             }
             // A next-level score of 0 shows an empty bar instead of dividing.
-            if (_itemData.nextLevScore == 0)
+            if (_itemData.nextLevScore == 0 || alT == null)
             {
                 sliderGrade.value = 0;
             }
             else
             {
-                // alT is read here even when the lookup above returned null.
+                // alT is known to be non-null here.
                 sliderGrade.value = (float)(_itemData.currScore - alT.score) / (float)(_itemData.nextLevScore - alT.score);
             }
 
