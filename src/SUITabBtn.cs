@@ -137,8 +137,11 @@ internal class SUITabBtn
 	
 	public void SetEnableFlag(bool isShow)
 	{
-		// Needs the optional flag child; tabs without it fail here.
-		enableFlag.SetActive(isShow);
+		// Uses the optional flag child; tabs without it are skipped.
+		if (null != enableFlag)
+		{
+			enableFlag.SetActive(isShow);
+		}
 	}
 	
 	private void OnClick(GameObject eventObj)
