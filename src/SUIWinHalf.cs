@@ -573,7 +573,14 @@ internal abstract class SUIWinHalf : SUIWindow
         this.contentLeftShow = null;
         // Assumes a hide page exists. The first switch after a show always has one, since
         // ResetContent set Curr.
-        this.contentLeftHide.SetActive(false);
+        if (this.contentLeftHide != this.contentLeftCurr)
+        {
+            this.contentLeftHide.SetActive(false);
+        }
+        else
+        {
+            this.contentLeftHide = null;
+        }
 
         // A settled switch allows a fresh round of forced panel rebuilds.
         this.mRebuidCount = 0;
@@ -587,7 +594,14 @@ internal abstract class SUIWinHalf : SUIWindow
         this.contentRightCurr = this.contentRightShow;
         SetContentDepth(this.contentRightCurr, this.contentCurrDepth);
         this.contentRightShow = null;
-        this.contentRightHide.SetActive(false);
+        if (this.contentRightHide != this.contentRightCurr)
+        {
+            this.contentRightHide.SetActive(false);
+        }
+        else
+        {
+            this.contentRightHide = null;
+        }
 
         this.mRebuidCount = 0;
 
