@@ -161,10 +161,10 @@ abstract internal class SUIWindow : SUIWidget
 		{
 			PlayShowBg();
 		}
-		else
+		else if (null != spWinBg)
 		{
-			// This throws if the prefab has no sp_bg, because spWinBg stays null. PlayShowBg
-			// checks for null, but this branch does not.
+			// If the prefab has no sp_bg, spWinBg stays null and this is skipped, as in
+			// PlayShowBg.
 			spWinBg.color = new Color(1.0f, 1.0f, 1.0f, mBgTo);
 		}
 	}
