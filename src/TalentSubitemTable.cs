@@ -70,9 +70,8 @@ public class TalentSubitemTable : DataTable
         template.upSkill = GetInt("增强技能", -1, false);
 
         template.baseValue = GetInt("初始值", 0, true);
-        // Read as an int although the field is float, so fractional growth values in the table are
-        // not kept.
-        template.levValue = GetInt("成长值", 0, true);
+        // Read as a float so fractional growth values in the table are kept.
+        template.levValue = GetFloat("成长值", 0, true);
 
         // == 升级类型
         template._levUpTemplate = GetInt("升级类型", 0, true);
