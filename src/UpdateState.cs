@@ -164,7 +164,10 @@ class UpdateState : GameState
             if( newRule != null && foundIdx < array.Count )
             {
                 resourcesUrl = newRule["resource"].ToString() + Application.platform.ToString() + UPDATE_SERVER_ASSET_FOLDER;
-				resourcesUrl = newRule ["resource"].ToString () + "Android/Asset/";
+				if (Application.platform == RuntimePlatform.WindowsEditor)
+					resourcesUrl = newRule ["resource"].ToString () + "Android/Asset/";
+				else if (Application.platform == RuntimePlatform.OSXEditor)
+					resourcesUrl = newRule ["resource"].ToString () + "IPhonePlayer/Asset/";
                 downloader = null;
 
                 Debug.Log("Get dispatcher rule succeed.");
