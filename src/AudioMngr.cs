@@ -188,7 +188,8 @@ class AudioMngr
         string file_path = "Audio/sound";
 
         //== 载入声音列表文件
-        TextAsset textAsset = (TextAsset)ResMngr.GetInstance().LoadSync("audio", file_path).GetObject();
+        Res fileRes = ResMngr.GetInstance().LoadSync("audio", file_path);
+        TextAsset textAsset = fileRes == null ? null : (TextAsset)fileRes.GetObject();
         if (textAsset == null)
         {
             Debug.LogWarning("failed to parse file: " + file_path + ". file is not found.");

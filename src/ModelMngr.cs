@@ -107,7 +107,8 @@ internal class ModelMngr
 	private void LoadAutorun()
 	{
 		string path = "Model/autorun";
-		TextAsset file = (TextAsset)ResMngr.GetInstance().LoadSync("model", path).GetObject();
+		Res res = ResMngr.GetInstance().LoadSync("model", path);
+		TextAsset file = res == null ? null : (TextAsset)res.GetObject();
 		if (file == null) {
 			Debug.LogWarning("failed to parse file: " + path + ". file is not found.");
 			return;
