@@ -364,21 +364,20 @@ public class SUITooltipItemWidget
 		if (isPress) {
 			Vector3 _pos = this.widgetObj.transform.localPosition;
 			Vector3 disPos = Vector3.zero;
-			// In Auto mode the result is written back to tweenType, so the direction picked on the
-			// first press is kept for every later press of this slot.
-			this.tweenType = this.ClassifyAnimType(this.widgetObj, _pos, this.tweenType);
+			// In Auto mode the direction is picked again on every press, from where the slot is now.
+			DetailTipsTweenType tweenType = this.ClassifyAnimType(this.widgetObj, _pos, this.tweenType);
 			// The popup anchor moves half the frame height toward the side it opens from. For a
 			// frame 100 high at y 40, a top direction gives y -10 and a bottom direction y 90.
 			// Other types leave the anchor at the origin. spFrame must exist here.
-			if (this.tweenType == DetailTipsTweenType.TopLeft ||this.tweenType == DetailTipsTweenType.TopRight) {
+			if (tweenType == DetailTipsTweenType.TopLeft ||tweenType == DetailTipsTweenType.TopRight) {
 				disPos= new Vector3(_pos.x, _pos.y - (this.spFrame.height / 2), _pos.z);
-			} else if (this.tweenType == DetailTipsTweenType.BottomLeft || this.tweenType == DetailTipsTweenType.BottomRight) {
+			} else if (tweenType == DetailTipsTweenType.BottomLeft || tweenType == DetailTipsTweenType.BottomRight) {
 				disPos = new Vector3(_pos.x, _pos.y + (this.spFrame.height / 2), _pos.z);
 			}
 			
 			// A set message takes priority over every template type, even an empty string.
 			if (this.tipsMsg != null) {
-				SUIDetailTips.GetInstance().ShowMsgDetailTips(this.widgetObj, disPos, this.tipsMsg, this.tweenType);
+				SUIDetailTips.GetInstance().ShowMsgDetailTips(this.widgetObj, disPos, this.tipsMsg, tweenType);
 			} 
 			
 			else if (this.templateData is ItemTable.Template) {
