@@ -1,515 +1,247 @@
-using System;
-using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 
+
 /// <summary>
-/// Expects exactly five params: character tag, agent, axis, begin, end.
+/// Base for one script command. Instances come from the Create factories and are then filled in by
+/// Parse.
 /// </summary>
-class BattleCmdMove : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-	public string agent = "battle";
-
-	public string axis = "xyz";
-	public float begin = 0;
-	public float end = 1;
-
-	public BattleCmdMove()
-	{
+abstract class BattleCmd {
+	protected BattleCmd() {
 	}
 
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 5)
-			return false;
-
-		// Both numbers are parsed before any field is set, so a rejected line leaves the command
-		// unchanged. float.TryParse follows the current culture, so the decimal separator depends
-		// on the device locale.
-		float beginPara;
-		if(!float.TryParse(paramList[3], out beginPara))
-			return false;
-
-		float endPara;
-		if(!float.TryParse(paramList[4], out endPara))
-			return false;
-
-		_char.tag = paramList[0];
-		agent = paramList[1];
-		axis = paramList[2];
-		begin = beginPara;
-		end = endPara;
-
-		return true;
-	}
-
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char + "," + axis + "," + begin + "," + end;
-	}
-
-}
-
-class BattleCmdPlayAnim : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-
-	public string anim = "stand";
-	public string mode = "play_now";
-	public float speed = 1.0f;
-	public float fadeTime = 0.1f;
-
-	public BattleCmdPlayAnim()
-	{		
-	}
-
-	public override bool Parse(string[] paramList)
-	{
-		// Params are tag, anim, mode and speed, plus an optional fade time. Anything after the
-		// fifth is ignored.
-		if(paramList.Length < 4)
-			return false;
-
-		float speedPara;
-		if(!float.TryParse(paramList[3], out speedPara))
-			return false;
-
-		_char.tag = paramList[0];
-		anim = paramList[1];
-		mode = paramList[2];
-		speed = speedPara;
-
-		// The first four fields are already set here, so a bad fade time returns false with them
-		// changed.
-		if(paramList.Length >= 5){
-			float fadeTimePara;
-			if(!float.TryParse(paramList[4], out fadeTimePara))
-				return false;
-
-			fadeTime = fadeTimePara;
-		}
-
-		return true;
-	}
-
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char + "," + anim 
-			+ "," + mode + "," + speed + "," + fadeTime;
-	}
-}
-
-class BattleCmdPlayEffect : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-
-	public string effect = string.Empty;
-	public string mode = "play";
-
-	public BattleCmdPlayEffect()
-	{
-	}
-
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 3)
-			return false;
-
-		_char.tag = paramList[0];
-		effect = paramList[1];
-		mode = paramList[2];
-
-		return true;
-	}
-
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char + "," + effect
-			+ "," + mode;
-	}
-}
-
-class BattleCmdPlaySound : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-	public int ChannelNo = -1;
-
-	private List<string> soundList = new List<string>();
-	private List<float> possibilityList = new List<float>();
-
-	public BattleCmdPlaySound()
-	{
-
-	}
-
-	public string sound
-	{
-		get{
-			
-			// With float arguments Random.Range returns a value in 0..100 inclusive. Weights are
-			// walked cumulatively: with 30 and 70, a roll of 45 passes the first (45-30=15) and
-			// stops on the second. A roll above the total weight returns null, so weights summing
-			// under 100 leave a chance of no sound.
-			float randNo = UnityEngine.Random.Range(0, 100);
-
-			for(int i = 0; i < possibilityList.Count; i ++){
-				randNo -= possibilityList[i];
-
-				if(randNo <= 0){
-					return soundList[i];
-				}
-			}
-
-			return null;
-		}
-	}
 
 	/// <summary>
-	/// Layout is the tag, an optional "channelN", then either "%" followed by "name-weight" entries
-	/// or plain names. Entries are appended to the existing lists without clearing them first.
+	/// Typed factory for callers that already know the command class. T needs a public
+	/// parameterless constructor.
 	/// </summary>
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length < 2)
-		{
-			Debug.LogError("BattleCmdPlaySound Parse Error: paramList count < 2");
-			return false;
+	public static T Create <T> () where T : BattleCmd, new () {
+		return new T ();
+	}
+
+
+	/// <summary>
+	/// Maps a script command name to a fresh, unparsed command object, so no state is shared
+	/// between parsed lines. Matching is exact and case-sensitive, so "Move" or " move" is not
+	/// recognised. A new command type needs its own branch here before scripts can use its name.
+	/// </summary>
+	public static BattleCmd Create (string cmd) {
+		if (cmd == "move") {
+			return new BattleCmdMove ();
+		}
+		else if (cmd == "play_anim") {
+			return new BattleCmdPlayAnim ();
+		}
+		else if (cmd == "play_effect") {
+			return new BattleCmdPlayEffect ();
+		}
+		else if (cmd == "play_sound") {
+			return new BattleCmdPlaySound ();
+		}
+		else if (cmd == "play_music") {
+			return new BattleCmdPlayMusic ();
+		}
+		else if (cmd == "stop_anim") {
+			return new BattleCmdStopAnim ();
+		}
+		else if (cmd == "freeze_anim") {
+			return new BattleCmdFreezeAnim ();
+		}
+		else if (cmd == "stop_effect") {
+			return new BattleCmdStopEffect ();
+		}
+		else if (cmd == "attach_agent") {
+			return new BattleCmdAttachAgent ();
+		}
+		else if (cmd == "attach_model") {
+			return new BattleCmdAttachModel ();
+		}
+		else if (cmd == "detach_model") {
+			return new BattleCmdDetachModel ();
+		}
+		else if (cmd == "attach_effect") {
+			return new BattleCmdAttachEffect ();
+		}
+		else if (cmd == "detach_effect") {
+			return new BattleCmdDetachEffect ();
+		}
+		else if (cmd == "attach_effect_to_scene") {
+			return new BattleCmdAttachEffectToScene ();
+		}
+		else if (cmd == "attach_camera") {
+			return new BattleCmdAttachCamera ();
+		}
+		else if (cmd == "detach_camera") {
+			return new BattleCmdDetachCamera ();
+		}
+		else if (cmd == "set_camera_default_value") {
+			return new BattleCmdSetCameraDefaultValue ();
+		}
+		else if (cmd == "change_camera_fov") {
+			return new BattleCmdChangeCameraFov ();
+		}
+		else if (cmd == "change_camera_clip_plane") {
+			return new BattleCmdChangeCameraClipPlane ();
+		}
+		else if (cmd == "change_camera_clear_color") {
+			return new BattleCmdChangeCameraClearColor ();
+		}
+		else if (cmd == "shake_camera") {
+			return new BattleCmdShakeCamera ();
+		}
+		else if (cmd == "set_fog_default_value") {
+			return new BattleCmdSetFogDefaultValue ();
+		}
+		else if (cmd == "change_fog_dist") {
+			return new BattleCmdChangeFogDist ();
+		}
+		else if (cmd == "change_fog_color") {
+			return new BattleCmdChangeFogColor ();
+		}
+		else if (cmd == "play_scene_anim") {
+			return new BattleCmdPlaySceneAnim ();
+		}
+		else if (cmd == "show_scene") {
+			return new BattleCmdShowScene ();
+		}
+		else if (cmd == "show_floor") {
+			return new BattleCmdShowFloor ();
+		}
+		else if (cmd == "scale_time") {
+			return new BattleCmdScaleTime ();
+		}
+		else if (cmd == "look_at") {
+			return new BattleCmdLookAt ();
+		}
+		else if (cmd == "set_scene_tint_color") {
+			return new BattleCmdSetSceneTintColor ();
+		}
+		else if (cmd == "set_char_tint_color") {
+			return new BattleCmdSetCharTintColor ();
+		}
+		else if (cmd == "commit_replay") {
+			return new BattleCmdCommitReplay ();
+		}
+		else if (cmd == "change_inst_id") {
+			return new BattleCmdChangeInstId ();
+		}
+		else if (cmd == "clear_role") {
+			return new BattleCmdClearRole ();
+		}
+		else if (cmd == "trim_role") {
+			return new BattleCmdTrimRole ();
+		}
+		else if (cmd == "add_role_tag") {
+			return new BattleCmdAddRoleTag ();
+		}
+		else if (cmd == "add_role_group_tag") {
+			return new BattleCmdAddRoleGroupTag ();
+		}
+		else if (cmd == "start_cutscene") {
+			return new BattleCmdStartCutscene ();
+		}
+		else if (cmd == "end_cutscene") {
+			return new BattleCmdEndCutscene ();
+		}
+		else if (cmd == "play_cutscene_dialogue") {
+			return new BattleCmdPlayCutsceneDialogue ();
+		}
+		else if (cmd == "start_story") {
+			return new BattleCmdStartStory ();
+		}
+		else if (cmd == "play_story_dialogue") {
+			return new BattleCmdPlayStoryDialogue ();
+		}
+		else if (cmd == "end_embattle_swap") {
+			return new BattleCmdEndEmbattleSwap ();
+		}
+		else if (cmd == "start_pathfinding") {
+			return new BattleCmdStartPathfinding ();
+		}
+		else if (cmd == "attach_free_agent_anchor") {
+			return new BattleCmdAttachFreeAgentAnchor ();
+		}
+		else if (cmd == "detach_free_agent_anchor") {
+			return new BattleCmdDetachFreeAgentAnchor ();
+		}
+		else if (cmd == "attach_free_agent_anchor_to_scene") {
+			return new BattleCmdAttachFreeAgentAnchorToScene ();
+		}
+		else if (cmd == "show_part") {
+			return new BattleCmdShowPart ();
+		}
+		else if (cmd == "show_shadow") {
+			return new BattleCmdShowShadow ();
+		}
+		else if (cmd == "change_target") {
+			return new BattleCmdChangeTarget ();
+		}
+		else if (cmd == "change_char_max_hp") {
+			return new BattleCmdChangeCharMaxHp ();
+		}
+		else if (cmd == "change_char_max_xp") {
+			return new BattleCmdChangeCharMaxXp ();
+		}
+		else if (cmd == "change_char_hp") {
+			return new BattleCmdChangeCharHp ();
+		}
+		else if (cmd == "change_char_xp") {
+			return new BattleCmdChangeCharXp ();
+		}
+		else if (cmd == "add_char_buff") {
+			return new BattleCmdAddCharBuff ();
+		}
+		else if (cmd == "remove_char_buff") {
+			return new BattleCmdRemoveCharBuff ();
+		}
+		else if (cmd == "clear_char_buff") {
+			return new BattleCmdRemoveCharBuff ();
+		}
+		else if (cmd == "change_char_name") {
+			return new BattleCmdChangeCharName ();
+		}
+		else if (cmd == "change_squad_max_hp") {
+			return new BattleCmdChangeSquadMaxHp ();
+		}
+		else if (cmd == "change_squad_hp") {
+			return new BattleCmdChangeSquadHp ();
+		}
+		else if (cmd == "change_squad_name") {
+			return new BattleCmdChangeSquadName ();
+		}
+		else if (cmd == "change_round_num") {
+			return new BattleCmdChangeRoundNum ();
+		}
+		else if (cmd == "shake_squad_hp_bar") {
+			return new BattleCmdShakeSquadHpBar ();
+		}
+		else if (cmd == "show_char_name_board") {
+			return new BattleCmdShowCharNameBoard ();
+		}
+		else if (cmd == "show_ui") {
+			return new BattleCmdShowUI ();
+		}
+		else if (cmd == "show_grid") {
+			return new BattleCmdShowGrid ();
+		}
+		else if (cmd == "play_skill_name") {
+			return new BattleCmdPlaySkillName ();
+		}
+		else if (cmd == "play_dmg_bubble") {
+			return new BattleCmdPlayDmgBubble ();
+		}
+		else if (cmd == "add_char") {
+			return new BattleCmdAddChar ();
 		}
 
-		_char.tag = paramList[0];
-
-		int probRemain = 100;
-
-		int realSoundCount = 0;
-
-		int beginParamNo = 1;
-		
-		// "channel3" gives channel 3. A suffix that is not a number is logged and falls back to
-		// channel 0.
-		if(paramList[beginParamNo].ToLower().Contains("channel")){
-			try
-			{
-				ChannelNo = int.Parse(paramList[1].Substring("channel".Length));
-			}
-			catch(System.Exception e)
-			{
-				Debug.LogException(e);
-				ChannelNo = 0;
-			}
-			
-			beginParamNo ++;
-		}else{
-			ChannelNo = 0;
-		}
-
-		if(paramList[beginParamNo] == "%")
-		{
-			beginParamNo++;
-			
-			for(int i = beginParamNo; i < paramList.Length; i ++){
-				// "hit-30" gives name "hit" and weight 30, and entries without '-' are skipped.
-				string[] temp = paramList[i].Split(new char[]{'-'});
-				if(temp.Length <= 1)
-					continue;
-				
-				try{
-					int prob = int.Parse(temp[1]);
-					
-					// The name is added only after the weight parses, so both lists keep the same
-					// length.
-					soundList.Add(temp[0]);
-					
-					probRemain -= prob;
-					possibilityList.Add(prob);
-					
-					// The entry is kept anyway. Since rolls never exceed 100, weights of 60 and 60
-					// leave the second only rolls in (60,100], which is 40%.
-					if(probRemain < 0)
-					{
-						Debug.LogError("BattleCmdPlaySound Parse Error: Total Possibility is bigger than 100.");
-					}
-				}
-				catch(Exception e){
-					Debug.LogException(e);
-				}
-			}
-			
-		}
-		//拿出所有随机音效，并平分概率
-		else
-		{
-			for(int i = beginParamNo; i < paramList.Length; i ++){
-				realSoundCount++;
-				soundList.Add(paramList[i]);
-			}
-			
-			// Four names get 25 each. With no names the weight list stays empty and sound returns
-			// null.
-			if(probRemain > 0 && realSoundCount > 0){
-				float prob = (float)probRemain / (float)realSoundCount;
-				for(int i = realSoundCount; i > 0; i --)
-					possibilityList.Add(prob);
-			}
-		}
-		
-		return true;
+		// Unknown names and a null name end here. Callers must check for null before calling
+		// Parse, because nothing throws.
+		return null;
 	}
 
-	public override string ToString()
-	{
-		// Only the sound names are listed, not their weights or channel.
-		StringBuilder sb = new StringBuilder();
-		sb.AppendFormat("{0} {1}", GetType().Name, _char);
 
-		for(int i = 0; i < soundList.Count; i ++){
-			sb.AppendFormat(",{0}", soundList[i]);
-		}
-
-		return sb.ToString();
-	}
-}
-
-class BattleCmdPlayMusic : BattleCmd {
-	public string musicName = string.Empty;
-
-	public BattleCmdPlayMusic()
-	{
-	}
-
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 1)
-			return false;
-
-		musicName = paramList[0];
-
-		return true;
-	}
-
-	public override string ToString()
-	{
-		return GetType().Name + "  " + musicName;
-	}
-}
-
-class BattleCmdStopAnim : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-	
-	public BattleCmdStopAnim()
-	{		
-	}
-	
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 1)
-			return false;
-		
-		_char.tag = paramList[0];
-	
-		return true;
-	}
-	
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char;
-	}
-}
-
-class BattleCmdFreezeAnim : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-	
-	public BattleCmdFreezeAnim()
-	{		
-	}
-	
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 1)
-			return false;
-		
-		_char.tag = paramList[0];
-		
-		return true;
-	}
-	
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char;
-	}
-}
-
-class BattleCmdStopEffect : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-
-	public BattleCmdStopEffect()
-	{
-	}
-
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 1)
-			return false;
-
-		_char.tag = paramList[0];
-
-		return true;
-	}
-
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char;
-	}
-}
-
-class BattleCmdAttachAgent : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-	public string agent = "battle";
-
-	public BattleCmdAttachAgent()
-	{
-	}
-
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 2)
-			return false;
-
-		_char.tag = paramList[0];
-		agent = paramList[1];
-
-		return true;
-	}
-
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char + "," + agent;
-	}
-}
-
-class BattleCmdAttachModel : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-	public BattleCmdChar targetChar = BattleCmdChar.nullValue;
-	public string targetNode = string.Empty;
-
-	public BattleCmdAttachModel()
-	{
-	}
-
-	public override bool Parse(string[] paramList)
-	{
-		// Params are the moving character's tag, the tag of the character to attach to, and the
-		// node name on it.
-		if(paramList.Length != 3)
-			return false;
-
-		_char.tag = paramList[0];
-		targetChar.tag = paramList[1];
-		targetNode = paramList[2];
-
-		return true;
-	}
-
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char + "," + targetChar + "," + targetNode;
-	}
-}
-
-class BattleCmdDetachModel : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-	
-	public BattleCmdDetachModel()
-	{
-	}
-	
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 1)
-			return false;
-		
-		_char.tag = paramList[0];
-		
-		return true;
-	}
-	
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char;
-	}
-}
-
-class BattleCmdAttachEffect : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-	public BattleCmdChar targetChar = BattleCmdChar.nullValue;
-	public string effect = string.Empty;
-
-	public BattleCmdAttachEffect()
-	{
-	}
-
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 3)
-			return false;
-
-		_char.tag = paramList[0];
-		targetChar.tag = paramList[1];
-		effect = paramList[2];
-
-		return true;
-	}
-
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char + "," + targetChar + "," + effect;
-	}
-}
-
-class BattleCmdDetachEffect : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-	public string effect = string.Empty;
-
-	public BattleCmdDetachEffect()
-	{
-	}
-
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 2)
-			return false;
-
-		_char.tag = paramList[0];
-		effect = paramList[1];
-
-		return true;
-	}
-
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char + "," + effect;
-	}
-}
-
-class BattleCmdAttachEffectToScene : BattleCmd {
-	public BattleCmdChar _char = BattleCmdChar.nullValue;
-	public string target = "own_squad_center";
-	public string effect = string.Empty;
-
-	public BattleCmdAttachEffectToScene()
-	{
-	}
-
-	public override bool Parse(string[] paramList)
-	{
-		if(paramList.Length != 3)
-			return false;
-
-		_char.tag = paramList[0];
-		target = paramList[1];
-		effect = paramList[2];
-
-		return true;
-	}
-
-	public override string ToString()
-	{
-		return GetType().Name + "  " + _char + "," + target + "," + effect;
-	}
+	/// <summary>
+	/// Each subclass reads its own arguments from paramList. The bool result tells the caller
+	/// whether those arguments were accepted.
+	/// </summary>
+	public abstract bool Parse (string[] paramList);
 }
