@@ -1,101 +1,114 @@
-using System;
+using System.Collections.Generic;
+using Elvaro.Proto;
 
-
-/// <summary>
-/// Equality is by template prototype ID, but GetHashCode uses object identity, so equal items can
-/// land in different hash buckets.
-/// </summary>
-public class HeroSoulInfo : IComparable<HeroSoulInfo>
+internal class MyHeroSoul
 {
-    public HeroSoulTable.Template template { get; set; }
-    public int count; //拥有该的英雄灵魂碎片数量
-    public long characterInstanceID; //英雄实例id,可以根据这个ID从MyMainChar.characterDict取到LogicChar数据
-    public LogicChar character; //拥有该灵魂已经招募的英雄
+	/// <summary>
+	/// Orders souls by recruit quality, highest first, then by ascending prototype ID.
+	/// </summary>
+	public class HeroSoulComparer : IComparer<HeroSoulInfo>
+	{
+		public HeroSoulComparer()
+		{
+		}
 
-    //是否已经拥有该灵魂对应的英雄("招募")
-    public bool IsZhaoMu()
-    {
-        return null != character;
-    }
+		// IComparer...
+		public int Compare(HeroSoulInfo x, HeroSoulInfo y)
+		{
+			if (x.template.recruitChar.quality != y.template.recruitChar.quality)
+				return y.template.recruitChar.quality - x.template.recruitChar.quality;
 
-    //该灵魂是否可以合成英雄
-    public bool IsEnableGacha()
-    {
-        //该灵魂允许招募 && 该灵魂没有合成英雄 && 灵魂数量足够的情况下
-        if (template.allowRecruit && !IsZhaoMu() && count >= template.soulNumOfRecruit)
-        {
-            return true;
-        }
+			return x.template.prototypeID - y.template.prototypeID;
+		}
+	}
 
-        return false;
-    }
+	public Dictionary<int, HeroSoulInfo> heroSoulDict { get; private set; }
+	public List<HeroSoulInfo> heroSoulList { get; private set; }
 
-    //排序:已招募 在后面；其他按星级排序
-    public int CompareTo(HeroSoulInfo other)
-    {
-        bool b1 = IsZhaoMu();
-        bool b2 = other.IsZhaoMu();
-        if (b1 == b2)
-        {
-            return template.recruitChar.star - other.template.recruitChar.star;
-        }
-        return (b1 ? 1 : -1);
-    }
+	public MyHeroSoul()
+	{
+		heroSoulDict = new Dictionary<int, HeroSoulInfo>();
+		heroSoulList = new List<HeroSoulInfo>();
+	}
 
-    public override bool Equals(object obj)
-    {
-        if (!(obj is HeroSoulInfo))
-        {
-            return false;
-        }
+	// 取得吞噬武魂的武魂...
+	public void GetConsumeSoulList(out List<HeroSoulInfo> resultList)
+	{
+		resultList = new List<HeroSoulInfo>();
 
-        HeroSoulInfo toUid = obj as HeroSoulInfo;
-        return this.template.prototypeID == toUid.template.prototypeID;
-    }
+		for (int i = 0; i < heroSoulList.Count; ++i)
+		{
+			HeroSoulInfo heroSoulInfo = heroSoulList[i];
+			if (heroSoulInfo.template.allowUpStar)
+			{
+				resultList.Add(heroSoulInfo);
+			}
+		}
+	}
+	public HeroSoulInfo GetHeroSoul(int prototypeID)
+	{
+		HeroSoulInfo heroSoulInfo = null;
+		if (!heroSoulDict.TryGetValue(prototypeID, out heroSoulInfo))
+			return null;
+		
+		return heroSoulInfo;
+	}
 
-    public override int GetHashCode()
-    {
-        return base.GetHashCode();
-    }
-}
+	/// <summary>
+	/// Applies server counts as absolute values, not deltas; a count of zero or less drops the soul
+	/// from both the dictionary and the list.
+	/// </summary>
+	public void OnSyncHeroSoul(HeroSoulSync netMsg)
+	{
+		foreach (HeroSoulSync.HeroSoulInfo soulInfo in netMsg.heroSoulInfos)
+		{
+			HeroSoulInfo logicHeroSoul = null;
+			if (!heroSoulDict.TryGetValue(soulInfo.prototypeID, out logicHeroSoul))
+			{
+				HeroSoulTable.Template heroSoulTemplate = DataMngr.GetHeroSoulTemplate(soulInfo.prototypeID);
+				if (heroSoulTemplate == null)
+					continue;
 
+				logicHeroSoul = new HeroSoulInfo();
+				logicHeroSoul.template = heroSoulTemplate;
+				// heroSoulDict and heroSoulList must hold the same entries; add and remove touch
+				// both.
+				heroSoulDict.Add(logicHeroSoul.template.prototypeID, logicHeroSoul);
+				heroSoulList.Add(logicHeroSoul);
+			}
 
-internal class HSSplitCharReslut //分解英雄的结果
-{
-    public HeroSoulTable.Template heroSoulTemplate { get; private set; } //信物模组
-    public int minSoulNum { get; private set; } //产出信物的数量下限
-    public int maxSoulNum { get; private set; } //产出信物的数量上限
-    /// <summary>
-    /// With soulNumOfOverLev 10, the yield ranges from 5 to 9; a null character leaves both at 0
-    /// and no template.
-    /// </summary>
-    public HSSplitCharReslut(LogicChar targetChar)
-    {
-        heroSoulTemplate = null;
-        minSoulNum = 0;
-        maxSoulNum = 0;
-        if (targetChar == null)
-            return;
+			logicHeroSoul.count = soulInfo.count;
 
-        int totalCostSoulNum = targetChar.charTemplate.soulNumOfOverLev;
-        minSoulNum = totalCostSoulNum / 2;
-        maxSoulNum = totalCostSoulNum - 1;
-        heroSoulTemplate = targetChar.charTemplate.heroSoul;
-    }
-}
+			if (logicHeroSoul.count <= 0)
+			{
+				heroSoulDict.Remove(logicHeroSoul.template.prototypeID);
+				for (int i = 0; i < heroSoulList.Count; ++i)
+				{
+					if (heroSoulList[i].template.prototypeID == logicHeroSoul.template.prototypeID)
+					{
+						heroSoulList.RemoveAt(i);
+					}
+				}
+			}
+			else
+			{
+				logicHeroSoul.characterInstanceID = soulInfo.charInstanceID;
+				// -1 means the soul is not attached to a character; any other ID must already
+				// exist in the home character dictionary or the lookup throws.
+				if (logicHeroSoul.characterInstanceID != -1L)
+				{
+					logicHeroSoul.character = Game.GetInstance().home.logicCharDict[logicHeroSoul.characterInstanceID];
+				}
+				else
+				{
+					logicHeroSoul.character = null;
+				}
+			}
+		}
+	}
 
-
-internal class HSOverLevelReslut //英雄突破后增加属性
-{
-    public int strengthIncrement { get; private set; }
-    public int intellIncrement { get; private set; }  //增加值
-    public int strongIncrement { get; private set; }
-    public int strengthResult { get; private set; }
-    public int intellResult { get; private set; }  //增加后属性
-    public int strongResult { get; private set; }
-
-    public HSOverLevelReslut(LogicChar targetChar_)
-    {
-
-    }
+	public void SortHeroSoul()
+	{
+		heroSoulList.Sort(new HeroSoulComparer());
+	}
 }
