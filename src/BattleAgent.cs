@@ -80,12 +80,12 @@ class BattleAgent : TransAgent
         pos.z = srcPos.z * (1.0f - zPosLerp) + dstPos.z * zPosLerp;
         trans.position = pos;
 
-        Vector3 ayp = (targetPos - pos).normalized;
+        Vector3 lookDir = (targetPos - pos).normalized;
         // LookRotation needs a non-zero direction; when the target coincides with the position the
         // rotation is left unchanged.
-        if (Vector3.Dot(ayp, ayp) > 0.000001f)
+        if (Vector3.Dot(lookDir, lookDir) > 0.000001f)
         {
-            Quaternion rot = Quaternion.LookRotation(ayp);
+            Quaternion rot = Quaternion.LookRotation(lookDir);
             float d = Time.time - interpolationBeginTime;
             if (d < INTERPOLATION_TIME)
             {

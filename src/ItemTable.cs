@@ -31,10 +31,8 @@ public class ItemTable : DataTable
         public bool EnableUse()
         {
             // Effect types 0 and 9 both mean the item cannot be used; any other value allows it.
-            bool ffunc = (effectType != 0 &&
-                           effectType != 9);
-
-            return ffunc;
+            return (effectType != LogicDef.ITEM_USE_TYPE_NULL &&
+                    effectType != LogicDef.ITEM_USE_TYPE_EXP);
         }
     }
 

@@ -73,33 +73,33 @@ internal class MusicPlayer
 
         // victory & defeat music
         AudioClip musicVict = null;
-        Res res1 = ResMngr.GetInstance().LoadSync("audio", resourcePath + MusicPlayer.MUSIC_VICTORY);
+        Res victoryRes = ResMngr.GetInstance().LoadSync("audio", resourcePath + MusicPlayer.MUSIC_VICTORY);
         AudioMngr.GetInstance().cacher.Cache(resourcePath + MusicPlayer.MUSIC_VICTORY);
         // The guard keeps Dictionary.Add from throwing when Load runs again without an Unload in
         // between. If a load fails, the name stays out of musicDict, and Play later only logs a
         // warning for it.
-        if (res1 != null && !musicDict.ContainsKey(MusicPlayer.MUSIC_VICTORY))
+        if (victoryRes != null && !musicDict.ContainsKey(MusicPlayer.MUSIC_VICTORY))
         {
-            musicVict = (AudioClip)res1.GetObject();
+            musicVict = (AudioClip)victoryRes.GetObject();
             musicDict.Add(MusicPlayer.MUSIC_VICTORY, musicVict);
         }
 
         AudioClip musicDefeat = null;
-        Res res2 = ResMngr.GetInstance().LoadSync("audio", resourcePath + MusicPlayer.MUSIC_DEFEAT);
+        Res defeatRes = ResMngr.GetInstance().LoadSync("audio", resourcePath + MusicPlayer.MUSIC_DEFEAT);
         AudioMngr.GetInstance().cacher.Cache(resourcePath + MusicPlayer.MUSIC_DEFEAT);
-        if (res2 != null && !musicDict.ContainsKey(MusicPlayer.MUSIC_DEFEAT))
+        if (defeatRes != null && !musicDict.ContainsKey(MusicPlayer.MUSIC_DEFEAT))
         {
-            musicDefeat = (AudioClip)res2.GetObject();
+            musicDefeat = (AudioClip)defeatRes.GetObject();
             musicDict.Add(MusicPlayer.MUSIC_DEFEAT, musicDefeat);
         }
 
         // default music
         defaultMusic = null;
-        Res res = ResMngr.GetInstance().LoadSync("audio", resourcePath + template.musicName);
+        Res defaultRes = ResMngr.GetInstance().LoadSync("audio", resourcePath + template.musicName);
         AudioMngr.GetInstance().cacher.Cache(resourcePath + template.musicName);
-        if (res != null)
+        if (defaultRes != null)
         {
-            defaultMusic = (AudioClip)res.GetObject();
+            defaultMusic = (AudioClip)defaultRes.GetObject();
         }
 
         // load additional music
@@ -111,11 +111,11 @@ internal class MusicPlayer
             if (btTemplate.musicName != null && btTemplate.musicName != string.Empty && !musicDict.ContainsKey(btTemplate.musicName))
             {
                 AudioClip music = null;
-                Res res3 = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.musicName);
+                Res musicRes = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.musicName);
                 AudioMngr.GetInstance().tempCacher.Cache(resourcePath + btTemplate.musicName);
-                if (res3 != null)
+                if (musicRes != null)
                 {
-                    music = (AudioClip)res3.GetObject();
+                    music = (AudioClip)musicRes.GetObject();
                     musicDict.Add(btTemplate.musicName, music);
                 }
                 else
@@ -127,11 +127,11 @@ internal class MusicPlayer
             if (btTemplate.introMusicName != null && btTemplate.introMusicName != string.Empty && !musicDict.ContainsKey(btTemplate.introMusicName))
             {
                 AudioClip music = null;
-                Res res4 = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.introMusicName);
+                Res introRes = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.introMusicName);
                 AudioMngr.GetInstance().tempCacher.Cache(resourcePath + btTemplate.introMusicName);
-                if (res4 != null)
+                if (introRes != null)
                 {
-                    music = (AudioClip)res4.GetObject();
+                    music = (AudioClip)introRes.GetObject();
                     musicDict.Add(btTemplate.introMusicName, music);
                 }
                 else
@@ -143,11 +143,11 @@ internal class MusicPlayer
             if (btTemplate.outroMusicName != null && btTemplate.outroMusicName != string.Empty && !musicDict.ContainsKey(btTemplate.outroMusicName))
             {
                 AudioClip music = null;
-                Res res5 = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.outroMusicName);
+                Res outroRes = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.outroMusicName);
                 AudioMngr.GetInstance().tempCacher.Cache(resourcePath + btTemplate.outroMusicName);
-                if (res5 != null)
+                if (outroRes != null)
                 {
-                    music = (AudioClip)res5.GetObject();
+                    music = (AudioClip)outroRes.GetObject();
                     musicDict.Add(btTemplate.outroMusicName, music);
                 }
                 else
@@ -159,11 +159,11 @@ internal class MusicPlayer
             if (btTemplate.introReplaceMusicName != null && btTemplate.introReplaceMusicName != string.Empty && !musicDict.ContainsKey(btTemplate.introReplaceMusicName))
             {
                 AudioClip music = null;
-                Res res6 = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.introReplaceMusicName);
+                Res introReplaceRes = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.introReplaceMusicName);
                 AudioMngr.GetInstance().tempCacher.Cache(resourcePath + btTemplate.introReplaceMusicName);
-                if (res6 != null)
+                if (introReplaceRes != null)
                 {
-                    music = (AudioClip)res6.GetObject();
+                    music = (AudioClip)introReplaceRes.GetObject();
                     musicDict.Add(btTemplate.introReplaceMusicName, music);
                 }
                 else
@@ -175,11 +175,11 @@ internal class MusicPlayer
             if (btTemplate.outroReplaceMusicName != null && btTemplate.outroReplaceMusicName != string.Empty && !musicDict.ContainsKey(btTemplate.outroReplaceMusicName))
             {
                 AudioClip music = null;
-                Res res7 = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.outroReplaceMusicName);
+                Res outroReplaceRes = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.outroReplaceMusicName);
                 AudioMngr.GetInstance().tempCacher.Cache(resourcePath + btTemplate.outroReplaceMusicName);
-                if (res7 != null)
+                if (outroReplaceRes != null)
                 {
-                    music = (AudioClip)res7.GetObject();
+                    music = (AudioClip)outroReplaceRes.GetObject();
                     musicDict.Add(btTemplate.outroReplaceMusicName, music);
                 }
                 else
@@ -191,11 +191,11 @@ internal class MusicPlayer
             if (btTemplate.introSkipMusicName != null && btTemplate.introSkipMusicName != string.Empty && !musicDict.ContainsKey(btTemplate.introSkipMusicName))
             {
                 AudioClip music = null;
-                Res res8 = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.introSkipMusicName);
+                Res introSkipRes = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.introSkipMusicName);
                 AudioMngr.GetInstance().tempCacher.Cache(resourcePath + btTemplate.introSkipMusicName);
-                if (res8 != null)
+                if (introSkipRes != null)
                 {
-                    music = (AudioClip)res8.GetObject();
+                    music = (AudioClip)introSkipRes.GetObject();
                     musicDict.Add(btTemplate.introSkipMusicName, music);
                 }
                 else
@@ -207,11 +207,11 @@ internal class MusicPlayer
             if (btTemplate.outroSkipMusicName != null && btTemplate.outroSkipMusicName != string.Empty && !musicDict.ContainsKey(btTemplate.outroSkipMusicName))
             {
                 AudioClip music = null;
-                Res res9 = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.outroSkipMusicName);
+                Res outroSkipRes = ResMngr.GetInstance().LoadSync("audio", resourcePath + btTemplate.outroSkipMusicName);
                 AudioMngr.GetInstance().tempCacher.Cache(resourcePath + btTemplate.outroSkipMusicName);
-                if (res9 != null)
+                if (outroSkipRes != null)
                 {
-                    music = (AudioClip)res9.GetObject();
+                    music = (AudioClip)outroSkipRes.GetObject();
                     musicDict.Add(btTemplate.outroSkipMusicName, music);
                 }
                 else

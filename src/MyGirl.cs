@@ -8,13 +8,13 @@ public class MyGirl
     {
         public int giftID = 0;
         public GirlsTable.Template girlTemplate = null;
-        public DateTime endTicks = DateTime.Now;
+        public DateTime endTime = DateTime.Now;
 
         public long getTimeRemain()
         {
             // Ticks are 100 ns, so dividing by 10,000,000 gives whole seconds, clamped to 0 once
             // expired.
-            long remainSecond = (endTicks.Ticks - DateTime.Now.Ticks) / 10000000;
+            long remainSecond = (endTime.Ticks - DateTime.Now.Ticks) / TimeSpan.TicksPerSecond;
             return remainSecond < 0 ? 0 : remainSecond;
         }
     }
@@ -72,7 +72,7 @@ public class MyGirl
 
     public long GetNextTimeRemain()
     {
-        long remainSecond = (rescueDate.Ticks - DateTime.Now.Ticks) / 10000000;
+        long remainSecond = (rescueDate.Ticks - DateTime.Now.Ticks) / TimeSpan.TicksPerSecond;
         return remainSecond < 0 ? 0 : remainSecond;
     }
 
@@ -87,13 +87,13 @@ public class MyGirl
     }
 
     /// <summary>
-    /// ticks is in milliseconds; times 10,000 converts to DateTime ticks, e.g. 5,000 ms becomes
+    /// remainMs is in milliseconds; times 10,000 converts to DateTime ticks, e.g. 5,000 ms becomes
     /// 50,000,000 ticks or 5 seconds.
     /// </summary>
-    public void UpdateRescueInfo(int count, int rewardid, long ticks)
+    public void UpdateRescueInfo(int count, int rewardid, long remainMs)
     {
         rescueCount = count;
-        rescueDate = DateTime.Now.AddTicks(ticks * 10000);
+        rescueDate = DateTime.Now.AddTicks(remainMs * TimeSpan.TicksPerMillisecond);
         this.rewardID = rewardid;
 
         // Once all rescues are used, the last template is kept so the UI still has one to show.
@@ -115,14 +115,14 @@ public class MyGirl
     /// <summary>
     /// maxGiftID is updated even when the girl template is missing and the gift is not stored.
     /// </summary>
-    public void AddGirlGift(int giftid, int girlid, long ticks)
+    public void AddGirlGift(int giftid, int girlid, long remainMs)
     {
         if (this.giftDict.ContainsKey(giftid) == false)
         {
             GirlGift giftInfo = new GirlGift();
             giftInfo.giftID = giftid;
             giftInfo.girlTemplate = DataMngr.GetGirlTemplate(girlid);
-            giftInfo.endTicks = DateTime.Now.AddTicks(ticks * 10000);
+            giftInfo.endTime = DateTime.Now.AddTicks(remainMs * TimeSpan.TicksPerMillisecond);
 
             if (giftInfo.girlTemplate != null)
             {

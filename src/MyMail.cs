@@ -30,8 +30,8 @@ public class Mail
 	/// Expiry lifetimes in seconds despite the name: 86400 is one day after reading, 1296000 is
 	/// fifteen days after creation.
 	/// </summary>
-	public static int MAIL_EXPIRED_TICKS_READ = 86400;
-	public static int MAIL_EXPIRED_TICKS_UNREAD = 1296000;
+	public static int MAIL_EXPIRED_SECONDS_READ = 86400;
+	public static int MAIL_EXPIRED_SECONDS_UNREAD = 1296000;
 
 	public Mail()
 	{
@@ -46,11 +46,11 @@ public class Mail
 		long expired = 0;
 		if (IsRead())
 		{
-			expired = MAIL_EXPIRED_TICKS_READ - (Game.GetInstance().serverTime.GetServerTicks() - readTime) / (long)TimeSpan.TicksPerSecond;
+			expired = MAIL_EXPIRED_SECONDS_READ - (Game.GetInstance().serverTime.GetServerTicks() - readTime) / TimeSpan.TicksPerSecond;
 		}
 		else
 		{
-			expired = MAIL_EXPIRED_TICKS_UNREAD - (Game.GetInstance().serverTime.GetServerTicks() - createTime) / (long)TimeSpan.TicksPerSecond;
+			expired = MAIL_EXPIRED_SECONDS_UNREAD - (Game.GetInstance().serverTime.GetServerTicks() - createTime) / TimeSpan.TicksPerSecond;
 		}
 
 		return expired < 0 ? 0 : expired;

@@ -109,15 +109,15 @@ internal class SUIBabelRank : BabelContent
 
 	private void InitComponents()
 	{
-		UIScrollView component = mContentObj.transform.FindChild("scroll_view").gameObject.GetComponent<UIScrollView>();
-		UIGrid component2 = mContentObj.transform.FindChild("scroll_view/grid").gameObject.GetComponent<UIGrid>();
-		mScrollView = new SUIScrollView(component, component2);
+		UIScrollView scrollView = mContentObj.transform.FindChild("scroll_view").gameObject.GetComponent<UIScrollView>();
+		UIGrid grid = mContentObj.transform.FindChild("scroll_view/grid").gameObject.GetComponent<UIGrid>();
+		mScrollView = new SUIScrollView(scrollView, grid);
 		// Only a fixed pool of row widgets is built; the scroll view reuses them for any number of
 		// players.
 		int itemCount = mScrollView.GetItemCount();
 		for (int i = 0; i < itemCount; i++)
 		{
-			MyScrollItem item = new MyScrollItem(this, component2.gameObject, i);
+			MyScrollItem item = new MyScrollItem(this, grid.gameObject, i);
 			mScrollView.AddItem(item);
 		}
 		Transform transform = mContentObj.transform.FindChild("layer_info");

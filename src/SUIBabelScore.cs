@@ -51,25 +51,25 @@ internal class SUIBabelScore : BabelContent
 	public void OnShow()
 	{
 		UpdateData();
-		string text = DataMngr.GetText("UITXT_TOWER_RULES_1");
-		string text2 = DataMngr.GetText("UITXT_TOWER_RULES_2");
-		string text3 = DataMngr.GetText("UITXT_TOWER_RULES_3");
-		string text4 = DataMngr.GetText("UITXT_TOWER_RULES_4");
+		string rule1 = DataMngr.GetText("UITXT_TOWER_RULES_1");
+		string rule2 = DataMngr.GetText("UITXT_TOWER_RULES_2");
+		string rule3 = DataMngr.GetText("UITXT_TOWER_RULES_3");
+		string rule4 = DataMngr.GetText("UITXT_TOWER_RULES_4");
 		// A newline is added only when a later rule line is non-empty, so empty rule entries leave
 		// no blank lines.
-		if (text2 != string.Empty)
+		if (rule2 != string.Empty)
 		{
-			text += "\n";
+			rule1 += "\n";
 		}
-		if (text3 != string.Empty)
+		if (rule3 != string.Empty)
 		{
-			text2 += "\n";
+			rule2 += "\n";
 		}
-		if (text4 != string.Empty)
+		if (rule4 != string.Empty)
 		{
-			text3 += "\n";
+			rule3 += "\n";
 		}
-		labelRule.text = text + text2 + text3 + text4;
+		labelRule.text = rule1 + rule2 + rule3 + rule4;
 		// The drop list is shown again on every show; slots past the table's length are hidden.
 		mDropItem.setItemInfo();
 		mContentObj.SetActive(true);

@@ -181,20 +181,20 @@ internal class SUIBabelWin : SUIWinFull
 	private void InitComponents()
 	{
 		Transform transform = wgInstance.GetComponent<Transform>();
-		Transform transform2 = null;
-		transform2 = transform.FindChild("content_main");
-		GameObject gameObject = transform2.FindChild("content_fight").gameObject;
-		uiFightContent = new SUIBabelFight(gameObject, BabelContentType.ContentFight);
-		GameObject gameObject2 = transform2.FindChild("content_rank").gameObject;
-		uiRankContent = new SUIBabelRank(gameObject2, BabelContentType.ContentRank);
-		GameObject gameObject3 = transform2.FindChild("content_score").gameObject;
-		uiScoreContent = new SUIBabelScore(gameObject3, BabelContentType.ContentScore);
-		GameObject gameObject4 = transform2.FindChild("top").gameObject;
-		btnFight = gameObject4.transform.FindChild("btn_fight").GetComponent<SUIImageButton>();
+		Transform mainTrans = null;
+		mainTrans = transform.FindChild("content_main");
+		GameObject fightObj = mainTrans.FindChild("content_fight").gameObject;
+		uiFightContent = new SUIBabelFight(fightObj, BabelContentType.ContentFight);
+		GameObject rankObj = mainTrans.FindChild("content_rank").gameObject;
+		uiRankContent = new SUIBabelRank(rankObj, BabelContentType.ContentRank);
+		GameObject scoreObj = mainTrans.FindChild("content_score").gameObject;
+		uiScoreContent = new SUIBabelScore(scoreObj, BabelContentType.ContentScore);
+		GameObject topObj = mainTrans.FindChild("top").gameObject;
+		btnFight = topObj.transform.FindChild("btn_fight").GetComponent<SUIImageButton>();
 		btnFight.onBtnClick = OnClickFight;
-		btnRank = gameObject4.transform.FindChild("btn_rank").GetComponent<SUIImageButton>();
+		btnRank = topObj.transform.FindChild("btn_rank").GetComponent<SUIImageButton>();
 		btnRank.onBtnClick = OnClickRank;
-		btnScore = gameObject4.transform.FindChild("btn_score").GetComponent<SUIImageButton>();
+		btnScore = topObj.transform.FindChild("btn_score").GetComponent<SUIImageButton>();
 		btnScore.onBtnClick = OnClickScore;
 		babelContentDict = new Dictionary<SUIImageButton, BabelContent>();
 		babelContentDict.Add(btnFight, uiFightContent);
@@ -206,30 +206,30 @@ internal class SUIBabelWin : SUIWinFull
 	{
 		// The current tab is disabled so it cannot be clicked again; InactiveBtn turns it back on.
 		_btn.isEnabled = false;
-		UILabel componentInChildren = _btn.transform.GetComponentInChildren<UILabel>();
-		UISprite componentInChildren2 = _btn.transform.GetComponentInChildren<UISprite>();
+		UILabel tabLabel = _btn.transform.GetComponentInChildren<UILabel>();
+		UISprite tabSprite = _btn.transform.GetComponentInChildren<UISprite>();
 		// Styling is applied only when the button has both a label and a sprite; otherwise only
 		// the enabled flag changes.
-		if (!(componentInChildren == null) && !(componentInChildren2 == null))
+		if (!(tabLabel == null) && !(tabSprite == null))
 		{
-			componentInChildren.applyGradient = true;
-			componentInChildren.gradientBottom = gradientBottomColor;
-			componentInChildren.gradientTop = gradientTopColor;
-			componentInChildren.effectColor = effectColor01;
-			componentInChildren2.spriteName = "tab_com_0";
+			tabLabel.applyGradient = true;
+			tabLabel.gradientBottom = gradientBottomColor;
+			tabLabel.gradientTop = gradientTopColor;
+			tabLabel.effectColor = effectColor01;
+			tabSprite.spriteName = "tab_com_0";
 		}
 	}
 
 	private void InactiveBtn(SUIImageButton _btn)
 	{
 		_btn.isEnabled = true;
-		UILabel componentInChildren = _btn.transform.GetComponentInChildren<UILabel>();
-		UISprite componentInChildren2 = _btn.transform.GetComponentInChildren<UISprite>();
-		if (!(componentInChildren == null) && !(componentInChildren2 == null))
+		UILabel tabLabel = _btn.transform.GetComponentInChildren<UILabel>();
+		UISprite tabSprite = _btn.transform.GetComponentInChildren<UISprite>();
+		if (!(tabLabel == null) && !(tabSprite == null))
 		{
-			componentInChildren.applyGradient = false;
-			componentInChildren.effectColor = effectColor02;
-			componentInChildren2.spriteName = "tab_com_1";
+			tabLabel.applyGradient = false;
+			tabLabel.effectColor = effectColor02;
+			tabSprite.spriteName = "tab_com_1";
 		}
 	}
 
@@ -251,8 +251,7 @@ internal class SUIBabelWin : SUIWinFull
 	{
 		// This takes 0–255 channel values, with alpha always 1; for example, 255 becomes 1.0 and
 		// 119 becomes about 0.467.
-		Color result = new Color(r / 255f, g / 255f, b / 255f, 1f);
-		return result;
+		return new Color(r / 255f, g / 255f, b / 255f, 1f);
 	}
 
 	private void OnClickFight(GameObject obj)
@@ -387,7 +386,7 @@ internal class SUIBabelWin : SUIWinFull
 	{
 		// The tower introduction hint shows only when guide group 7 is not complete, the
 		// tower-open guide is active, and the introduction has not been done.
-		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(7) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_通天塔开启") && !Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_介绍通天塔玩法"))
+		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_BABEL) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_通天塔开启") && !Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_介绍通天塔玩法"))
 		{
 			SUIGuide.GetInstance().ShowWithOnlyText("引导_介绍通天塔玩法", SUIGuide.GUIDE_TEXT_POS.BOTTOM_LEFT);
 		}

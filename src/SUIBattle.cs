@@ -148,11 +148,11 @@ internal class SUIBattle : SUIWindow
 		layerOption.SetActive(true);
 		layerButton.SetActive(true);
 		btnFight.gameObject.SetActive(true);
-		btnGiveUp.gameObject.SetActive(Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1));
+		btnGiveUp.gameObject.SetActive(Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH));
 		btnSkip.gameObject.SetActive(false);
 		spHideBtn.gameObject.SetActive(true);
 		spSpeedBtn.gameObject.SetActive(true);
-		spAutoBtn.gameObject.SetActive(Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1));
+		spAutoBtn.gameObject.SetActive(Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH));
 		SUIBattleHeader.IsFight = false;
 		ResetInfo();
 		CheckGuide();
@@ -179,8 +179,8 @@ internal class SUIBattle : SUIWindow
 		mCurrBubbleIndex = 0;
 		if (Game.GetInstance().battle.type == BattleTypeEnum.MISSION)
 		{
-			btnSkip.gameObject.SetActive(Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1));
-			spAutoBtn.gameObject.SetActive(Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1));
+			btnSkip.gameObject.SetActive(Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH));
+			spAutoBtn.gameObject.SetActive(Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH));
 			// Missions tied to an activity template ignore the guide gate. For them skip follows
 			// skipFight alone and auto is always shown.
 			if (Game.GetInstance().battle.levelInfo != null && Game.GetInstance().battle.levelInfo.relateActivityTemplate != null)
@@ -537,7 +537,7 @@ internal class SUIBattle : SUIWindow
 		isAutoFight = false;
 		// Auto fight is restored only after guide group 1 is complete. Otherwise it stays off even
 		// if it was saved as on.
-		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
 		{
 			isAutoFight = bool.Parse(PlayerPrefs.GetString("isAutoFight", "false"));
 		}
@@ -582,50 +582,50 @@ internal class SUIBattle : SUIWindow
 		Transform transform = base.wgInstance.transform;
 		btnScreen = transform.FindChild("btnScreen").gameObject.GetComponent<UIEventListener>();
 		btnScreen.onClick = OnScreen;
-		UIWidget component = btnScreen.gameObject.GetComponent<UIWidget>();
+		UIWidget screenWidget = btnScreen.gameObject.GetComponent<UIWidget>();
 		// The full-screen tap area is 10 units larger than the screen in each direction, so no
 		// strip at the edges is left uncovered.
-		component.width = (int)(SUIMngr.GetInstance().GetFullWidth() + 10f);
-		component.height = (int)(SUIMngr.GetInstance().GetFullHeight() + 10f);
-		Transform transform2 = transform.FindChild("layer_btn");
-		layerButton = transform2.gameObject;
-		btnFight = transform2.FindChild("btn_fight").gameObject.GetComponent<SUIImageButton>();
+		screenWidget.width = (int)(SUIMngr.GetInstance().GetFullWidth() + 10f);
+		screenWidget.height = (int)(SUIMngr.GetInstance().GetFullHeight() + 10f);
+		Transform btnLayerTrans = transform.FindChild("layer_btn");
+		layerButton = btnLayerTrans.gameObject;
+		btnFight = btnLayerTrans.FindChild("btn_fight").gameObject.GetComponent<SUIImageButton>();
 		btnFight.onBtnClick = OnFight;
-		UIAnchor component2 = btnFight.gameObject.GetComponent<UIAnchor>();
+		UIAnchor fightAnchor = btnFight.gameObject.GetComponent<UIAnchor>();
 		// Places the fight button from its anchor's relative offset and the full screen size. For
 		// example, a width of 1280 and an x offset of -0.4 give 1280 * 0.1 = 128.
-		float num = SUIMngr.GetInstance().GetFullWidth() * (0.5f + component2.relativeOffset.x);
-		float num2 = SUIMngr.GetInstance().GetFullHeight() * (-0.5f + component2.relativeOffset.y);
-		btnFight.gameObject.transform.localPosition = new Vector3(num, num2, 0f);
-		btnSkip = transform2.FindChild("btn_skip").gameObject.GetComponent<SUIImageButton>();
+		float fightX = SUIMngr.GetInstance().GetFullWidth() * (0.5f + fightAnchor.relativeOffset.x);
+		float fightY = SUIMngr.GetInstance().GetFullHeight() * (-0.5f + fightAnchor.relativeOffset.y);
+		btnFight.gameObject.transform.localPosition = new Vector3(fightX, fightY, 0f);
+		btnSkip = btnLayerTrans.FindChild("btn_skip").gameObject.GetComponent<SUIImageButton>();
 		btnSkip.onBtnClick = OnSkip;
-		btnGiveUp = transform2.FindChild("btn_give_up").gameObject.GetComponent<SUIImageButton>();
+		btnGiveUp = btnLayerTrans.FindChild("btn_give_up").gameObject.GetComponent<SUIImageButton>();
 		btnGiveUp.onBtnClick = OnGiveUp;
-		Transform transform3 = transform.FindChild("layer_option");
-		layerOption = transform3.gameObject;
-		SUIImageButton sUIImageButton = transform3.FindChild("btn_headerCtrl").gameObject.GetComponent<SUIImageButton>();
-		sUIImageButton.onBtnClick = OnHide;
-		spHideBtn = transform3.FindChild("btn_headerCtrl").gameObject.GetComponent<UISprite>();
-		SUIImageButton sUIImageButton2 = transform3.FindChild("btn_speedCtrl").gameObject.GetComponent<SUIImageButton>();
-		sUIImageButton2.onBtnClick = OnSpeed;
-		spSpeedBtn = transform3.FindChild("btn_speedCtrl").gameObject.GetComponent<UISprite>();
-		SUIImageButton sUIImageButton3 = transform3.FindChild("btn_autoCtrl").gameObject.GetComponent<SUIImageButton>();
-		sUIImageButton3.onBtnClick = OnAuto;
-		spAutoBtn = transform3.FindChild("btn_autoCtrl").gameObject.GetComponent<UISprite>();
-		Transform transform4 = transform.FindChild("layer_top");
-		layerTop = transform4.gameObject;
-		Transform transform5 = layerTop.transform.FindChild("layer_left_bar");
-		layerLeft = transform5.gameObject;
-		labelHP_0 = transform5.FindChild("bar_hp/label_num").gameObject.GetComponent<UILabel>();
-		labelName_0 = transform5.FindChild("label_name").gameObject.GetComponent<UILabel>();
-		barHP_0 = transform5.FindChild("bar_hp").GetComponent<UIProgressBar>();
-		spHPLater_0 = transform5.FindChild("bar_hp/fg_1").GetComponent<UISprite>();
-		Transform transform6 = layerTop.transform.FindChild("layer_right_bar");
-		layerRight = transform6.gameObject;
-		labelHP_1 = transform6.FindChild("bar_hp/label_num").gameObject.GetComponent<UILabel>();
-		labelName_1 = transform6.FindChild("label_name").gameObject.GetComponent<UILabel>();
-		barHP_1 = transform6.FindChild("bar_hp").GetComponent<UIProgressBar>();
-		spHPLater_1 = transform6.FindChild("bar_hp/fg_1").GetComponent<UISprite>();
+		Transform optionLayerTrans = transform.FindChild("layer_option");
+		layerOption = optionLayerTrans.gameObject;
+		SUIImageButton headerCtrlBtn = optionLayerTrans.FindChild("btn_headerCtrl").gameObject.GetComponent<SUIImageButton>();
+		headerCtrlBtn.onBtnClick = OnHide;
+		spHideBtn = optionLayerTrans.FindChild("btn_headerCtrl").gameObject.GetComponent<UISprite>();
+		SUIImageButton speedCtrlBtn = optionLayerTrans.FindChild("btn_speedCtrl").gameObject.GetComponent<SUIImageButton>();
+		speedCtrlBtn.onBtnClick = OnSpeed;
+		spSpeedBtn = optionLayerTrans.FindChild("btn_speedCtrl").gameObject.GetComponent<UISprite>();
+		SUIImageButton autoCtrlBtn = optionLayerTrans.FindChild("btn_autoCtrl").gameObject.GetComponent<SUIImageButton>();
+		autoCtrlBtn.onBtnClick = OnAuto;
+		spAutoBtn = optionLayerTrans.FindChild("btn_autoCtrl").gameObject.GetComponent<UISprite>();
+		Transform topLayerTrans = transform.FindChild("layer_top");
+		layerTop = topLayerTrans.gameObject;
+		Transform leftBarTrans = layerTop.transform.FindChild("layer_left_bar");
+		layerLeft = leftBarTrans.gameObject;
+		labelHP_0 = leftBarTrans.FindChild("bar_hp/label_num").gameObject.GetComponent<UILabel>();
+		labelName_0 = leftBarTrans.FindChild("label_name").gameObject.GetComponent<UILabel>();
+		barHP_0 = leftBarTrans.FindChild("bar_hp").GetComponent<UIProgressBar>();
+		spHPLater_0 = leftBarTrans.FindChild("bar_hp/fg_1").GetComponent<UISprite>();
+		Transform rightBarTrans = layerTop.transform.FindChild("layer_right_bar");
+		layerRight = rightBarTrans.gameObject;
+		labelHP_1 = rightBarTrans.FindChild("bar_hp/label_num").gameObject.GetComponent<UILabel>();
+		labelName_1 = rightBarTrans.FindChild("label_name").gameObject.GetComponent<UILabel>();
+		barHP_1 = rightBarTrans.FindChild("bar_hp").GetComponent<UIProgressBar>();
+		spHPLater_1 = rightBarTrans.FindChild("bar_hp/fg_1").GetComponent<UISprite>();
 		labelBattleNum = layerTop.transform.FindChild("layer_battle_num/label_battle_num").gameObject.GetComponent<UILabel>();
 		// Creates the fixed pool of 20 bubbles used by ShowBubbleWithInfo.
 		for (int i = 0; i < 20; i++)
@@ -906,7 +906,7 @@ internal class SUIBattle : SUIWindow
 	/// </summary>
 	private void CheckGuide()
 	{
-		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
 		{
 			return;
 		}

@@ -368,19 +368,19 @@ class SUIBattleHeader : SUIWidget
         if (0 < buffList.Count)//this header has a buff from "buffList"
         {
             iconBuffList[index].gameObject.SetActive(true);
-            iconBuffList[index].spriteName = buffIconName[(int)BuffTable.Template.BuffType.Buff - 1];
+            iconBuffList[index].spriteName = buffIconName[BuffTable.Template.BuffType.Buff - 1];
             index++;
         }
         if (0 < deBuffList.Count)//this header has a buff from "deBuffList"
         {
             iconBuffList[index].gameObject.SetActive(true);
-            iconBuffList[index].spriteName = buffIconName[(int)BuffTable.Template.BuffType.DeBuff - 1];
+            iconBuffList[index].spriteName = buffIconName[BuffTable.Template.BuffType.DeBuff - 1];
             index++;
         }
         if (0 < ctrlBuffList.Count)//this header has a buff from "ctrlBuffList"
         {
             iconBuffList[index].gameObject.SetActive(true);
-            iconBuffList[index].spriteName = buffIconName[(int)BuffTable.Template.BuffType.Ctrl - 1];
+            iconBuffList[index].spriteName = buffIconName[BuffTable.Template.BuffType.Ctrl - 1];
             index++;
         }
         for (int i = index; i < iconBuffList.Count; i++)//hide others icon
@@ -418,17 +418,17 @@ class SUIBattleHeader : SUIWidget
         List<BuffTable.Template> listTemp,
         BuffTable.Template targetBuff)//judge the targetbuff exists in buffList or not
     {
-        bool isBotheredt = false;
+        bool alreadyListed = false;
         for (int i = 0; i < listTemp.Count; i++)
         {
             var bufft = listTemp[i];
             if (bufft.prototypeID == targetBuff.prototypeID)
             {
-                isBotheredt = true;
+                alreadyListed = true;
                 break;
             }
         }
-        if (isBotheredt)
+        if (alreadyListed)
         {
             return;
         }

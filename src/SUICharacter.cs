@@ -887,8 +887,8 @@ class SUICharacter : SUIWinHalf
             return false;
         }
 
-        bool flag1 = false;
-        bool flag2 = false;
+        bool anyBelowMaxLevel = false;
+        bool anyHasEnoughStones = false;
 
         // 计算有多达装备
         int haveEquipCount = 0;
@@ -901,7 +901,7 @@ class SUICharacter : SUIWinHalf
                 EquipInfo equip = Game.GetInstance().home.logicMainChar.myEquip.GetEquip(mChar.equipList[i].instanceID);
                 if (!equip.IsMaxRoleLevel())
                 {
-                    flag1 = true;
+                    anyBelowMaxLevel = true;
                 }
 
                 EquipUpTable.LevelData upData = equip.template.upTempalte.GetLevelData(equip.level);
@@ -922,7 +922,7 @@ class SUICharacter : SUIWinHalf
                 // this test passes and counts as having enough stones.
                 if (myStoneCount >= upStoneCount)
                 {
-                    flag2 = true;
+                    anyHasEnoughStones = true;
                 }
             }
         }
@@ -933,12 +933,12 @@ class SUICharacter : SUIWinHalf
             return false;
         }
 
-        if (!flag1)
+        if (!anyBelowMaxLevel)
         {
             SUITips.GetInstance().ShowWithMsg(DataMngr.GetText("UITXT_EQUIP_MAX"));
             return false;
         }
-        else if(!flag2)
+        else if(!anyHasEnoughStones)
         {
             SUIEasyPay.GetInstance().EasyEquipStone();
             return false;
@@ -1229,7 +1229,7 @@ class SUICharacter : SUIWinHalf
         // Guide group 1 steps run in sequence: weapon frame, close, star-up tab, star-up button,
         // close again. The astrology group runs only after group 1 is complete and once astrology
         // is open.
-        if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+        if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
         {
             if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_点击武器框"))
             {
@@ -1256,7 +1256,7 @@ class SUICharacter : SUIWinHalf
                 SUIGuide.GetInstance().HideSelf();
             }
         }
-        else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(6) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_占星开启"))
+        else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_CHAR_STAR) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_占星开启"))
         {
             if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_选择占星"))
             {

@@ -288,7 +288,7 @@ internal class SUIContentMissionItem
                 return;
             }
 
-            MissionReward missionCount = missionDifInfo.reward;
+            MissionReward reward = missionDifInfo.reward;
 
             // Saved for OnUseItem, which claims the reward for the map and difficulty displayed
             // when this row was filled.
@@ -296,7 +296,7 @@ internal class SUIContentMissionItem
             mDifID = Game.GetInstance().uiMissionWin.currentDifficultyIndex;
 
             SUITooltipItemWidget generalWidget = new SUITooltipItemWidget(itemWidget);
-            generalWidget.ShowWithDropTemplate(missionCount.objTemplate, 0);
+            generalWidget.ShowWithDropTemplate(reward.objTemplate, 0);
 
             // currentItemCount already includes this reward row, so subtracting one leaves the
             // mission count; e.g. 8 missions give a 3-star maximum of 24.
@@ -304,7 +304,7 @@ internal class SUIContentMissionItem
 
             // Status 0 and 2 both gray the chest and stop the glow; only other values play the
             // glow effect.
-            if (missionCount.status == 2 || missionCount.status == 0)
+            if (reward.status == MissionReward.STATUS_TOOK || reward.status == MissionReward.STATUS_DISABLE)
             {
                 pUIThis.StopFrameEffect();
                 SUITools.SetToGray(itemWidget, true);
@@ -323,15 +323,15 @@ internal class SUIContentMissionItem
 
             // Status 0 hides the button, 1 enables it, any other value shows it disabled with the
             // "already" label.
-            btnUseItem.gameObject.SetActive(!(0 == missionCount.status));
-            btnUseItem.isEnabled = (1 == missionCount.status);
+            btnUseItem.gameObject.SetActive(!(MissionReward.STATUS_DISABLE == reward.status));
+            btnUseItem.isEnabled = (MissionReward.STATUS_ENABLE == reward.status);
             labelUse.gameObject.SetActive(btnUseItem.isEnabled);
 
             labelUsed.gameObject.SetActive(!btnUseItem.isEnabled);
 
             // Effect types 0 and 6 use "get" wording, all others "use" wording.
-            if ((int)missionCount.objTemplate.itemTemplate.effectType == 0 ||
-                 (int)missionCount.objTemplate.itemTemplate.effectType == 6)
+            if (reward.objTemplate.itemTemplate.effectType == LogicDef.ITEM_USE_TYPE_NULL ||
+                 reward.objTemplate.itemTemplate.effectType == ItemTable.eEffectType.ITEM_CONTAINER)
             {
                 //获得
                 labelUse.text = DataMngr.GetText("UITXT_COMMON_GET");

@@ -44,14 +44,14 @@ public class SUIDetailTipsContentEquip : SUIDetailTipsContentBase
 		this.deputypropertyTitle = this.mContentObj.transform.FindChild("label_deputyproperty_title").GetComponent<UILabel>();
 		this.labelMainPropertyList = new List<UILabel>();
 		this.labelDeputyPropertyList = new List<UILabel>();
-		UILabel component = this.mContentObj.transform.FindChild("label_mainproperty_value01").GetComponent<UILabel>();
-		UILabel component2 = this.mContentObj.transform.FindChild("label_mainproperty_value02").GetComponent<UILabel>();
-		this.labelMainPropertyList.Add(component);
-		this.labelMainPropertyList.Add(component2);
-		UILabel component3 = this.mContentObj.transform.FindChild("label_deputyproperty_value01").GetComponent<UILabel>();
-		UILabel component4 = this.mContentObj.transform.FindChild("label_deputyproperty_value02").GetComponent<UILabel>();
-		this.labelDeputyPropertyList.Add(component3);
-		this.labelDeputyPropertyList.Add(component4);
+		UILabel mainValueLabel1 = this.mContentObj.transform.FindChild("label_mainproperty_value01").GetComponent<UILabel>();
+		UILabel mainValueLabel2 = this.mContentObj.transform.FindChild("label_mainproperty_value02").GetComponent<UILabel>();
+		this.labelMainPropertyList.Add(mainValueLabel1);
+		this.labelMainPropertyList.Add(mainValueLabel2);
+		UILabel deputyValueLabel1 = this.mContentObj.transform.FindChild("label_deputyproperty_value01").GetComponent<UILabel>();
+		UILabel deputyValueLabel2 = this.mContentObj.transform.FindChild("label_deputyproperty_value02").GetComponent<UILabel>();
+		this.labelDeputyPropertyList.Add(deputyValueLabel1);
+		this.labelDeputyPropertyList.Add(deputyValueLabel2);
 	}
 
 	public int SetData
@@ -68,7 +68,7 @@ public class SUIDetailTipsContentEquip : SUIDetailTipsContentBase
 	/// </summary>
 	private void InitProperty()
 	{
-		Dictionary<string, int> dictionary = new Dictionary<string, int>();
+		Dictionary<string, int> mainStats = new Dictionary<string, int>();
 		int physAtk = this.equipTemplate.physAtk;
 		int physDef = this.equipTemplate.physDef;
 		int magicAtk = this.equipTemplate.magicAtk;
@@ -76,40 +76,40 @@ public class SUIDetailTipsContentEquip : SUIDetailTipsContentBase
 		int healPower = this.equipTemplate.healPower;
 		int maxHp = this.equipTemplate.maxHp;
 		// Keys are localised names, so Add throws if two of them translate to the same text.
-		dictionary.Add(DataMngr.GetText("UITXT_ATTRIBUTE_PHYS_ATK"), physAtk);
-		dictionary.Add(DataMngr.GetText("UITXT_ATTRIBUTE_PHYS_DEF"), physDef);
-		dictionary.Add(DataMngr.GetText("UITXT_ATTRIBUTE_MAGIC_ATK"), magicAtk);
-		dictionary.Add(DataMngr.GetText("UITXT_ATTRIBUTE_MAGIC_DEF"), magicDef);
-		dictionary.Add(DataMngr.GetText("UITXT_ATTRIBUTE_HEAL_POWER"), healPower);
-		dictionary.Add(DataMngr.GetText("UITXT_ATTRIBUTE_MAX_HP"), maxHp);
-		List<string> list = new List<string>();
-		foreach (KeyValuePair<string, int> current in dictionary)
+		mainStats.Add(DataMngr.GetText("UITXT_ATTRIBUTE_PHYS_ATK"), physAtk);
+		mainStats.Add(DataMngr.GetText("UITXT_ATTRIBUTE_PHYS_DEF"), physDef);
+		mainStats.Add(DataMngr.GetText("UITXT_ATTRIBUTE_MAGIC_ATK"), magicAtk);
+		mainStats.Add(DataMngr.GetText("UITXT_ATTRIBUTE_MAGIC_DEF"), magicDef);
+		mainStats.Add(DataMngr.GetText("UITXT_ATTRIBUTE_HEAL_POWER"), healPower);
+		mainStats.Add(DataMngr.GetText("UITXT_ATTRIBUTE_MAX_HP"), maxHp);
+		List<string> mainLines = new List<string>();
+		foreach (KeyValuePair<string, int> mainStat in mainStats)
 		{
-			if (current.Value != 0)
+			if (mainStat.Value != 0)
 			{
-				string item = this.BindPropertyString(current.Key, current.Value.ToString());
-				list.Add(item);
+				string mainLine = this.BindPropertyString(mainStat.Key, mainStat.Value.ToString());
+				mainLines.Add(mainLine);
 			}
 		}
 		for (int i = 0; i < this.labelMainPropertyList.Count; i++)
 		{
-			UILabel uILabel = this.labelMainPropertyList[i];
+			UILabel mainLabel = this.labelMainPropertyList[i];
 			// With no non-zero stats, the first label shows the "none" text and the rest are
 			// cleared.
-			if (list.Count == 0 && i == 0)
+			if (mainLines.Count == 0 && i == 0)
 			{
-				uILabel.text = DataMngr.GetText("UITXT_NONE_STR");
+				mainLabel.text = DataMngr.GetText("UITXT_NONE_STR");
 			}
-			else if (i < list.Count)
+			else if (i < mainLines.Count)
 			{
-				uILabel.text = list[i];
+				mainLabel.text = mainLines[i];
 			}
 			else
 			{
-				uILabel.text = string.Empty;
+				mainLabel.text = string.Empty;
 			}
 		}
-		Dictionary<string, int> dictionary2 = new Dictionary<string, int>();
+		Dictionary<string, int> deputyStats = new Dictionary<string, int>();
 		int hitLev = this.equipTemplate.hitLev;
 		int evasionLev = this.equipTemplate.evasionLev;
 		int critHitLev = this.equipTemplate.critHitLev;
@@ -120,37 +120,37 @@ public class SUIDetailTipsContentEquip : SUIDetailTipsContentBase
 		int blockingFactorLev = this.equipTemplate.blockingFactorLev;
 		// Here the raw text ids are the keys and are localised when formatted, so duplicate
 		// localised names do not collide.
-		dictionary2.Add("UITXT_ATTRIBUTE_HIT", hitLev);
-		dictionary2.Add("UITXT_ATTRIBUTE_EVASION", evasionLev);
-		dictionary2.Add("UITXT_ATTRIBUTE_CRIT_HIT", critHitLev);
-		dictionary2.Add("UITXT_ATTRIBUTE_IGNORE_CRIT_HIT", ignoreCritHitLev);
-		dictionary2.Add("UITXT_ATTRIBUTE_HUIXIN", critHitFactorLev);
-		dictionary2.Add("UITXT_ATTRIBUTE_BLOCK", blockingLev);
-		dictionary2.Add("UITXT_ATTRIBUTE_IGNORE_BLOCK", ignoreBlockingLev);
-		dictionary2.Add("UITXT_ATTRIBUTE_HUAJIE", blockingFactorLev);
-		List<string> list2 = new List<string>();
-		foreach (KeyValuePair<string, int> current2 in dictionary2)
+		deputyStats.Add("UITXT_ATTRIBUTE_HIT", hitLev);
+		deputyStats.Add("UITXT_ATTRIBUTE_EVASION", evasionLev);
+		deputyStats.Add("UITXT_ATTRIBUTE_CRIT_HIT", critHitLev);
+		deputyStats.Add("UITXT_ATTRIBUTE_IGNORE_CRIT_HIT", ignoreCritHitLev);
+		deputyStats.Add("UITXT_ATTRIBUTE_HUIXIN", critHitFactorLev);
+		deputyStats.Add("UITXT_ATTRIBUTE_BLOCK", blockingLev);
+		deputyStats.Add("UITXT_ATTRIBUTE_IGNORE_BLOCK", ignoreBlockingLev);
+		deputyStats.Add("UITXT_ATTRIBUTE_HUAJIE", blockingFactorLev);
+		List<string> deputyLines = new List<string>();
+		foreach (KeyValuePair<string, int> deputyStat in deputyStats)
 		{
-			if (current2.Value != 0)
+			if (deputyStat.Value != 0)
 			{
-				string item2 = this.BindPropertyString(DataMngr.GetText(current2.Key), current2.Value.ToString());
-				list2.Add(item2);
+				string deputyLine = this.BindPropertyString(DataMngr.GetText(deputyStat.Key), deputyStat.Value.ToString());
+				deputyLines.Add(deputyLine);
 			}
 		}
 		for (int j = 0; j < this.labelDeputyPropertyList.Count; j++)
 		{
-			UILabel uILabel2 = this.labelDeputyPropertyList[j];
-			if (list2.Count == 0 && j == 0)
+			UILabel deputyLabel = this.labelDeputyPropertyList[j];
+			if (deputyLines.Count == 0 && j == 0)
 			{
-				uILabel2.text = DataMngr.GetText("UITXT_NONE_STR");
+				deputyLabel.text = DataMngr.GetText("UITXT_NONE_STR");
 			}
-			else if (j < list2.Count)
+			else if (j < deputyLines.Count)
 			{
-				uILabel2.text = list2[j];
+				deputyLabel.text = deputyLines[j];
 			}
 			else
 			{
-				uILabel2.text = string.Empty;
+				deputyLabel.text = string.Empty;
 			}
 		}
 		// The bound-character rows appear only when yfChar is set; they also decide which row ends
@@ -168,8 +168,7 @@ public class SUIDetailTipsContentEquip : SUIDetailTipsContentBase
 	{
 		// Example: "Hit" and "12" give "Hit[37ea55] + 12"; the bracketed tag is NGUI colour markup
 		// for the value.
-		string result = string.Format("{0}[37ea55] + {1}", _propertyTitle, _propertyValue);
-		return result;
+		return string.Format("{0}[37ea55] + {1}", _propertyTitle, _propertyValue);
 	}
 
 	/// <summary>

@@ -514,14 +514,14 @@ class SUIEquipment : SUIWinHalf
 
 		// Stays -1 when no character is targeted or the target is the main character; only another
 		// character passes its soldierType as a filter to GetEquipList.
-		int isSoldier = -1;
+		int soldierTypeFilter = -1;
 		if (this.targetChar != null && !object.ReferenceEquals(this.targetChar, Game.GetInstance().home.logicMainChar.character))
 		{
-			isSoldier = this.targetChar.charTemplate.soldierType;
+			soldierTypeFilter = this.targetChar.charTemplate.soldierType;
 		}
 		// GetEquipList fills the list through an out parameter, so the list cleared and nulled
 		// just above is replaced by a new one here.
-		Game.GetInstance().home.logicMainChar.myEquip.GetEquipList(out this.equipInfoList, this.currTabIndex - 1, isSoldier);
+		Game.GetInstance().home.logicMainChar.myEquip.GetEquipList(out this.equipInfoList, this.currTabIndex - 1, soldierTypeFilter);
 
 		int jumpIndex = -1;
 		// A scrolling refresh opened from home, or after the first refresh (openType reset below),

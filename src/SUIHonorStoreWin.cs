@@ -165,23 +165,23 @@ internal class SUIHonorStoreWin : SUIWinFull
         Merchant merchant = Game.GetInstance().home.logicMainChar.myShop.QueryMerchantByType(merchantType);
         long nextTime = FindNextRefreshTime(merchant, merchant.updateSecond);
 
-        System.DateTime tempTimeNull = new System.DateTime((long)Game.GetInstance().serverTime.GetServerTicks());
+        System.DateTime currentTime = new System.DateTime(Game.GetInstance().serverTime.GetServerTicks());
         System.DateTime tempTime = new System.DateTime();
 
         // With no slot left today, the base is the next midnight. Then ts is negative, so the
         // remaining time is the time until midnight plus nextTime, which is 0.
         if (nextTime == 0)
         {
-            tempTime = tempTimeNull.Date.AddDays(1);
+            tempTime = currentTime.Date.AddDays(1);
         }
         else
         {
             // Otherwise the base is today's midnight, and the remaining time is nextTime minus the
             // seconds already passed today.
-            tempTime = new System.DateTime(tempTimeNull.Year, tempTimeNull.Month, tempTimeNull.Day, 0, 0, 0, 0);
+            tempTime = new System.DateTime(currentTime.Year, currentTime.Month, currentTime.Day, 0, 0, 0, 0);
         }
 
-        System.TimeSpan ts = tempTimeNull - tempTime;
+        System.TimeSpan ts = currentTime - tempTime;
         refreshTime = (int)(nextTime - ts.TotalSeconds);
 
         labelRefreshTime.text = string.Format(DataMngr.GetText("UITXT_SHOP_REFRESH_TIME"), InitTimeRemainStr(refreshTime));

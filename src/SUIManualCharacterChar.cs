@@ -17,10 +17,10 @@ internal class SUIManualCharacterChar : Observer
         this.labelType = this.mContentObj.transform.FindChild("layer_body/layer_type/label_type").gameObject.GetComponent<UILabel>();
         this.labeCharacterName = this.mContentObj.transform.FindChild("layer_name/label_name").gameObject.GetComponent<UILabel>();
         this.spType = this.mContentObj.transform.FindChild("layer_name/sp_type_icon").gameObject.GetComponent<UISprite>();
-        UIEventListener component = this.mContentObj.transform.FindChild("layer_body/layer_type").gameObject.GetComponent<UIEventListener>();
-        component.onPress = new UIEventListener.BoolDelegate(this.OnPressType);
-        SUIImageButton component2 = this.txChar.gameObject.GetComponent<SUIImageButton>();
-        component2.onBtnClick = new UIEventListener.VoidDelegate(this.OnPlayAnim);
+        UIEventListener typeListener = this.mContentObj.transform.FindChild("layer_body/layer_type").gameObject.GetComponent<UIEventListener>();
+        typeListener.onPress = new UIEventListener.BoolDelegate(this.OnPressType);
+        SUIImageButton charButton = this.txChar.gameObject.GetComponent<SUIImageButton>();
+        charButton.onBtnClick = new UIEventListener.VoidDelegate(this.OnPlayAnim);
         UIEventListener.Get(this.txChar.gameObject).onDrag = new UIEventListener.VectorDelegate(this.OnDragAnim);
         // The background effect unit is created once here and reused across shows; OnFinish only
         // disables it.
@@ -93,11 +93,11 @@ internal class SUIManualCharacterChar : Observer
             this.modelChar.Enable();
             this.txChar.gameObject.SetActive(true);
             this.txChar.mainTexture = this.modelChar.texture;
-            UIPanel component = this.txChar.gameObject.GetComponent<UIPanel>();
-            UIPanel component2 = this.mContentObj.GetComponent<UIPanel>();
+            UIPanel previewPanel = this.txChar.gameObject.GetComponent<UIPanel>();
+            UIPanel contentPanel = this.mContentObj.GetComponent<UIPanel>();
             // Keeps the preview panel drawn 5 depth levels above its content panel so it is not
             // hidden behind it.
-            component.depth = component2.depth + 5;
+            previewPanel.depth = contentPanel.depth + 5;
             this.modelChar.PlayAnim("enter");
             // "stand" is queued after "enter" so the model idles once the entry animation ends.
             this.modelChar.PlayAnim("stand");

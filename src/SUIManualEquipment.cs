@@ -64,9 +64,9 @@ internal class SUIManualEquipment : SUIWinHalf
     private void InitComponents()
     {
         UnityEngine.Transform transform = this.wgInstance.GetComponent<UnityEngine.Transform>();
-        UnityEngine.Transform transform2 = null;
-        transform2 = transform.FindChild("content_left");
-        this.contentEquipmentAttr = transform2.FindChild("content_detial").gameObject;
+        UnityEngine.Transform sideTrans = null;
+        sideTrans = transform.FindChild("content_left");
+        this.contentEquipmentAttr = sideTrans.FindChild("content_detial").gameObject;
         this.uiContentAttr = new SUIManualEquipmentDetial(this.contentEquipmentAttr);
         // Registers the detail panel with the sort singleton so list items can reach it without
         // holding this window.
@@ -74,8 +74,8 @@ internal class SUIManualEquipment : SUIWinHalf
         SUIManualEquipSort.GetInstance().uiContentEquipmentAttr = this.uiContentAttr;
         base.AddLeftContent(this.contentEquipmentAttr);
         base.SetLeftDefaultContent(this.contentEquipmentAttr);
-        transform2 = transform.FindChild("content_right");
-        this.contentList = transform2.FindChild("content_list").gameObject;
+        sideTrans = transform.FindChild("content_right");
+        this.contentList = sideTrans.FindChild("content_list").gameObject;
         base.AddRightContent(this.contentList);
         base.SetRightDefaultContent(this.contentList);
         UnityEngine.GameObject obj = this.contentList.transform.FindChild("layer_tab").gameObject;

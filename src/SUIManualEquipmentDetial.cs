@@ -22,31 +22,31 @@ internal class SUIManualEquipmentDetial : Observer
         // child.
         transform = this.mContentObj.transform.FindChild("content");
         this.layerAttr = transform.FindChild("layer_attr").gameObject;
-        UnityEngine.Transform transform2 = this.layerAttr.transform;
-        UILabel component = transform2.FindChild("label_prop_0").gameObject.GetComponent<UILabel>();
-        UILabel component2 = transform2.FindChild("label_prop_1").gameObject.GetComponent<UILabel>();
-        this.labelPropList.Add(component);
-        this.labelPropList.Add(component2);
-        UILabel component3 = transform2.FindChild("label_prop_fu_0").gameObject.GetComponent<UILabel>();
-        UILabel component4 = transform2.FindChild("label_prop_fu_1").gameObject.GetComponent<UILabel>();
-        this.labelFuPropList.Add(component3);
-        this.labelFuPropList.Add(component4);
+        UnityEngine.Transform attrTrans = this.layerAttr.transform;
+        UILabel labelProp0 = attrTrans.FindChild("label_prop_0").gameObject.GetComponent<UILabel>();
+        UILabel labelProp1 = attrTrans.FindChild("label_prop_1").gameObject.GetComponent<UILabel>();
+        this.labelPropList.Add(labelProp0);
+        this.labelPropList.Add(labelProp1);
+        UILabel labelFuProp0 = attrTrans.FindChild("label_prop_fu_0").gameObject.GetComponent<UILabel>();
+        UILabel labelFuProp1 = attrTrans.FindChild("label_prop_fu_1").gameObject.GetComponent<UILabel>();
+        this.labelFuPropList.Add(labelFuProp0);
+        this.labelFuPropList.Add(labelFuProp1);
         this.layerBind = transform.FindChild("layer_bind").gameObject;
-        UnityEngine.Transform transform3 = this.layerBind.transform;
-        UILabel component5 = transform3.FindChild("label_bind_prop_0").gameObject.GetComponent<UILabel>();
-        UILabel component6 = transform3.FindChild("label_bind_prop_1").gameObject.GetComponent<UILabel>();
-        UILabel component7 = transform3.FindChild("label_bind_prop_2").gameObject.GetComponent<UILabel>();
-        this.labelBindPropList.Add(component5);
-        this.labelBindPropList.Add(component6);
-        this.labelBindPropList.Add(component7);
-        UILabel component8 = transform3.FindChild("label_bind_prop_value_0").gameObject.GetComponent<UILabel>();
-        UILabel component9 = transform3.FindChild("label_bind_prop_value_1").gameObject.GetComponent<UILabel>();
-        UILabel component10 = transform3.FindChild("label_bind_prop_value_2").gameObject.GetComponent<UILabel>();
-        this.labelBindPropValueList.Add(component8);
-        this.labelBindPropValueList.Add(component9);
-        this.labelBindPropValueList.Add(component10);
-        this.labelBindChar = transform3.FindChild("label_bind_char").gameObject.GetComponent<UILabel>();
-        this.labelBindCharTitle = transform3.FindChild("label_bind_char_title").gameObject.GetComponent<UILabel>();
+        UnityEngine.Transform bindTrans = this.layerBind.transform;
+        UILabel labelBindProp0 = bindTrans.FindChild("label_bind_prop_0").gameObject.GetComponent<UILabel>();
+        UILabel labelBindProp1 = bindTrans.FindChild("label_bind_prop_1").gameObject.GetComponent<UILabel>();
+        UILabel labelBindProp2 = bindTrans.FindChild("label_bind_prop_2").gameObject.GetComponent<UILabel>();
+        this.labelBindPropList.Add(labelBindProp0);
+        this.labelBindPropList.Add(labelBindProp1);
+        this.labelBindPropList.Add(labelBindProp2);
+        UILabel labelBindPropValue0 = bindTrans.FindChild("label_bind_prop_value_0").gameObject.GetComponent<UILabel>();
+        UILabel labelBindPropValue1 = bindTrans.FindChild("label_bind_prop_value_1").gameObject.GetComponent<UILabel>();
+        UILabel labelBindPropValue2 = bindTrans.FindChild("label_bind_prop_value_2").gameObject.GetComponent<UILabel>();
+        this.labelBindPropValueList.Add(labelBindPropValue0);
+        this.labelBindPropValueList.Add(labelBindPropValue1);
+        this.labelBindPropValueList.Add(labelBindPropValue2);
+        this.labelBindChar = bindTrans.FindChild("label_bind_char").gameObject.GetComponent<UILabel>();
+        this.labelBindCharTitle = bindTrans.FindChild("label_bind_char_title").gameObject.GetComponent<UILabel>();
         // layerDesc and labelDesc are the same object, moved as a whole by UpdateBase.
         this.layerDesc = transform.FindChild("label_des").gameObject;
         this.labelName = transform.FindChild("label_name").gameObject.GetComponent<UILabel>();
@@ -125,57 +125,57 @@ internal class SUIManualEquipmentDetial : Observer
         int magicDef = this.mEquipmentTemplate.magicDef;
         int healPower = this.mEquipmentTemplate.healPower;
         int maxHp = this.mEquipmentTemplate.maxHp;
-        List<string> list = new List<string>();
+        List<string> propStrList = new List<string>();
         // Only nonzero stats are listed, in this fixed order; negative values still get a "+"
         // before the number.
         if (physAtk != 0)
         {
             // "[-]" ends any colour set inside the localised title, so the value uses the label's
             // own colour.
-            string str = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_PHYS_ATK"), physAtk.ToString());
-            list.Add(str);
+            string physAtkStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_PHYS_ATK"), physAtk.ToString());
+            propStrList.Add(physAtkStr);
         }
         if (physDef != 0)
         {
-            string str2 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_PHYS_DEF"), physDef.ToString());
-            list.Add(str2);
+            string physDefStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_PHYS_DEF"), physDef.ToString());
+            propStrList.Add(physDefStr);
         }
         if (magicAtk != 0)
         {
-            string str3 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_MAGIC_ATK"), magicAtk.ToString());
-            list.Add(str3);
+            string magicAtkStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_MAGIC_ATK"), magicAtk.ToString());
+            propStrList.Add(magicAtkStr);
         }
         if (magicDef != 0)
         {
-            string str4 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_MAGIC_DEF"), magicDef.ToString());
-            list.Add(str4);
+            string magicDefStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_MAGIC_DEF"), magicDef.ToString());
+            propStrList.Add(magicDefStr);
         }
         if (healPower != 0)
         {
-            string str5 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_HEAL_POWER"), healPower.ToString());
-            list.Add(str5);
+            string healPowerStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_HEAL_POWER"), healPower.ToString());
+            propStrList.Add(healPowerStr);
         }
         if (maxHp != 0)
         {
-            string str6 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_MAX_HP"), maxHp.ToString());
-            list.Add(str6);
+            string maxHpStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_MAX_HP"), maxHp.ToString());
+            propStrList.Add(maxHpStr);
         }
         // Only as many stats as there are labels (2) are shown, and later nonzero stats are
         // dropped. With none, the first label reads "none" and the rest are blank.
         for (int i = 0; i < this.labelPropList.Count; i++)
         {
-            UILabel uilabel = this.labelPropList[i];
-            if (list.Count == 0 && i == 0)
+            UILabel propLabel = this.labelPropList[i];
+            if (propStrList.Count == 0 && i == 0)
             {
-                uilabel.text = DataMngr.GetText("UITXT_NONE_STR");
+                propLabel.text = DataMngr.GetText("UITXT_NONE_STR");
             }
-            else if (i < list.Count)
+            else if (i < propStrList.Count)
             {
-                uilabel.text = list[i];
+                propLabel.text = propStrList[i];
             }
             else
             {
-                uilabel.text = string.Empty;
+                propLabel.text = string.Empty;
             }
         }
         int hitLev = this.mEquipmentTemplate.hitLev;
@@ -186,62 +186,62 @@ internal class SUIManualEquipmentDetial : Observer
         int blockingLev = this.mEquipmentTemplate.blockingLev;
         int ignoreBlockingLev = this.mEquipmentTemplate.ignoreBlockingLev;
         int blockingFactorLev = this.mEquipmentTemplate.blockingFactorLev;
-        List<string> list2 = new List<string>();
+        List<string> fuPropStrList = new List<string>();
         if (hitLev != 0)
         {
-            string str7 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_HIT"), hitLev);
-            list2.Add(str7);
+            string hitStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_HIT"), hitLev);
+            fuPropStrList.Add(hitStr);
         }
         if (evasionLev != 0)
         {
-            string str8 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_EVASION"), evasionLev);
-            list2.Add(str8);
+            string evasionStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_EVASION"), evasionLev);
+            fuPropStrList.Add(evasionStr);
         }
         if (critHitLev != 0)
         {
-            string str9 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_CRIT_HIT"), critHitLev);
-            list2.Add(str9);
+            string critHitStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_CRIT_HIT"), critHitLev);
+            fuPropStrList.Add(critHitStr);
         }
         if (ignoreCritHitLev != 0)
         {
-            string str10 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_IGNORE_CRIT_HIT"), ignoreCritHitLev);
-            list2.Add(str10);
+            string ignoreCritHitStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_IGNORE_CRIT_HIT"), ignoreCritHitLev);
+            fuPropStrList.Add(ignoreCritHitStr);
         }
         if (critHitFactorLev != 0)
         {
-            string str11 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_HUIXIN"), critHitFactorLev);
-            list2.Add(str11);
+            string critHitFactorStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_HUIXIN"), critHitFactorLev);
+            fuPropStrList.Add(critHitFactorStr);
         }
         if (blockingLev != 0)
         {
-            string str12 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_BLOCK"), blockingLev);
-            list2.Add(str12);
+            string blockingStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_BLOCK"), blockingLev);
+            fuPropStrList.Add(blockingStr);
         }
         if (ignoreBlockingLev != 0)
         {
-            string str13 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_IGNORE_BLOCK"), ignoreBlockingLev);
-            list2.Add(str13);
+            string ignoreBlockingStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_IGNORE_BLOCK"), ignoreBlockingLev);
+            fuPropStrList.Add(ignoreBlockingStr);
         }
         if (blockingFactorLev != 0)
         {
-            string str14 = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_HUAJIE"), blockingFactorLev);
-            list2.Add(str14);
+            string blockingFactorStr = string.Format("{0}[-]+{1}", DataMngr.GetText("UITXT_ATTRIBUTE_HUAJIE"), blockingFactorLev);
+            fuPropStrList.Add(blockingFactorStr);
         }
         // Same fill rule as the main stats: two slots, "none" when empty, extra entries dropped.
         for (int j = 0; j < this.labelFuPropList.Count; j++)
         {
-            UILabel uilabel2 = this.labelFuPropList[j];
-            if (list2.Count == 0 && j == 0)
+            UILabel fuPropLabel = this.labelFuPropList[j];
+            if (fuPropStrList.Count == 0 && j == 0)
             {
-                uilabel2.text = DataMngr.GetText("UITXT_NONE_STR");
+                fuPropLabel.text = DataMngr.GetText("UITXT_NONE_STR");
             }
-            else if (j < list2.Count)
+            else if (j < fuPropStrList.Count)
             {
-                uilabel2.text = list2[j];
+                fuPropLabel.text = fuPropStrList[j];
             }
             else
             {
-                uilabel2.text = string.Empty;
+                fuPropLabel.text = string.Empty;
             }
         }
         // Checks the layer's own active flag, which UpdateBase set just before, so it follows the
@@ -253,13 +253,13 @@ internal class SUIManualEquipmentDetial : Observer
             bool isActive = false;
             for (int k = 0; k < this.labelBindPropList.Count; k++)
             {
-                UILabel labelComp = this.labelBindPropList[k];
-                SUITools.SetLabelActiveColor(labelComp, isActive);
+                UILabel bindPropLabel = this.labelBindPropList[k];
+                SUITools.SetLabelActiveColor(bindPropLabel, isActive);
             }
             for (int l = 0; l < this.labelBindPropValueList.Count; l++)
             {
-                UILabel labelComp2 = this.labelBindPropValueList[l];
-                SUITools.SetLabelActiveColor(labelComp2, isActive);
+                UILabel bindPropValueLabel = this.labelBindPropValueList[l];
+                SUITools.SetLabelActiveColor(bindPropValueLabel, isActive);
             }
             SUITools.SetLabelActiveColor(this.labelBindCharTitle, isActive);
             SUITools.SetLabelActiveColor(this.labelBindChar, isActive);

@@ -649,14 +649,14 @@ class SUIPvpWin : SUIWinFull
 
         ItemUseReply reply = (ItemUseReply)eventParam;
         int itemProtoID = reply.prototypeID;
-        ItemTable.Template into = DataMngr.GetItemTemplate(itemProtoID);
+        ItemTable.Template template = DataMngr.GetItemTemplate(itemProtoID);
 
         // 不是道具所以不明示
-        if (into.effectType == 6)
+        if (template.effectType == ItemTable.eEffectType.ITEM_CONTAINER)
         {
             return;
         }
-        string text = string.Format(DataMngr.GetText("UITXT_ITEM_SHI_YONG_CHENG_GONG"), into.effectText);
+        string text = string.Format(DataMngr.GetText("UITXT_ITEM_SHI_YONG_CHENG_GONG"), template.effectText);
         SUITips.GetInstance().ShowWithMsg(text);
 
         uiRaceContent.UpdateLabelData();
@@ -667,7 +667,7 @@ class SUIPvpWin : SUIWinFull
     private void CheckGuide()
     {
         // 如果竞技场新手引导没有完成 &&　竞技场已开启 && 点击目标头像战斗引导未完成
-        if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(3)
+        if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_PVP)
             && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_竞技场开启") 
             && !Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_介绍点击目标头像战斗"))
         {
