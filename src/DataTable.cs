@@ -579,8 +579,7 @@ public abstract class DataTable
         double d = 0;
         double.TryParse(str, out d);
 
-        DynamicParam p = new DynamicParam(str, n, d);
-        return p;
+        return new DynamicParam(str, n, d);
     }
 
     protected DataSet GetDataSet(string name, bool mustExist = false)
@@ -588,8 +587,7 @@ public abstract class DataTable
         // A missing required column throws inside GetString, so passing null as the default is
         // never reached with mustExist true.
         string val = GetString(name, mustExist ? null : string.Empty, mustExist);
-        DataSet ds = new DataSet(name,val);
-        return ds;
+        return new DataSet(name,val);
     }
 
     /// <summary>

@@ -245,8 +245,7 @@ public class FormationTable : DataTable
                 value = string.Format("{0}%",v.ToString("F1"));
             }
 
-            string txt = string.Format(format, field.effName, value);
-            return txt;
+            return string.Format(format, field.effName, value);
         }
 
         /// <summary>
@@ -268,8 +267,7 @@ public class FormationTable : DataTable
                 value = string.Format("{0}%", v.ToString("F1"));
             }
 
-            string txt = string.Format(format, value);
-            return txt;
+            return string.Format(format, value);
         }
 
                

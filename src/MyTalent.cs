@@ -41,8 +41,7 @@ public class MyTalent
         public int GetEffactValue()
         {
             // Level 1 yields baseValue; each further level adds levValue, truncated to int.
-            int effect = (int)(template.baseValue + (level - 1) * template.levValue);
-            return effect;
+            return (int)(template.baseValue + (level - 1) * template.levValue);
         }
     }
 
@@ -116,8 +115,7 @@ public class MyTalent
         MyParams myParams = Game.GetInstance().home.logicMainChar.myParams;
         // The price grows linearly with buys. Example: base 10, increment 5 and buyCount 3 give
         // 25.
-        int price = myParams.talentPointBasePrice + buyCount * myParams.talentPointPriceIncrement;
-        return price;
+        return myParams.talentPointBasePrice + buyCount * myParams.talentPointPriceIncrement;
     }
 
     public bool IsTalentNumFull()
@@ -181,8 +179,7 @@ public class MyTalent
         int lv = Game.GetInstance().home.logicMainChar.character.level;
         // Level 1 gives the base value; each further level adds the up factor, truncated. The same
         // formula is used by CalcIntell and CalcStrong.
-        int sum = charTemplate.strengthValue + (int)(charTemplate.strengthUpFactor * (lv - 1));
-        return sum;
+        return charTemplate.strengthValue + (int)(charTemplate.strengthUpFactor * (lv - 1));
     }
 
     /**
@@ -193,8 +190,7 @@ public class MyTalent
     {
         CharTable.Template charTemplate = GetShapeCharTemplate(shapeIndex);
         int lv = Game.GetInstance().home.logicMainChar.character.level;
-        int sum = charTemplate.intellValue + (int)(charTemplate.intellUpFactor * (lv - 1));
-        return sum;
+        return charTemplate.intellValue + (int)(charTemplate.intellUpFactor * (lv - 1));
     }
 
     /**
@@ -205,8 +201,7 @@ public class MyTalent
     {
         CharTable.Template charTemplate = GetShapeCharTemplate(shapeIndex);
         int lv = Game.GetInstance().home.logicMainChar.character.level;
-        int sum = charTemplate.strongValue + (int)(charTemplate.strongUpFactor * (lv - 1));
-        return sum;
+        return charTemplate.strongValue + (int)(charTemplate.strongUpFactor * (lv - 1));
     }
 
     /**

@@ -159,7 +159,7 @@ internal class SUIChallengeContentLeft
             {
                 mainHeroWidget = blockDict[cellIndex];
             }
-            fightValue += (int)curFormationChar.character.fightScore;
+            fightValue += curFormationChar.character.fightScore;
             blockDict[cellIndex].SetHeroInfo(curFormationChar);
             blockDict[cellIndex].widgetObj.SetActive(true);
             SUIHeroWidget.SetBgActive(blockDict[cellIndex].widgetBgObj, false);

@@ -77,7 +77,7 @@ class SUIJobList : SUIWinFull
     //internal
     private void InitComponents()
     {
-        Transform _transform = (Transform)wgInstance.GetComponent<Transform>();
+        Transform _transform = wgInstance.GetComponent<Transform>();
 
         btn_Piece = _transform.FindChild("content_main/scroll_view/jobgroup/tx_piece").gameObject.GetComponent<SUIImageButton>();
         btn_Piece.onBtnClick = OnOpenPiece;

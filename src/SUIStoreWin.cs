@@ -204,8 +204,7 @@ class SUIStoreWin : SUIWinFull
     /// </summary>
     private Color ConvertColor(float r, float g, float b)
     {
-        Color tempColor = new Color(r / 255f, g / 255f, b / 255f, 1f);
-        return tempColor;
+        return new Color(r / 255f, g / 255f, b / 255f, 1f);
     }
 
     /// <summary>

@@ -116,7 +116,7 @@ internal class SUIUpdateWin
         
         btn_can.gameObject.SetActive(false);
         btn_con.gameObject.SetActive(true);
-        btn_con.gameObject.transform.localPosition = new Vector3(0, (float)SUIUpdateWin.mOffsetY, 0);
+        btn_con.gameObject.transform.localPosition = new Vector3(0, SUIUpdateWin.mOffsetY, 0);
         btn_con.transform.FindChild("Label").GetComponent<UILabel>().text = RunParam.GetInstance().loginLocalizationWord["TXT_UPDATE"] as string;
         label_con.text = string.Format(RunParam.GetInstance().loginLocalizationWord["TXT_NEW_CLIENT"] as string, pString);
             
@@ -141,7 +141,7 @@ internal class SUIUpdateWin
 
         btn_can.gameObject.SetActive(false);
         btn_con.gameObject.SetActive(true);
-        btn_con.gameObject.transform.localPosition = new Vector3(0, (float)SUIUpdateWin.mOffsetY, 0);
+        btn_con.gameObject.transform.localPosition = new Vector3(0, SUIUpdateWin.mOffsetY, 0);
 
         // Bytes to MB with two decimals. For example, 5,242,880 bytes shows as "5.00". ToString
         // never returns null, so the TXT_NEW_RESOURCE_1 branch is never taken.
@@ -169,8 +169,8 @@ internal class SUIUpdateWin
         btn_can.gameObject.SetActive(true);
         btn_con.gameObject.SetActive(true);
         // The two-button layout puts confirm at x -80 and cancel at x 100, on the same row.
-        btn_con.gameObject.transform.localPosition = new Vector3((float)SUIUpdateWin.mOffsetX, (float)SUIUpdateWin.mOffsetY, 0);
-        btn_can.gameObject.transform.localPosition = new Vector3((float)SUIUpdateWin.moffsetXCan, (float)SUIUpdateWin.mOffsetY, 0);
+        btn_con.gameObject.transform.localPosition = new Vector3(SUIUpdateWin.mOffsetX, SUIUpdateWin.mOffsetY, 0);
+        btn_can.gameObject.transform.localPosition = new Vector3(SUIUpdateWin.moffsetXCan, SUIUpdateWin.mOffsetY, 0);
         btn_con.transform.FindChild("Label").GetComponent<UILabel>().text = RunParam.GetInstance().loginLocalizationWord["TXT_GO_ON"] as string;
 
         string sizeStr = (finalUpdateSize / 1024.0f / 1024.0f).ToString("F2");
@@ -202,7 +202,7 @@ internal class SUIUpdateWin
 
         btn_can.gameObject.SetActive(false);
         btn_con.gameObject.SetActive(true);
-        btn_con.gameObject.transform.localPosition = new Vector3(0, (float)SUIUpdateWin.mOffsetY, 0);
+        btn_con.gameObject.transform.localPosition = new Vector3(0, SUIUpdateWin.mOffsetY, 0);
         btn_con.transform.FindChild("Label").GetComponent<UILabel>().text = RunParam.GetInstance().loginLocalizationWord["TXT_CONFIRM"] as string;
         label_con.text = RunParam.GetInstance().loginLocalizationWord["TXT_LACK_SPACE"] as string;
         
