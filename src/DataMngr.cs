@@ -375,7 +375,7 @@ class DataMngr
     {
         // 1 selects the girl name list. Every other value, including 0 and unexpected codes, falls
         // through to the boy list.
-        if (sex == 1)           //girl
+        if (sex == LogicDef.SEX_FEMALE)           //girl
         {
             string[] fm = GetUsernameTemplate().girlNameArray;
             // The same clamping is used here as in GetFirstName: an out-of-range index picks the

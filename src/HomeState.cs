@@ -204,7 +204,7 @@ class HomeState : GameState
 
 			// Checked every frame after the UI is restored, so the level-up effect is shown again
 			// while a last template exists.
-			if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+			if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
 			{
 				LogicMainChar mainChar = Game.GetInstance().home.logicMainChar;
 				LevupRewardTable.Template lt = mainChar.myLevelupReward.GetLastTemplate();
@@ -410,7 +410,7 @@ class HomeState : GameState
     /// </summary>
     void CheckGuideUIShow()
 	{
-		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
 		{
 			LogicMainChar mainChar = Game.GetInstance().home.logicMainChar;
 			LevupRewardTable.Template lt = mainChar.myLevelupReward.levupRewardTemplates.Last == null ? null : mainChar.myLevelupReward.levupRewardTemplates.Last.Value;
@@ -453,36 +453,36 @@ class HomeState : GameState
 	bool CheckLvUpGuide()
 	{
 		//进入奇遇馆
-		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(2) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_奇遇馆开启"))
+		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_ACTIVITY) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_奇遇馆开启"))
 		{
 			return true;
 		}
 
 		//进入竞技场
-		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(3) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_竞技场开启"))
+		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_PVP) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_竞技场开启"))
 		{
 			return true;
 		}
 
 		// 进入变身
-		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(4) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_变身开启"))
+		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_MAIN_TALENT) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_变身开启"))
 		{
 			return true;
 		}
 
 		//进入试练
-		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(5) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_试练开启"))
+		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_DIALY_MISSION) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_试练开启"))
 		{
 			return true;
 		}
 
 		//进入占星
-		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(6) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_占星开启"))
+		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_CHAR_STAR) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_占星开启"))
 		{
 			return true;
 		}
 		//进入通天塔
-		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(7) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_通天塔开启"))
+		if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_BABEL) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_通天塔开启"))
 		{
 			return true;
 		}

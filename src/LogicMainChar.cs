@@ -581,44 +581,44 @@ class LogicMainChar
     {
         if (wildcard == "WILDCARD_GUANG_GONG")
         {
-            if (this.sex == 0)
+            if (this.sex == LogicDef.SEX_MALE)
             {
                 return 3;
             }
-            else if (this.sex == 1)
+            else if (this.sex == LogicDef.SEX_FEMALE)
             {
                 return 4;
             }            
         }
         else if (wildcard == "WILDCARD_GUANG_DAO")
         {
-            if (this.sex == 0)
+            if (this.sex == LogicDef.SEX_MALE)
             {
                 return 5;
             }
-            else if (this.sex == 1)
+            else if (this.sex == LogicDef.SEX_FEMALE)
             {
                 return 6;
             }
         }
         else if (wildcard == "WILDCARD_AN_QIANG")
         {
-            if (this.sex == 0)
+            if (this.sex == LogicDef.SEX_MALE)
             {
                 return 7;
             }
-            else if (this.sex == 1)
+            else if (this.sex == LogicDef.SEX_FEMALE)
             {
                 return 8;
             }
         }
         else if (wildcard == "WILDCARD_AN_SHI")
         {
-            if (this.sex == 0)
+            if (this.sex == LogicDef.SEX_MALE)
             {
                 return 9;
             }
-            else if (this.sex == 1)
+            else if (this.sex == LogicDef.SEX_FEMALE)
             {
                 return 10;
             }

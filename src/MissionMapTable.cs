@@ -51,10 +51,10 @@ public class MissionMapTable : DataTable
         {
             switch (dfID)
             {
-                case 0: return diffNormal;
-                case 1: return diffNightmare;
-                case 2: return diffHell;
-                case 3: return diffInferno;
+                case LogicDef.MISSION_DIFFICULTY_NORMAL: return diffNormal;
+                case LogicDef.MISSION_DIFFICULTY_NIGHTMARE: return diffNightmare;
+                case LogicDef.MISSION_DIFFICULTY_HELL: return diffHell;
+                case LogicDef.MISSION_DIFFICULTY_INFERNO: return diffInferno;
                 default: break;
             }
             return null;

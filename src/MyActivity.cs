@@ -349,7 +349,7 @@ class MyActivity
         // Sends at most once every 10 seconds, since 10,000,000 ticks make one second. Nothing is
         // sent while the local clock reads earlier than the last send.
         long curTime = System.DateTime.Now.Ticks;
-        if (curTime - queryActivityTimer < 10000000 * 10 || curTime < queryActivityTimer)
+        if (curTime - queryActivityTimer < TimeSpan.TicksPerSecond * 10 || curTime < queryActivityTimer)
         {
             return;
         }
@@ -408,7 +408,7 @@ class MyActivity
 
             // cdlasttime is in milliseconds and becomes ticks by multiplying by 10000. For
             // example, 60000 gives 600,000,000 ticks, which is 60 seconds from now.
-            record.readyTime = DateTime.Now.AddTicks(msg.activities[i].cdlasttime * 10000);
+            record.readyTime = DateTime.Now.AddTicks(msg.activities[i].cdlasttime * TimeSpan.TicksPerMillisecond);
         }
     }
 

@@ -837,8 +837,8 @@ class NetMsg
 
         // Restore times arrive as remaining milliseconds. One millisecond is 10000 ticks. For
         // example, 90000 ms becomes 900000000 ticks, which is 90 s after the local DateTime.Now.
-        mchar.staminaRestoreTime = DateTime.Now.AddTicks(msgMChar.staminalastTicks * 10000L);
-        mchar.spriteRestoreTime = DateTime.Now.AddTicks(msgMChar.spritelastTicks * 10000L);
+        mchar.staminaRestoreTime = DateTime.Now.AddTicks(msgMChar.staminalastTicks * TimeSpan.TicksPerMillisecond);
+        mchar.spriteRestoreTime = DateTime.Now.AddTicks(msgMChar.spritelastTicks * TimeSpan.TicksPerMillisecond);
 
         mchar.staminaRestoreCount = msgMChar.staminaRestoreCount;
         mchar.spriteRestoreCount = msgMChar.spriteRestoreCount;
@@ -917,10 +917,10 @@ class NetMsg
         // Same millisecond-to-tick conversion as in init, measured from the time this message is
         // handled.
         if (updateMsg.staminalastTicks != -1L)
-            mchar.staminaRestoreTime = DateTime.Now.AddTicks(updateMsg.staminalastTicks * 10000L);
+            mchar.staminaRestoreTime = DateTime.Now.AddTicks(updateMsg.staminalastTicks * TimeSpan.TicksPerMillisecond);
 
         if (updateMsg.spritelastTicks != -1L)
-            mchar.spriteRestoreTime = DateTime.Now.AddTicks(updateMsg.spritelastTicks * 10000L);
+            mchar.spriteRestoreTime = DateTime.Now.AddTicks(updateMsg.spritelastTicks * TimeSpan.TicksPerMillisecond);
 
         if (updateMsg.staminaRestoreCount != -1)
             mchar.staminaRestoreCount = updateMsg.staminaRestoreCount;

@@ -472,23 +472,23 @@ class ReplayDecoder
                     {
                         if (cmd.cmdEffect.effStart.type == Elvaro.Proto.BattleReplay.EffStart.Type.HIT)
                         {
-                            charState.skillResultType = 0;
+                            charState.skillResultType = LogicDef.SKILL_RESULT_DAMAGE;
                         }
                         else if (cmd.cmdEffect.effStart.type == Elvaro.Proto.BattleReplay.EffStart.Type.BLOCKING)
                         {
-                            charState.skillResultType = 1;
+                            charState.skillResultType = LogicDef.SKILL_RESULT_BLOCKING;
                         }
                         else if (cmd.cmdEffect.effStart.type == Elvaro.Proto.BattleReplay.EffStart.Type.EVASION)
                         {
-                            charState.skillResultType = 4;
+                            charState.skillResultType = LogicDef.SKILL_RESULT_EVASION;
                         }
                         else if (cmd.cmdEffect.effStart.type == Elvaro.Proto.BattleReplay.EffStart.Type.CRIT_HIT)
                         {
-                            charState.skillResultType = 3;
+                            charState.skillResultType = LogicDef.SKILL_RESULT_CRITHIT;
                         }
                         else if (cmd.cmdEffect.effStart.type == Elvaro.Proto.BattleReplay.EffStart.Type.HEALUP)
                         {
-                            charState.skillResultType = 2;
+                            charState.skillResultType = LogicDef.SKILL_RESULT_HEAL;
                         }
                     }
                 }
@@ -735,7 +735,7 @@ class ReplayDecoder
                             // recorded for it was block or dodge.
                             if (!charState.isMainChar)
                             {
-                                if (charState.skillResultType == 1)
+                                if (charState.skillResultType == LogicDef.SKILL_RESULT_BLOCKING)
                                 {
                                     BattleCmdPlayAnim cmdPlayAnim = BattleCmd.Create<BattleCmdPlayAnim>();
                                     cmdPlayAnim._char.instId = cmd.cmdEffect.targetID;
@@ -745,7 +745,7 @@ class ReplayDecoder
                                     cmdPlayAnim.fadeTime = 0.1f;
                                     replay.cmdList.Add(cmdPlayAnim);
                                 }
-                                else if (charState.skillResultType == 4)
+                                else if (charState.skillResultType == LogicDef.SKILL_RESULT_EVASION)
                                 {
                                     BattleCmdPlayAnim cmdPlayAnim = BattleCmd.Create<BattleCmdPlayAnim>();
                                     cmdPlayAnim._char.instId = cmd.cmdEffect.targetID;

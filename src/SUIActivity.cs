@@ -181,7 +181,7 @@ class SUIActivity : SUIWinFull
         long newTicks = System.DateTime.Now.Ticks;
         // Badge refresh is throttled to once per second (10,000,000 ticks); a negative delta, as
         // when the clock goes back, forces a refresh.
-        if ((newTicks - lastUpdateTicks) > 10000000 || (newTicks - lastUpdateTicks) < 0)
+        if ((newTicks - lastUpdateTicks) > System.TimeSpan.TicksPerSecond || (newTicks - lastUpdateTicks) < 0)
         {
             foreach (var one in topTabGridMap)
             {
@@ -272,7 +272,7 @@ class SUIActivity : SUIWinFull
         {
             // The guide shows only while group 2 is incomplete, the unlock guide is open and the
             // introduction has not been seen; otherwise any guide still showing is hidden.
-            if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(2)
+            if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_ACTIVITY)
                 && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_奇遇馆开启")
                 && !Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_介绍奇遇馆活动"))
             {

@@ -1115,7 +1115,7 @@ internal class SUIBattleEnd : SUIWidget
 
 	void CheckGuide()
 	{
-		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
 		{
 			return;
 		}

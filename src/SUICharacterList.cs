@@ -231,7 +231,7 @@ class SUICharacterList : SUIWinHalf
         
         // Group 1 steps run in order: first head tap, then second. Group 6 is only checked after
         // group 1 is complete.
-        if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+        if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
         {
             if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_点击主角头像1"))
             {
@@ -285,7 +285,7 @@ class SUICharacterList : SUIWinHalf
                 SUIGuide.GetInstance().HideSelf();
             }
         }
-        else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(6))
+        else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_CHAR_STAR))
         {
             // The hero-select step only shows once the named unlock guide is open; in every other
             // case the guide is hidden.

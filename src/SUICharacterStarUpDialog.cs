@@ -575,7 +575,7 @@ class SUICharacterStarUpDialog : SUIDialog
 	private void CheckGuide()
 	{		
 		// Once guide group 1 is complete, the guide is always hidden here.
-		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
         {
             SUIGuide.GetInstance().HideSelf();
             return;

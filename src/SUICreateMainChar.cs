@@ -136,7 +136,7 @@ class SUICreateMainChar : SUIWidget
         string sFirstName = DataMngr.GetFirstName(rand.Next(0, maxFirstName));
 
         // Sex 0 draws from the boy name list, any other value from the girl list.
-        int maxSecondName = mCurrSex == 0 ? DataMngr.GetUsernameTemplate().boyNameArray.Length : DataMngr.GetUsernameTemplate().girlNameArray.Length;
+        int maxSecondName = mCurrSex == LogicDef.SEX_MALE ? DataMngr.GetUsernameTemplate().boyNameArray.Length : DataMngr.GetUsernameTemplate().girlNameArray.Length;
         string sSecondName = DataMngr.GetSecondName(rand.Next(0, maxSecondName), mCurrSex);
 
         // Half of the time a second given-name part is appended, e.g. a surname plus two

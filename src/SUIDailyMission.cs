@@ -372,7 +372,7 @@ class SUIDailyMission : SUIWinFull
 	
 	void CheckGuide() 
 	{
-		if (!(Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(5))
+		if (!(Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_DIALY_MISSION))
                 && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_试练开启") 
                 && (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_介绍试练开启难度"))) {
 			

@@ -149,7 +149,7 @@ class SUIDailyMissionMap : SUIWinFull
         MyGuide myGuide = Game.GetInstance().home.logicMainChar.myGuide;
         // The guide shows only while group 5 is unfinished, the trial-open step is active and the
         // tap step is not yet done; otherwise any guide still on screen is hidden.
-        if (!myGuide.IsGuideGroupComplete(5) && myGuide.IsGuideOpen("引导_试练开启") && !myGuide.IsGuideCompleted("引导_点击当天开启的试练"))
+        if (!myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_DIALY_MISSION) && myGuide.IsGuideOpen("引导_试练开启") && !myGuide.IsGuideCompleted("引导_点击当天开启的试练"))
         {
             // Index 0 is the first mission after sorting. This cast assumes the scroll view holds
             // only MissionFrame items.
@@ -254,7 +254,7 @@ class SUIDailyMissionMap : SUIWinFull
 
             // Redraws at most once per second (10,000,000 ticks = 1 s). The second test forces a
             // redraw if the clock moves backwards.
-            if (nowTicks - lastUpdateTicks > 10000000 || nowTicks < lastUpdateTicks)
+            if (nowTicks - lastUpdateTicks > TimeSpan.TicksPerSecond || nowTicks < lastUpdateTicks)
             {
                 bool bEnable = Game.GetInstance().home.logicMainChar.myActivity.IsActivityEnabled(m_activityTemplate)
                                 && Game.GetInstance().home.logicMainChar.myActivity.IsActivityLevelEnough(m_activityTemplate);
@@ -308,7 +308,7 @@ class SUIDailyMissionMap : SUIWinFull
                             m_labelCD.enabled = true;
                             // Ticks are turned to whole seconds, e.g. 905,000,000 ticks left gives
                             // 90 s.
-                            m_labelCD.text = InitTimeRemainStr((int)((record.readyTime.Ticks - nowTicks) / 10000000));
+                            m_labelCD.text = InitTimeRemainStr((int)((record.readyTime.Ticks - nowTicks) / TimeSpan.TicksPerSecond));
 
                         }
                     }

@@ -104,12 +104,12 @@ class SUIDropBox : SUIWidget
 
     private void InitComponents()
     {
-        Transform root = wgInstance.GetComponent<Transform>() as Transform;
+        Transform root = wgInstance.GetComponent<Transform>();
 
         sp_mask = root.FindChild(@"sp_mask").gameObject;
         if (null != sp_mask)
         {
-            UISprite uip = sp_mask.GetComponent<UISprite>() as UISprite;
+            UISprite uip = sp_mask.GetComponent<UISprite>();
             // The mask is 20 px wider and taller than the full screen so no edge shows at any
             // aspect ratio.
             uip.width = (int)(SUIMngr.GetInstance().GetFullWidth() + 20);
@@ -201,7 +201,7 @@ class SUIDropBox : SUIWidget
         // Activated for setup and hidden again at the end; ShowSelf makes it visible later.
         NGUITools.SetActive(wgInstance, true);
 
-        SetDepth((int)UI_LAYER_REWARD);
+        SetDepth(UI_LAYER_REWARD);
 
         // Kept across scene loads because it is a static singleton; OnFinish nulls the static so
         // GetInstance rebuilds it.
@@ -272,7 +272,7 @@ class SUIDropBox : SUIWidget
     {
         // Once group 1 is complete the guide is hidden. Otherwise the close step comes first, then
         // the character window opens for the next step.
-        if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+        if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
         {
             SUIGuide.GetInstance().HideSelf();
         }

@@ -418,7 +418,7 @@ class SUIDropsGuideDialog : SUIDialog
         ItemTable.Template _temp = DataMngr.GetItemTemplate(_id);
 
         //礼包直接使用没有弹框
-        if (_temp.effectType == 6)
+        if (_temp.effectType == ItemTable.eEffectType.ITEM_CONTAINER)
         {
             return;
         }

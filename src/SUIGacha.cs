@@ -350,7 +350,7 @@ class SUIGacha : SUIWinFull
 	{
 		// Once guide group 1 is complete no gacha prompt is shown; otherwise the steps run in
 		// order: tap the gold free button, then close.
-		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+		if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
 		{
 			SUIGuide.GetInstance().HideSelf();
 			return;

@@ -466,7 +466,7 @@ class SUIGachaResult : SUIWidget
     void CheckGuide()
     {
         // Once guide group 1 is complete, the guide is always hidden here.
-        if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+        if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
         {
             SUIGuide.GetInstance().HideSelf();
             return;

@@ -263,7 +263,7 @@ class SUIGirlGift : SUIDialog
         public override void OnTimeRefresh()
         {
             long ticksNow = System.DateTime.Now.Ticks;
-            if (ticksNow - lastRefreshTime > 10000000 || ticksNow < lastRefreshTime)
+            if (ticksNow - lastRefreshTime > System.TimeSpan.TicksPerSecond || ticksNow < lastRefreshTime)
             {
                 TimeRefresh();
                 lastRefreshTime = ticksNow;

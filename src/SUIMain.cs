@@ -79,7 +79,7 @@ internal class SUIMain : SUIWindow {
 		// Redraws at most about once a second: DateTime ticks are 100 ns, so 10,000,000 ticks is 1
 		// s. The second test forces a redraw when the clock moves backwards, which would otherwise
 		// freeze the display until the clock caught up.
-		if (curTick - lastUpdateTicks > 10000000 || curTick < lastUpdateTicks) {
+		if (curTick - lastUpdateTicks > System.TimeSpan.TicksPerSecond || curTick < lastUpdateTicks) {
 			UpdateCharInfo();
 			UpdateBtnShow();
 			UpdateMsgNum();
@@ -548,7 +548,7 @@ internal class SUIMain : SUIWindow {
 
         // While guide group 1 is unfinished, the first incomplete step in this fixed order is
         // shown. If the opening battle step is not done, nothing is shown.
-        if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1)) {
+        if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH)) {
 
             if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_梦境战斗"))
             {
@@ -606,35 +606,35 @@ internal class SUIMain : SUIWindow {
 			}
 
 			// 奇遇馆开启
-            if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(2) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_奇遇馆开启"))
+            if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_ACTIVITY) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_奇遇馆开启"))
 			{
                 Game.GetInstance().home.CameraShowBuilding("home_huo_dong");
                 SUIGuide.GetInstance().ShowWithTouchBuilding("引导_奇遇馆开启", "home_huo_dong", SUIGuide.GUIDE_TEXT_POS.BOTTOM_LEFT);
 			}
 			// 竞技场开启
-            else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(3) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_竞技场开启"))
+            else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_PVP) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_竞技场开启"))
             {
                 Game.GetInstance().home.CameraShowBuilding("home_lei_tai");
                 SUIGuide.GetInstance().ShowWithTouchBuilding("引导_竞技场开启", "home_lei_tai", SUIGuide.GUIDE_TEXT_POS.BOTTOM_LEFT);
 			}
 			// 变身开启
-            else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(4) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_变身开启"))
+            else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_MAIN_TALENT) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_变身开启"))
 			{
                 SUIGuide.GetInstance().ShowWithTouchUI("引导_变身开启", btnTalent.gameObject, SUIGuide.GUIDE_TEXT_POS.TOP_LEFT);
 			}
 			// 试练开启
-            else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(5) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_试练开启"))
+            else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_DIALY_MISSION) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_试练开启"))
             {
                 Game.GetInstance().home.CameraShowBuilding("home_shi_lian");
                 SUIGuide.GetInstance().ShowWithTouchBuilding("引导_试练开启", "home_shi_lian", SUIGuide.GUIDE_TEXT_POS.BOTTOM_RIGHT);
 			}
 			// 占星开启
-            else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(6) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_占星开启"))
+            else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_CHAR_STAR) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_占星开启"))
 			{
                 SUIGuide.GetInstance().ShowWithTouchUI("引导_占星开启", btnChar.gameObject, SUIGuide.GUIDE_TEXT_POS.TOP_LEFT);
 			}
 			// 通天塔开启
-            else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(7) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_通天塔开启"))
+            else if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_BABEL) && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_通天塔开启"))
 			{
                 Game.GetInstance().home.CameraShowBuilding("home_shi_lian");
                 SUIGuide.GetInstance().ShowWithTouchBuilding("引导_通天塔开启", "home_shi_lian", SUIGuide.GUIDE_TEXT_POS.BOTTOM_RIGHT);

@@ -566,7 +566,7 @@ internal class SUIMainCharTalent : SUIWinHalf
     /// </summary>
     private void CheckGuide()
     {
-        if(!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(4)&&
+        if(!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_MAIN_TALENT)&&
             Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_变身开启") &&
             !Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_介绍3个变身效果"))
         {
@@ -583,7 +583,7 @@ internal class SUIMainCharTalent : SUIWinHalf
     /// </summary>
     private void CheckFirst()
     {
-        if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(8)
+        if (!Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FIRST_CHANGE)
            && Game.GetInstance().home.logicMainChar.myGuide.IsGuideOpen("引导_首次激活的提示")
             && !Game.GetInstance().home.logicMainChar.myGuide.IsGuideCompleted("引导_首次激活的提示"))
            {

@@ -437,7 +437,7 @@ internal class SUIMissionWin : SUIWinFull
 
         // The text key below names item effect type 6 as excluded from the success tip; that path
         // also skips the refresh at the end.
-        if (template.effectType == 6)
+        if (template.effectType == ItemTable.eEffectType.ITEM_CONTAINER)
         { // 聚仙令不顯示使用成功的提示
             return;
         }
@@ -488,7 +488,7 @@ internal class SUIMissionWin : SUIWinFull
     private void CheckGuide()
     {
 
-        if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+        if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
         { // 判斷引導組1是否完成, 若完成則不再開啟引導
             SUIGuide.GetInstance().HideSelf();
             

@@ -211,7 +211,7 @@ internal class SUIPiece : SUIWinFull
 
             // Ticks are 100 ns, so dividing by 10,000,000 gives whole seconds; a restore time 90 s
             // ahead gives 90. A past restore time gives zero or less and hides the label.
-            int seconds = (int)((mainChar.spriteRestoreTime.Ticks - DateTime.Now.Ticks) / 10000000);
+            int seconds = (int)((mainChar.spriteRestoreTime.Ticks - DateTime.Now.Ticks) / TimeSpan.TicksPerSecond);
 
             if (seconds > 0)
             {
@@ -626,14 +626,14 @@ internal class SUIPiece : SUIWinFull
 
         int nPrototypeID = useResult.prototypeID;
 
-        ItemTable.Template itemTem = DataMngr.GetItemTemplate((int)nPrototypeID);
+        ItemTable.Template itemTem = DataMngr.GetItemTemplate(nPrototypeID);
         if(null == itemTem)
         {
             return;
         }
 
         // Items with effectType 6 show no success tip and do not refresh stamina here.
-        if (itemTem.effectType == 6)
+        if (itemTem.effectType == ItemTable.eEffectType.ITEM_CONTAINER)
         {
             return;
         }

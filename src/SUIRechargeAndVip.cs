@@ -150,7 +150,7 @@ class SUIRechargeAndVip : SUIWinFull
         // make 1 s. A clock set backwards (ticks < last) forces an immediate check, otherwise the
         // flag would freeze until the old time came round again.
         long ticks = DateTime.Now.Ticks;
-        if (ticks - lastUpdateTicks > 10000000 || ticks < lastUpdateTicks) //间隔超过1秒或者系统时间重置
+        if (ticks - lastUpdateTicks > TimeSpan.TicksPerSecond || ticks < lastUpdateTicks) //间隔超过1秒或者系统时间重置
         {
             this.spVipFlag.gameObject.SetActive(MyUnreadTip.CheckVIPGift());
             lastUpdateTicks = ticks;

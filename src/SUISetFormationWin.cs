@@ -165,7 +165,7 @@ internal class SUISetFormationWin : SUIWinHalf
     /// </summary>
     private void CheckGuide()
     {
-        if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(1))
+        if (Game.GetInstance().home.logicMainChar.myGuide.IsGuideGroupComplete(LogicDef.GUIDE_GROUP_FRESH))
         {
             SUIGuide.GetInstance().HideSelf();
             return;

@@ -23,7 +23,7 @@ public class ServerTime {
     {
         // Uses unscaled real time since the sync, so pausing or slowing Time.timeScale does not
         // skew the clock; seconds times 10000000 gives ticks.
-        return m_serverTime.Ticks + (long)((Time.realtimeSinceStartup - m_realTimeStamp) * 10000000);
+        return m_serverTime.Ticks + (long)((Time.realtimeSinceStartup - m_realTimeStamp) * System.TimeSpan.TicksPerSecond);
     }
     /// <summary>
     /// java毫秒的时间戳转.net时间戳
@@ -33,7 +33,7 @@ public class ServerTime {
         System.DateTime start = new System.DateTime(1970, 1, 1);
         // Both inputs are milliseconds; one millisecond is 10000 ticks, e.g. 1500 ms becomes
         // 15000000 ticks added to the 1970 epoch.
-        return start.Ticks + (javaTicks * 10000) + (m_zoneOffset * 10000);
+        return start.Ticks + (javaTicks * System.TimeSpan.TicksPerMillisecond) + (m_zoneOffset * System.TimeSpan.TicksPerMillisecond);
     }
     /// <summary>
     /// 计算出服务器时间与ticks的时间差，必须和服务器时间为同一格式
