@@ -86,7 +86,9 @@ namespace GameServer
                     {
                         Console.WriteLine("GameServer: {0}", cmd);
                     }
-                    if (handlers.TryGetValue(cmd, out handler))
+                    // a connection that has not logged in gets only LOGIN and the heartbeat; the rest is dropped
+                    bool allowed = conn.session != null || cmd == CmdType.LOGIN || cmd == CmdType.HEARTBEAT_REQ;
+                    if (allowed && handlers.TryGetValue(cmd, out handler))
                     {
                         handler(conn, body);
                     }
