@@ -138,7 +138,7 @@ public class MissionTests : ServerGameTest
         Stub.Account acc = ReachHomeAtLevel(2, 101, 102);
         int money = acc.data.money, equips = acc.equips.Count;
         OpenChapter();
-        Assert.Equal("Bandit Chief", TestGame.Text(Items + "/ui_mission_item_2/layer_fight/label_title"));
+        Assert.Equal("Bandit Chief", TestGame.Text(Items + "/ui_mission_item_0/layer_fight/label_title"));
         Assert.Equal("60", TestGame.Text(Info + "/layer_bass_reward/label_exp_num"));
         TestGame.Click(Info + "/btn_fight");
         FightStage();
@@ -154,7 +154,7 @@ public class MissionTests : ServerGameTest
 
         Assert.True(Await(() => PlayerHost.Find(End + "/btn_continue").GetComponent<SUIImageButton>().isEnabled));
         TestGame.Click(End + "/btn_continue");
-        Assert.True(Await(() => In(GameStateEnum.HOME) && TestGame.Text(Items + "/ui_mission_item_2/layer_passed/label_title") == "Bandit Chief"));
+        Assert.True(Await(() => In(GameStateEnum.HOME) && TestGame.Text(Items + "/ui_mission_item_0/layer_passed/label_title") == "Bandit Chief"));
         Assert.Equal(3, Game.GetInstance().home.logicMainChar.myMission.GetMission(103).star);
     }
 
@@ -187,7 +187,7 @@ public class MissionTests : ServerGameTest
     {
         Stub.Account acc = ReachHome(101, 102);
         OpenChapter();
-        Assert.Equal("Bandit Chief", TestGame.Text(Items + "/ui_mission_item_2/layer_fight/label_title"));
+        Assert.Equal("Bandit Chief", TestGame.Text(Items + "/ui_mission_item_0/layer_fight/label_title"));
         TestGame.Click(Info + "/btn_fight");
         Assert.True(Await(() => TestGame.Text(TestGame.Tip) == DataMngr.GetText("UITXT_ERROR_200")));
         Assert.True(In(GameStateEnum.HOME));
@@ -204,6 +204,7 @@ public class MissionTests : ServerGameTest
         acc.data.stamina = 60;
         LogInAgain();
         OpenChapter();
+        TestGame.Click(MissionWin + "/ui_content_difficulty/btn_difficulty_01");
         TestGame.Click(Row("Hill Camp") + "/btn_select");
         Assert.Equal("10/10", TestGame.Text(Info + "/label_remain_num"));
         Assert.True(Shown(Info + "/layer_sweep/btn_sweep_once"));
@@ -262,7 +263,7 @@ public class MissionTests : ServerGameTest
         Assert.Equal("Chapter 1 Nightmare", TestGame.Text(Info + "/label_name"));
         TestGame.Click(MissionWin + "/ui_content_difficulty/btn_difficulty_01");
         string chest = Row("Gift Box");
-        Assert.Equal("9/9", TestGame.Text(chest + "/layer_item/label_title"));
+        Assert.Equal("6/6", TestGame.Text(chest + "/layer_item/label_title"));
         TestGame.Click(chest + "/layer_item/btn_use");
         const string Box = TestGame.UiPanel + "/ui_dropbox(Clone)/layer_mid/content_item/ui_dropbox_item_0/content_0";
         Assert.True(Await(() => TestGame.Text(Box + "/ui_item0/label_name") == "Gold"));
