@@ -18,7 +18,7 @@ public class DataTableTests
 
         MissionTable.Template mission = DataMngr.GetMissionTemplate("mission_1_3");
         Assert.Equal("Bandit Chief", mission.missionName);
-        Assert.Same(DataMngr.GetMissionMapTemplate("map_1").diffNightmare, mission.difficulty);
+        Assert.Same(DataMngr.GetMissionMapTemplate("map_2").diffNormal, mission.difficulty);
         Assert.Equal(2, mission.bfList.Count);
 
         BattleFieldTable.Template stage = mission.bfList[1];

@@ -55,12 +55,12 @@ public class MissionTests : ServerGameTest
         return string.Join("/", label.Split('/').Take(Items.Split('/').Length + 1));
     }
 
-    // The campaign building pressed: the map, then its first chapter.
-    static void OpenChapter()
+    // The campaign building pressed: the map, then its chapter given (the first by default).
+    static void OpenChapter(int chapter = 1)
     {
         Game.GetInstance().home.TriggerFuncBuilding(Home.NAME_ZHEN_ZHAN);
-        Assert.Equal("Chapter 1", TestGame.Text(Map + "/ui_item_0/label_title"));
-        TestGame.Click(Map + "/ui_item_0/bg");
+        Assert.Equal("Chapter " + chapter, TestGame.Text(Map + "/ui_item_" + (chapter - 1) + "/label_title"));
+        TestGame.Click(Map + "/ui_item_" + (chapter - 1) + "/bg");
         Assert.True(Shown(Info + "/btn_fight"));
     }
 
@@ -137,7 +137,7 @@ public class MissionTests : ServerGameTest
     {
         Stub.Account acc = ReachHomeAtLevel(2, 101, 102);
         int money = acc.data.money, equips = acc.equips.Count;
-        OpenChapter();
+        OpenChapter(2);
         Assert.Equal("Bandit Chief", TestGame.Text(Items + "/ui_mission_item_0/layer_fight/label_title"));
         Assert.Equal("60", TestGame.Text(Info + "/layer_bass_reward/label_exp_num"));
         TestGame.Click(Info + "/btn_fight");
@@ -186,7 +186,7 @@ public class MissionTests : ServerGameTest
     public void MissionAboveThePlayersLevelGivesItsTip()
     {
         Stub.Account acc = ReachHome(101, 102);
-        OpenChapter();
+        OpenChapter(2);
         Assert.Equal("Bandit Chief", TestGame.Text(Items + "/ui_mission_item_0/layer_fight/label_title"));
         TestGame.Click(Info + "/btn_fight");
         Assert.True(Await(() => TestGame.Text(TestGame.Tip) == DataMngr.GetText("UITXT_ERROR_200")));
