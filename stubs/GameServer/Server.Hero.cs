@@ -285,11 +285,15 @@ namespace GameServer
             {
                 acc.items[m.Key] -= m.Value;
             }
-            d.heroSouls[soul] -= souls;
+            // the main character and its shapes star up with no soul
+            if (souls > 0)
+            {
+                d.heroSouls[soul] -= souls;
+                SendSouls(conn, acc, soul);
+            }
             c.prototype = TableFile.Int(TableFile.Get("character").Find("武将索引", evo["进阶武将"]), "编号");
             HeroStats(c);
             SendItemCounts(conn, acc, materials.Keys.ToArray());
-            SendSouls(conn, acc, soul);
             conn.Send(MsgType.CHARACTER_UPDATE, new CharacterUpdate { charInfo = c });
             conn.Send(MsgType.CHARACTER_EVOLVE_REPLY, new CharacterEvolveReply { charInstanceID = c.instanceID });
         }
@@ -466,7 +470,13 @@ namespace GameServer
             }
             acc.hero.shape = req.index;
             Dictionary<string, string> shape = TableFile.Get("shape").rows[req.index];
-            acc.MainChar.prototype = TableFile.Int(TableFile.Get("character").Find("武将索引", shape[acc.sex == 0 ? "角色索引_男" : "角色索引_女"]), "编号");
+            Dictionary<string, string> row = TableFile.Get("character").Find("武将索引", shape[acc.sex == 0 ? "角色索引_男" : "角色索引_女"]);
+            // the shape's character of the main character's star: its star-ups followed from the first
+            for (int star = TableFile.Int(CharRow(acc.MainChar.prototype), "星阶"); star > 1; star--)
+            {
+                row = TableFile.Get("character").Find("武将索引", TableFile.Get("character_evolution").Find("进阶索引", row["进阶索引"])["进阶武将"]);
+            }
+            acc.MainChar.prototype = TableFile.Int(row, "编号");
             HeroStats(acc.MainChar);
             conn.Send(MsgType.CHARACTER_UPDATE, new CharacterUpdate { charInfo = acc.MainChar });
             SendShapes(conn, acc);

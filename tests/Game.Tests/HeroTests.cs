@@ -229,4 +229,29 @@ public class HeroTests : ServerGameTest
         Assert.Equal(3, Me.character.prototype);
         Assert.Equal(3, acc.MainChar.prototype);
     }
+
+    // Job 24 past the first star: the main character stars up (the tutorial's step) with the new
+    // account's two evolve materials and no soul; the shapes then show and are taken at star 2.
+    [Fact]
+    public void MainCharacterStarsUpAndItsShapesFollowTheStar()
+    {
+        Stub.Account acc = ReachHome();
+        Click(Panel + "/ui_main(Clone)/layerBottom/layerButton/layer_char/btn_char");
+        Click(Heroes + "/ui_frame_0");
+        Click(Tabs + "/tab_2");
+        Assert.True(Await(() => Text(Left + "/content_starup/content/layer_consum/item_0/layer_item/label_num") == "0/0"));
+        Click(Left + "/content_starup/btn_starUp");
+        Assert.True(Await(() => Me.character.charTemplate.star == 2));
+        Assert.Equal(0, acc.items[EvolveMaterial]);
+        Assert.Equal(16, acc.MainChar.prototype);
+
+        Click(Panel + "/ui_main(Clone)/layerBottom/layerButton/layer_talent/btn_talent");
+        Click(Shapes + "/content_right/content_talent/layer_talent/ui_frame_1");
+        Assert.Equal("Light Bow", Text(Shapes + "/content_left/content_char/content/layer_txt/label_name"));
+        Click(Shapes + "/content_right/content_talent/btn_active");
+        Click(Box + "/btn_ok");
+        Assert.True(Await(() => PlayerHost.Find(Shapes + "/content_right/content_talent/btn_change").activeSelf));
+        Click(Shapes + "/content_right/content_talent/btn_change");
+        Assert.True(Await(() => Me.character.prototype == 18));
+    }
 }
