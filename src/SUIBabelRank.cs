@@ -208,9 +208,9 @@ internal class SUIBabelRank : BabelContent
 				NGUITools.SetActive(spRankIcon.gameObject, true);
 				spRankIcon.spriteName = string.Format("sp_num_{0}", _itemData.rank);
 			}
-			// When the row is recycled for the same player, only the rank is redrawn; name,
-			// reward, score and level are kept.
-			if (itemData != null && itemData.playerID == _itemData.playerID)
+			// When the row is redrawn with the same entry, only the rank is redrawn; a new ladder
+			// reply brings new entries, so name, reward, score and level are rewritten.
+			if (itemData == _itemData)
 			{
 				itemData = _itemData;
 				return;

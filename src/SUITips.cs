@@ -59,7 +59,7 @@ class SUITips : SUIWidget
     /// <param name="levelOpen_">要显示的等级</param>
     public void ShowWithOpenVIPLevel(int levelOpen_)
     {
-        string msg = string.Format(DataMngr.GetText("UITXT_TIPS_TE_DING_LV_KAI_FANG"), levelOpen_);
+        string msg = string.Format(DataMngr.GetText("UITXT_TIPS_TE_DING_VIP_KAI_FANG"), levelOpen_);
         ShowWithMsg(msg);
     }
 

@@ -183,5 +183,10 @@ public class TowerPieceTests : ServerGameTest
         Assert.True(Await(() => TestGame.Text(Tower + "/content_rank/layer_info/label_rank") == "3"));
         Assert.Equal("Nova", TestGame.Text(Tower + "/content_rank/scroll_view/grid/ui_babel_rank_item_2/label_name"));
         Assert.Equal("250", TestGame.Text(Tower + "/content_rank/scroll_view/grid/ui_babel_rank_item_2/label_score"));
+
+        Account.data.babel.score = 280;   // a new ladder reply: the same player on the same row, another score
+        TestGame.Click(Tower + "/top/btn_score");
+        TestGame.Click(Tower + "/top/btn_rank");
+        Assert.True(Await(() => TestGame.Text(Tower + "/content_rank/scroll_view/grid/ui_babel_rank_item_2/label_score") == "280"));
     }
 }
